@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Marker component for the share button; the clicks are handled in F_Time.
+/// </summary>
+public class F_Share_But : MonoBehaviour {
+	
+	// Use this for initialization
+	void Start () {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+}

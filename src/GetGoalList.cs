@@ -1,0 +1,7 @@
+using UnityEngine;
+
+using System.Collections.Generic;
+using LitJson;
+public class GetGoalList {
+	public List<GetGoalList_Data> goalList;
+}

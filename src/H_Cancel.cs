@@ -1,0 +1,18 @@
+using UnityEngine;
+using LitJson;
+using System.Security.Cryptography;
+
+
+public class H_Cancel : RSButton2D {
+	
+	public GameObject message_Obj;
+
+	public override void Start() {
+		value = "sound_but_no";
+	}
+
+	public override void touchUpButton() {
+		Destroy(message_Obj);
+	}
+
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class I_Close : RSButton2D {
+	
+	public override void Start() {
+		value = "sound_but_no";
+	}
+	
+	public override void touchUpButton() {
+		Application.LoadLevelAsync("B_Main");
+	}
+	
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class I_Message_Cancel : RSButton2D {
+	
+	public GameObject message_Obj;
+	
+	// Use this for initialization
+	
+	public override void Start(){
+		value = "sound_but_no";
+	}
+	
+	public override void touchUpButton(){
+		
+		Destroy(message_Obj);
+	}
+}

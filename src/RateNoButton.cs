@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class RateNoButton : RSButton2D
+{
+    public override void Start()
+    {
+        base.Start();
+        // Set after base.Start so it overrides the default sound.
+        value = "sound_but_no";
+    }
+    
+    public override void touchUpButton()
+    {
+        base.touchUpButton();
+        Destroy(gameObject.transform.parent.gameObject);
+    }
+}
