@@ -107,7 +107,7 @@ public class AES256Coder
                 // 取得或設定加密演算法的作業模式
                 AES.Mode = CipherMode.CBC;          // 資料安全性較佳    
                 // 取得或設定加密演算法的填補模式
-                AES.Padding = PaddingMode.Zeros;
+                AES.Padding = PaddingMode.PKCS7;
                 
                 using (CryptoStream cryptoStream = new CryptoStream(memoryStream, AES.CreateEncryptor(), CryptoStreamMode.Write)) {
                     cryptoStream.Write(bytesToBeEncrypted, 0, bytesToBeEncrypted.Length);
