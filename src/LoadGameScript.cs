@@ -21,7 +21,7 @@ public class LoadGameScript : RSButton2D
         else if(MenuHandler.instance.loginType == "qp")
         {
             string qpId = PlayerPrefs.GetString("quickPlayId", AES256Coder.AES256Encrypt("AES_KEY_PLACEHOLDER", string.Empty));
-            qpId = AES256Coder.AES256Decrypt("", qpId);
+            qpId = AES256Coder.AES256Decrypt("AES_KEY_PLACEHOLDER", qpId);
             print("QPID : " + qpId);
 
             if(string.IsNullOrEmpty(qpId))

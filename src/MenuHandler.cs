@@ -55,7 +55,7 @@ public class MenuHandler : MonoBehaviour
         yield return FB.IsInitialized;
 
         string qpId = PlayerPrefs.GetString("quickPlayId", AES256Coder.AES256Encrypt("AES_KEY_PLACEHOLDER", string.Empty));
-        qpId = AES256Coder.AES256Decrypt("", qpId);
+        qpId = AES256Coder.AES256Decrypt("AES_KEY_PLACEHOLDER", qpId);
 
         print("Show Menu");
         print("Login Type :" + loginType);
