@@ -48,7 +48,7 @@ public static class FB
     static List<JsonData> List(string field)
     {
         JsonData p = Profile;
-        if (!((IDictionary<string, JsonData>)p).ContainsKey(field) || !((IDictionary<string, JsonData>)p[field]).ContainsKey("data")) return new List<JsonData>();
+        if (!p.ContainsKey(field) || !p[field].ContainsKey("data")) return new List<JsonData>();
         return p[field]["data"].Cast<JsonData>().ToList();
     }
 
@@ -77,7 +77,7 @@ public static class FB
             JsonData p = Profile;
             var me = new JsonData();
             foreach (string field in new[] { "id", "name", "email", "friends", "picture" })
-                if (((IDictionary<string, JsonData>)p).ContainsKey(field)) me[field] = p[field];
+                if (p.ContainsKey(field)) me[field] = p[field];
             Answer(callback, me.ToJson());
         }
         else if (q == "me/permissions")
