@@ -112,7 +112,9 @@ namespace UnityEngine
             if (c.destroyed || c is Transform) return;
             MethodInfo m = Find(c.GetType(), method, args.Length);
             if (m == null) return;
-            m.Invoke(c, m.GetParameters().Length == 0 ? null : args);
+            // As in Unity, a script's exception is logged and the frame goes on.
+            try { m.Invoke(c, m.GetParameters().Length == 0 ? null : args); }
+            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
         }
 
         internal static object Call(Component c, string method, params object[] args)
