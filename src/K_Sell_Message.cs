@@ -31,6 +31,7 @@ public class K_Sell_Message : RSButton2D {
             }
         }
         sellNumber = soldier.SellCoin;
+        B_Coin_Control.instance.setMoney(sellNumber);
         Soldier[] party = GameLoader.instance.saveData.GetParty();
         // A soldier that is still in the party is kept in the list.
         for (int i = 0; i < party.Length; i++)
@@ -43,7 +44,6 @@ public class K_Sell_Message : RSButton2D {
         }
         if (canSell)
         {
-            B_Coin_Control.instance.setMoney(sellNumber);
             soldiers.Remove(soldier);
             GameLoader.instance.SaveData();
             K_ScrollItemScript.instance.GenerateObjects();
