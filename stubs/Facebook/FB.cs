@@ -34,7 +34,7 @@ public static class FB
 
     public static bool IsInitialized { get; private set; }
     public static bool IsLoggedIn { get; private set; }
-    public static string UserId { get { return IsLoggedIn ? (string)Profile["id"] : ""; } }
+    static string UserId { get { return IsLoggedIn ? (string)Profile["id"] : ""; } }
 
     static JsonData Profile
     {
@@ -131,7 +131,6 @@ public static class FB
 
     static void Answer(FacebookDelegate callback, string text, string error = null)
     {
-        Console.WriteLine("[fb] " + (error ?? text));
         if (callback != null) callback(new FBResult(text) { Error = error });
     }
 }
