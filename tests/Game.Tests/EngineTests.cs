@@ -62,9 +62,10 @@ public class ButtonTests
 public class CipherTests
 {
     [Theory]
-    [InlineData("LOGIN_AES_KEY", "hello, 世界")]
-    [InlineData("AES_KEY_PLACEHOLDER_THAT_IS_LONGER_THAN_32", "x")]
-    [InlineData("k", "")]
+    [InlineData("LOGIN_AES_KEY", "hello, 世界")]            // key padded to 16
+    [InlineData("AES_KEY_PLACEHOLDER", "")]                  // padded to 24
+    [InlineData("A_KEY_OF_TWENTY_SIX_CHARS_", "x")]          // padded to 32
+    [InlineData("AES_KEY_PLACEHOLDER_THAT_IS_LONGER_THAN_32", "x")] // cut to 32
     public void BothCiphersReadBackWhatTheyWrote(string key, string text)
     {
         Assert.Equal(text, AES256Coder.AES256Decrypt(key, AES256Coder.AES256Encrypt(key, text)));
