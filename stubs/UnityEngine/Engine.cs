@@ -107,6 +107,15 @@ namespace UnityEngine
             if (c is Behaviour && ((Behaviour)c).enabled && c.gameObject.activeInHierarchy) Send(c, "OnEnable");
         }
 
+        /// <summary>OnDisable (if it was live), OnDestroy, and no more coroutines: the component is gone.</summary>
+        internal static void Retire(Component c)
+        {
+            if (c is Behaviour && ((Behaviour)c).isActiveAndEnabled) Send(c, "OnDisable");
+            Send(c, "OnDestroy");
+            StopCoroutines(c);
+            c.destroyed = true;
+        }
+
         internal static void Send(Component c, string method, params object[] args)
         {
             if (c.destroyed || c is Transform) return;

@@ -129,13 +129,7 @@ namespace UnityEngine
         {
             if (destroyed) return;
             foreach (Transform child in transform.children.ToList()) child.gameObject.Kill();
-            foreach (Component c in components.ToList())
-            {
-                if (c is Behaviour && activeInHierarchy && ((Behaviour)c).enabled) Engine.Send(c, "OnDisable");
-                Engine.Send(c, "OnDestroy");
-                Engine.StopCoroutines(c);
-                c.destroyed = true;
-            }
+            foreach (Component c in components.ToList()) Engine.Retire(c);
             if (transform.parent != null) transform.parent.children.Remove(transform);
             destroyed = true;
             Engine.objects.Remove(this);

@@ -129,10 +129,8 @@ namespace UnityEngine
             else if (obj is Component)
             {
                 var c = (Component)obj;
-                if (c is Behaviour && c.gameObject.activeInHierarchy && ((Behaviour)c).enabled) Engine.Send(c, "OnDisable");
-                Engine.Send(c, "OnDestroy");
                 c.gameObject.components.Remove(c);
-                c.destroyed = true;
+                Engine.Retire(c);
             }
             else obj.destroyed = true;
         }
