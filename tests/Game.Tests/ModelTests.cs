@@ -1,28 +1,16 @@
 using System;
 using System.IO;
-using LitJson;
 using UnityEngine;
 using Xunit;
 
 public class ModelTests
 {
-    // The game's side of login: the balance file handed to Generator, and a GameLoader signed in as "p1".
-    static GameLoader SignIn()
-    {
-        string text = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data", "welrotor2game4_value_0911.txt"));
-        Generator.SetGameData(JsonMapper.ToObject<GameData>(text));
-        var loader = new GameObject("GameLoader").AddComponent<GameLoader>();
-        Engine.Run(1);
-        loader.fbForm = new FacebookForm { id = "p1" };
-        return loader;
-    }
-
     [Fact]
     public void NewGameHasTheStartValuesAndIsSaved()
     {
         using (var scene = new Scene())
         {
-            SignIn().NewGame("SAVE_KEY", "");
+            Scene.SignIn().NewGame("SAVE_KEY", "");
             PlayerData d = GameLoader.instance.saveData;
             Assert.Equal(new[] { 1000, 10, 5, 1, 1, 1 }, new[] { d.Coin, d.TCoin, d.Onigiri, d.StageProgress, d.EnergyMaxLevel, d.Hero.HeroLevel });
             Assert.Equal(100, d.EnergyMax);
@@ -36,7 +24,7 @@ public class ModelTests
     {
         using (new Scene())
         {
-            GameLoader loader = SignIn();
+            GameLoader loader = Scene.SignIn();
             loader.NewGame("SAVE_KEY", "");
             PlayerData d = loader.saveData;
             d.Coin = 1234;
@@ -72,7 +60,7 @@ public class ModelTests
     {
         using (var scene = new Scene())
         {
-            GameLoader loader = SignIn();
+            GameLoader loader = Scene.SignIn();
             loader.LoadSave("SAVE_KEY", "");
             Assert.Equal(1000, loader.saveData.Coin);
             loader.saveData.Coin = 77;
@@ -88,7 +76,7 @@ public class ModelTests
     {
         using (new Scene())
         {
-            SignIn().NewGame("SAVE_KEY", "");
+            Scene.SignIn().NewGame("SAVE_KEY", "");
             var soldier = new Soldier(5, 3);
             Assert.Equal(new[] { 420, 60, 600 }, new[] { soldier.HP, soldier.ATK, soldier.LevelUpCost });
             Assert.Equal(20, GameLoader.instance.saveData.Hero.ATK);
@@ -106,12 +94,8 @@ public class ModelTests
     {
         using (new Scene())
         {
-            SignIn().NewGame("SAVE_KEY", "");
-            var bar = new GameObject("Currency").AddComponent<B_Coin_Control>();
-            bar.coin = new GameObject("coin").AddComponent<IntForImage>();
-            bar.tcoin = new GameObject("tcoin").AddComponent<IntForImage>();
-            bar.onigiri = new GameObject("onigiri").AddComponent<IntForImage>();
-            Engine.Run(1);
+            Scene.SignIn().NewGame("SAVE_KEY", "");
+            B_Coin_Control bar = Scene.Currency();
             B_Coin_Control.instance.setMoney(-100);
             Engine.Run(1);
             Assert.Equal(900, GameLoader.instance.saveData.Coin);

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using LitJson;
 using UnityEngine;
 using Xunit;
 
@@ -31,6 +32,25 @@ public class Scene : IDisposable
         go.AddComponent<SpriteRenderer>();
         go.AddComponent<BoxCollider2D>();
         return go;
+    }
+
+    /// <summary>The game's side of a login as "p1": the balance file handed to Generator; no save yet.</summary>
+    public static GameLoader SignIn()
+    {
+        string text = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data", "welrotor2game4_value_0911.txt"));
+        Generator.SetGameData(JsonMapper.ToObject<GameData>(text));
+        var loader = new GameObject("GameLoader").AddComponent<GameLoader>();
+        Engine.Run(1);
+        loader.fbForm = new FacebookForm { id = "p1" };
+        return loader;
+    }
+
+    /// <summary>The currency bar as a scene puts it: a copy of the Currency prefab, "Currency(Clone)".</summary>
+    public static B_Coin_Control Currency()
+    {
+        var bar = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("B_Main/Currency"));
+        Engine.Run(1);
+        return bar.GetComponent<B_Coin_Control>();
     }
 
     public void Dispose()
