@@ -63,9 +63,6 @@ public class DebugModeScript : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-	    // Each gate checks a different touch index, but the y test always reads touch 0. A gate
-	    // only sets when touch 0 is at the matching top or bottom edge while touch N sits in the x
-	    // band.
 	    if(Input.touchCount > 0) {
             // 左上
             if(Input.GetTouch(0).position.x < limiter) {
@@ -75,20 +72,18 @@ public class DebugModeScript : MonoBehaviour {
             }
             // 右下
             if(Input.touchCount > 2 && Input.GetTouch(2).position.x > width - limiter) {
-                if(Input.GetTouch(0).position.y < limiter) {
+                if(Input.GetTouch(2).position.y < limiter) {
                     gate2 = true;
                 }
             }
-            // This test is "<" where the others use ">", so touch 1 only has to be left of the
-            // right strip, not inside it.
-            if(Input.touchCount > 1 && Input.GetTouch(1).position.x < width - limiter) {
-                if(Input.GetTouch(0).position.y > height - limiter) {
+            if(Input.touchCount > 1 && Input.GetTouch(1).position.x > width - limiter) {
+                if(Input.GetTouch(1).position.y > height - limiter) {
                     gate1 = true;
                 }
             }
             // 左下
             if(Input.touchCount > 3 && Input.GetTouch(3).position.x < limiter) {
-                if(Input.GetTouch(0).position.y < limiter) {
+                if(Input.GetTouch(3).position.y < limiter) {
                     gate3 = true;
                 }
             }

@@ -13,7 +13,7 @@ public class FBLogin: MonoBehaviour {
 	{
 		InterfacingParameter i_p = new InterfacingParameter();
         dns = i_p.dns;
-        StartCoroutine(Login(dns + "goal_got.do?method=doInsertMobile", fbOpenId, fbMail, nickname, fbPhotoUrl, platform, language, ffbId)); // 連線FB登入
+        StartCoroutine(Login(dns + "welrotor4/goal_got.do?method=doInsertMobile", fbOpenId, fbMail, nickname, fbPhotoUrl, platform, language, ffbId)); // 連線FB登入
 	}
 
 	void Awake()
@@ -48,15 +48,15 @@ public class FBLogin: MonoBehaviour {
             if (count == 1)
             {
                 count = 2;
-                Debug.Log("連線失敗" + dns + "goal_got.do?method=doInsertMobile");
-                StartCoroutine(Login(dns + "goal_got.do?method=doInsertMobile", fbOpenId, fbMail, nickname, fbPhotoUrl, platform, language, ffbId));
+                Debug.Log("連線失敗" + dns + "welrotor4/goal_got.do?method=doInsertMobile");
+                StartCoroutine(Login(dns + "welrotor4/goal_got.do?method=doInsertMobile", fbOpenId, fbMail, nickname, fbPhotoUrl, platform, language, ffbId));
             }
             else if (count == 2)
             {
                 // A failed second attempt tries a third time.
                 count = 3;
-                Debug.Log("連線失敗" + dns + "goal_got.do?method=doInsertMobile");
-                StartCoroutine(Login(dns + "goal_got.do?method=doInsertMobile", fbOpenId, fbMail, nickname, fbPhotoUrl, platform, language, ffbId));
+                Debug.Log("連線失敗" + dns + "welrotor4/goal_got.do?method=doInsertMobile");
+                StartCoroutine(Login(dns + "welrotor4/goal_got.do?method=doInsertMobile", fbOpenId, fbMail, nickname, fbPhotoUrl, platform, language, ffbId));
             }
             else if (count == 3)
             {

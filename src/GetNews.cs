@@ -19,7 +19,7 @@ public class GetNews : MonoBehaviour
 				InterfacingParameter Parameter = new InterfacingParameter ();
 				dns = Parameter.dns;
 				
-				StartCoroutine (Send (dns + "goal_got.do?method=doInsertMobile"));
+				StartCoroutine (Send (dns + "welrotor4/goal_got.do?method=doInsertMobile"));
 		}
 
 	
@@ -52,15 +52,15 @@ public class GetNews : MonoBehaviour
 						case 1:
 								//第二次重試
 								count = 2;
-								Debug.Log ("連線失敗\u200B" + dns + "goal_got.do?method=doInsertMobile");
+								Debug.Log ("連線失敗\u200B" + dns + "welrotor4/goal_got.do?method=doInsertMobile");
             
-								StartCoroutine (Send (dns + "goal_got.do?method=doInsertMobile"));
+								StartCoroutine (Send (dns + "welrotor4/goal_got.do?method=doInsertMobile"));
 								break;
 						case 2:
 								//第三次重試
 								count = 3;
-								Debug.Log ("連線失敗\u200B" + dns + "goal_got.do?method=doInsertMobile");
-								StartCoroutine (Send (dns + "goal_got.do?method=doInsertMobile"));
+								Debug.Log ("連線失敗\u200B" + dns + "welrotor4/goal_got.do?method=doInsertMobile");
+								StartCoroutine (Send (dns + "welrotor4/goal_got.do?method=doInsertMobile"));
 								break;
 						case 3:
 								count = 1;

@@ -39,12 +39,17 @@ namespace UnityEngine
             objects.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); requests.Clear();
             awoken.Clear(); started.Clear(); taps.Clear();
             pendingLevel = null; SceneHook = null; frameCount = 0;
-            Time.Reset(); Input.Clear(); PlayerPrefs.Reload(); Application.loadedLevelName = "";
+            Time.Reset(); Input.Clear(); GUI.Reset(); PlayerPrefs.Reload(); Application.loadedLevelName = "";
         }
 
         /// <summary>Queues a tap on the object: a press at its position in the next frame, the release in the frame after.</summary>
         public static void Tap(GameObject target) { Tap(target.transform.position); }
         public static void Tap(Vector3 screenPoint) { taps.Enqueue(screenPoint); }
+        /// <summary>Holds touches at the given screen points, all at once, in the next frame.</summary>
+        public static void Hold(params Vector2[] points)
+        {
+            Input.held = points.Select((p, i) => new Touch { fingerId = i, position = p, phase = TouchPhase.Stationary, tapCount = 1 }).ToArray();
+        }
 
         /// <summary>Runs frames, n of them.</summary>
         public static void Run(int frames) { for (int i = 0; i < frames; i++) Step(); }

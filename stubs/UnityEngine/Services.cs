@@ -82,7 +82,7 @@ namespace UnityEngine
         static Vector3? pressed;
         static Touch[] current = new Touch[0];
 
-        internal static void Clear() { down = up = false; pressed = null; current = new Touch[0]; }
+        internal static void Clear() { down = up = false; pressed = null; current = new Touch[0]; held = null; }
 
         /// A tap is a press in one frame and its release in the next.
         internal static void NextFrame(Queue<Vector3> taps)
@@ -101,7 +101,11 @@ namespace UnityEngine
                 current = new[] { new Touch { position = pressed.Value, phase = TouchPhase.Began, tapCount = 1 } };
             }
             else current = new Touch[0];
+            if (held != null) { current = held; held = null; }
         }
+
+        /// Touches a host holds for one frame, several at once (Engine.Hold).
+        internal static Touch[] held;
 
         public static bool GetButtonDown(string button) { return down && button == "Fire1"; }
         public static bool GetButtonUp(string button) { return up && button == "Fire1"; }
@@ -166,14 +170,39 @@ namespace UnityEngine
 
     public static class GUI
     {
-        /// The label a host clicked: the next Button with it answers true once.
+        /// The button a host clicked: "label" is the first Button with that label in a frame's
+        /// OnGUI, "label#n" the n-th after it (from 0); it answers true once.
         public static string clicked;
+        /// The slider a host moved: the n-th HorizontalSlider of a frame's OnGUI (from 0) gives slideTo once.
+        public static int slideAt = -1;
+        public static float slideTo;
+        static int frame = -1, sliders;
+        static readonly Dictionary<string, int> seen = new Dictionary<string, int>();
+
         public static bool Button(Rect r, string label) { return Take(label); }
         internal static bool Take(string label)
         {
-            if (clicked != label) return false;
+            NewFrame();
+            int n;
+            seen.TryGetValue(label, out n);
+            seen[label] = n + 1;
+            if (clicked != label && clicked != label + "#" + n) return false;
             clicked = null;
             return true;
+        }
+        internal static float Slide(float value, float left, float right)
+        {
+            NewFrame();
+            if (sliders++ == slideAt) { value = slideTo; slideAt = -1; }
+            return Mathf.Clamp(value, left, right);
+        }
+        internal static void Reset() { clicked = null; slideAt = -1; frame = -1; }
+        static void NewFrame()
+        {
+            if (frame == Engine.frameCount) return;
+            frame = Engine.frameCount;
+            seen.Clear();
+            sliders = 0;
         }
     }
     public class GUIStyle { public int fontSize; public Color normalTextColor; }
@@ -185,7 +214,7 @@ namespace UnityEngine
         public static void Box(string text, params GUILayoutOption[] options) { }
         public static void Label(string text, params GUILayoutOption[] options) { }
         public static bool Button(string text, params GUILayoutOption[] options) { return GUI.Take(text); }
-        public static float HorizontalSlider(float value, float left, float right, params GUILayoutOption[] options) { return value; }
+        public static float HorizontalSlider(float value, float left, float right, params GUILayoutOption[] options) { return GUI.Slide(value, left, right); }
         public static void BeginHorizontal(params GUILayoutOption[] options) { }
         public static void EndHorizontal() { }
         public static void BeginVertical(params GUILayoutOption[] options) { }
@@ -208,7 +237,9 @@ namespace UnityEngine
         public readonly string className;
         public readonly object[] args;
         public readonly List<string> calls = new List<string>();
-        public AndroidJavaObject(string className, params object[] args) { this.className = className; this.args = args; }
+        /// Every object made, in order, for a host or test to read.
+        public static readonly List<AndroidJavaObject> made = new List<AndroidJavaObject>();
+        public AndroidJavaObject(string className, params object[] args) { this.className = className; this.args = args; made.Add(this); }
         public T GetStatic<T>(string field) { return (T)Activator.CreateInstance(typeof(T), className + "." + field, new object[0]); }
         public void Call(string method, params object[] args) { calls.Add(method); }
         public T Call<T>(string method, params object[] args) { calls.Add(method); return default(T); }
