@@ -73,6 +73,7 @@ public class C_Buy_Bear : RSButton2D
                     GameLoader.instance.saveData.TowerHPLevel = GameLoader.instance.saveData.TowerHPLevel + 1;
                     break;
             }
+            GameLoader.instance.SaveData();
             GameObject curObj = GameObject.Find("Currency(Clone)");
             //set text
             Transform[] nums = curObj.GetComponentsInChildren<Transform>();

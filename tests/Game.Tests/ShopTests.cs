@@ -1,0 +1,149 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The shop as the main screen opens it: B_Shop puts c_shop under the currency bar.</summary>
+public class ShopTests : IDisposable
+{
+    readonly Scene scene = new Scene();
+    readonly GameLoader loader = Scene.SignIn();
+    readonly PlayerData save;
+
+    public ShopTests()
+    {
+        loader.NewGame("SAVE_KEY", "");
+        save = loader.saveData;
+        Scene.Currency();
+        var music = new GameObject("Background_Sound");
+        music.AddComponent<AudioSource>();
+        music.AddComponent<Background_Sound_Control>();
+        Scene.Tappable("B_Shop", -7, -4).AddComponent<B_Shop>().shop = Resources.Load<GameObject>("B_Main/c_shop");
+    }
+
+    public void Dispose() { scene.Dispose(); }
+
+    static void Tap(string name)
+    {
+        GameObject target = GameObject.Find(name);
+        Assert.True(target != null, name + " is not shown");
+        Engine.Tap(target);
+        Engine.Run(3);
+    }
+
+    static string Text(string name) { return GameObject.Find(name).GetComponent<TextMesh>().text; }
+
+    /// <summary>The digits a level number shows, left to right.</summary>
+    static string Digits(string name)
+    {
+        return string.Concat(GameObject.Find(name).transform.Cast<Transform>().OrderBy(t => t.position.x)
+            .Select(t => t.GetComponent<SpriteRenderer>().sprite.name));
+    }
+
+    PlayerData Saved()
+    {
+        loader.LoadSave("SAVE_KEY", "");
+        return loader.saveData;
+    }
+
+    [Fact]
+    public void BShopOpensTheToyTabUnderTheCurrencyBarATabShowsItsItemsCancelAndCloseShutThem()
+    {
+        Tap("B_Shop");
+        GameObject shop = GameObject.Find("c_shop(Clone)");
+        Assert.Same(GameObject.Find("Currency(Clone)").transform, shop.transform.parent);
+        Assert.True(GameObject.Find("bgm_store").GetComponent<AudioSource>().isPlaying);
+        Assert.Equal(20, GameObject.Find("toy_items").transform.position.z);
+        Assert.Equal(25, GameObject.Find("coin_items").transform.position.z);
+
+        Tap("c_coin");
+        Assert.Equal(20, GameObject.Find("coin_items").transform.position.z);
+        Assert.Equal(25, GameObject.Find("toy_items").transform.position.z);
+        Tap("c_coin_but1");
+        Assert.Equal(new[] { "1000", "1" }, new[] { Text("Add_Text"), Text("Less_Text") });
+        Assert.Equal(new[] { 1, 1000, -1 }, new[] { B_Coin_Control.instance.typevalue, B_Coin_Control.instance.addvalue, B_Coin_Control.instance.lessvalue });
+        Tap("c_buy_message_cancle");
+        Assert.Null(GameObject.Find("c_buy_message(Clone)"));
+        Assert.Equal(new[] { 1000, 10 }, new[] { save.Coin, save.TCoin });
+
+        Tap("c_shop_close");
+        Assert.Null(GameObject.Find("c_shop(Clone)"));
+        Assert.True(GameObject.Find("Background_Sound").GetComponent<AudioSource>().isPlaying);
+    }
+
+    [Theory]
+    [InlineData("c_coin", "c_coin_but2", 12000, 0)]
+    [InlineData("c_onigiri", "c_onigiri_but3", 0, 120)]
+    public void CoinsAndOnigiriAreBoughtWithTCoinsAtTheStorePriceAndSaved(string tab, string item, int coins, int onigiri)
+    {
+        Tap("B_Shop");
+        Tap(tab);
+        Tap(item);
+        Assert.Equal("10", Text("Less_Text"));
+        Tap("c_but_buy");
+        Assert.Null(GameObject.Find("c_buy_message(Clone)"));
+        int[] expected = { 1000 + coins, 0, 5 + onigiri };
+        Assert.Equal(expected, new[] { save.Coin, save.TCoin, save.Onigiri });
+        Assert.Equal(expected, new[] { B_Coin_Control.instance.coin.value, B_Coin_Control.instance.tcoin.value, B_Coin_Control.instance.onigiri.value });
+        PlayerData saved = Saved();
+        Assert.Equal(expected, new[] { saved.Coin, saved.TCoin, saved.Onigiri });
+    }
+
+    [Theory]
+    [InlineData("c_coin_bear1", "bear_speed_num", "EnergyGenSpeedLevel")]
+    [InlineData("c_coin_bear2", "bear_max_num", "EnergyMaxLevel")]
+    [InlineData("c_coin_bear3", "tower_att_num", "ArcherTowerLevel")]
+    [InlineData("c_coin_bear4", "tower_level_num", "TowerHPLevel")]
+    public void AnUpgradeIsPaidInCoinsRaisesItsLevelRedrawsAndSaves(string button, string number, string level)
+    {
+        Tap("B_Shop");
+        Tap("c_bear");
+        Assert.Equal("1", Digits(number));
+        Tap(button);
+        Assert.Equal("500", Text("Less_Text"));
+        Tap("c_buy_bear");
+        Assert.Null(GameObject.Find("c_bear_message(Clone)"));
+        Assert.Equal(500, save.Coin);
+        Assert.Equal(2, (int)typeof(PlayerData).GetField(level).GetValue(save));
+        Assert.Equal("2", Digits(number));
+        Assert.Equal(1000, GameObject.Find(button).GetComponentInChildren<IntForImage>().value);
+        Assert.Equal(2, (int)typeof(PlayerData).GetField(level).GetValue(Saved()));
+    }
+
+    [Theory]
+    [InlineData("c_toy", "c_toy_but3", "c_but_buy", "T coin is not enough..")]
+    [InlineData("c_bear", "c_coin_bear2", "c_buy_bear", "Bronze Coin is not enough..")]
+    public void TooLittleMoneyTakesNothingAndSaysSo(string tab, string item, string buy, string message)
+    {
+        save.Coin = 499;
+        int soldiers = save.GetSolderList().Count;
+        Tap("B_Shop");
+        Tap(tab);
+        Tap(item);
+        Tap(buy);
+        Assert.Equal(message, Text("messageAlert(Clone)/Text"));
+        Assert.Equal(new[] { 499, 10, 1 }, new[] { save.Coin, save.TCoin, save.EnergyMaxLevel });
+        Assert.Equal(soldiers, save.GetSolderList().Count);
+        Assert.Null(GameObject.Find(buy));
+    }
+
+    [Fact]
+    public void AnUpgradeBoughtToLevel10ShowsMaxAndOpensNoMoreDialogs()
+    {
+        save.EnergyMaxLevel = 9;
+        save.TCoin = 20;
+        Tap("B_Shop");
+        Tap("c_bear");
+        Tap("c_coin_bear2");
+        Assert.Equal("20", Text("Less_Text"));
+        Assert.Equal("t_coin", GameObject.Find("c_bear_message(Clone)/image").GetComponent<SpriteRenderer>().sprite.name);
+        Tap("c_buy_bear");
+        Assert.Equal(new[] { 10, 0, 1000 }, new[] { save.EnergyMaxLevel, save.TCoin, save.Coin });
+        Assert.Equal("10", Digits("bear_max_num"));
+        GameObject button = GameObject.Find("c_coin_bear2");
+        Assert.Equal("max", button.GetComponent<SpriteRenderer>().sprite.name);
+        Assert.Null(GameObject.Find("c_coin_bear2_price"));
+        Tap("c_coin_bear2");
+        Assert.Null(GameObject.Find("c_bear_message(Clone)"));
+    }
+}
