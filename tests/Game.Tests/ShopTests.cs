@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Linq;
+using LitJson;
 using UnityEngine;
 using Xunit;
 
@@ -87,6 +89,39 @@ public class ShopTests : IDisposable
         Assert.Equal(expected, new[] { B_Coin_Control.instance.coin.value, B_Coin_Control.instance.tcoin.value, B_Coin_Control.instance.onigiri.value });
         PlayerData saved = Saved();
         Assert.Equal(expected, new[] { saved.Coin, saved.TCoin, saved.Onigiri });
+    }
+
+    [Fact]
+    public void AThreeStarToyIsDrawnByTheLottoWeightsPaidSavedShownAndItsThirdDrawReachesGoal20()
+    {
+        foreach (RoleValue role in Generator.GetLottoRoles(3)) if (role.typeId != 11) role.lottoSample = 0;
+        save.TCoin = 25;
+        PlayerPrefs.SetString("ToyCount", AES256Coder.AES256Encrypt(PlayerData.AESKey, "2"));
+        string goals = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data", "goals.json"));
+        loader.goalList = JsonMapper.ToObject<GoalList>(goals).goalList;
+        new GameObject("AlertStack").AddComponent<AlertStack>();
+
+        Tap("B_Shop");
+        Tap("c_toy_but3");
+        Assert.Equal("25", Text("Less_Text"));
+        Tap("c_but_buy");
+        Assert.Equal(0, save.TCoin);
+        Assert.Equal(11, save.GetSolderList().Last().SoldierType);
+        Assert.False(GameObject.Find("bgm_store").GetComponent<AudioSource>().isPlaying);
+        Assert.True(GameObject.Find("bgm_lotto").GetComponent<AudioSource>().isPlaying);
+        Assert.Equal("3", AES256Coder.AES256Decrypt(PlayerData.AESKey, PlayerPrefs.GetString("ToyCount")));
+        Assert.Contains("goal20", AES256Coder.AES256Decrypt(PlayerData.AESKey, PlayerPrefs.GetString("Goal")));
+        Assert.Equal("Draw three stars from the toy machine 3 times", Text("bonusAlert(Clone)/Text"));
+        Tap("OK");
+
+        Tap("j_toy_but");
+        Assert.Contains("play:j_loto", GameObject.Find("j_loto(Clone)").GetComponent<Animator>().calls);
+        Assert.NotNull(GameObject.Find("j_toy11(Clone)/j_message(Clone)"));
+        Tap("j_loto_message_but");
+        Assert.Null(GameObject.Find("j_loto(Clone)"));
+        Assert.Null(GameObject.Find("j_toy11(Clone)"));
+        Assert.True(GameObject.Find("bgm_store").GetComponent<AudioSource>().isPlaying);
+        Assert.Equal(11, Saved().GetSolderList().Last().SoldierType);
     }
 
     [Theory]
