@@ -40,6 +40,8 @@ public class F_Treasues_List : MonoBehaviour {
 	{
 		 touchObjectTag = "f__treasues";
 		 intervalX = 2f;
+		 List<Treasure> list = GameLoader.instance.saveData.GetTreasureList();
+		 CreateItem(list.Count, list);
 	}
     void Update()
     {
