@@ -30,7 +30,8 @@ public static class FB
 {
     const string LocalUser = "{\"id\":\"100000000000001\",\"name\":\"Local Player\",\"email\":\"\",\"friends\":{\"data\":[]},\"picture\":{\"data\":{\"url\":\"\"}},\"likes\":{\"data\":[]}}";
     static string scope = "";
-    static int posts;
+    /// Feed posts made so far, for a test to read.
+    public static int posts;
 
     public static bool IsInitialized { get; private set; }
     public static bool IsLoggedIn { get; private set; }
