@@ -5,6 +5,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -77,6 +78,10 @@ namespace UnityEngine
         public Component AddComponent(Type t)
         {
             var c = (Component)Activator.CreateInstance(t, true);
+            // As Unity's serializer does, a serialized list or array field is never null.
+            foreach (FieldInfo f in SerializedFields(t))
+                if (f.GetValue(c) == null && (f.FieldType.IsArray || (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))))
+                    f.SetValue(c, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
             c.gameObject = this;
             components.Add(c);
             if (inScene && activeInHierarchy) Engine.Wake(c);
