@@ -95,7 +95,7 @@ namespace UnityEngine
             {
                 Send(c, mouseMessage);
                 Send(c, pointerMessage, data);
-                if (pointerMessage == "OnPointerUp" && c is UI.Button && ((UI.Button)c).interactable) ((UI.Button)c).onClick.Invoke();
+                if (pointerMessage == "OnPointerUp" && c is UI.Button && ((UI.Button)c).interactable) ((UI.Button)c).Click();
             }
         }
 

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (not Unity): the UI and event-system pieces the game uses. Nothing
 // is drawn; a UI object is hit by a tap through its 2D collider, and the engine then sends it
-// OnPointerDown/OnPointerUp (and a Button its onClick).
+// OnPointerDown/OnPointerUp (and a Button its click).
 using System;
 using System.Collections.Generic;
 
@@ -58,5 +58,15 @@ namespace UnityEngine.UI
             public void Invoke() { foreach (Action a in listeners.ToArray()) a(); }
         }
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
+        /// The listener set in the editor (a prefab gives it as "onClickTarget" and "onClickMethod"):
+        /// the method is sent to the target object's scripts, before the listeners added by code.
+        public GameObject onClickTarget;
+        public string onClickMethod;
+
+        internal void Click()
+        {
+            if (onClickTarget != null) onClickTarget.SendMessage(onClickMethod);
+            onClick.Invoke();
+        }
     }
 }
