@@ -103,7 +103,7 @@ public class B_Main_Time : MonoBehaviour {
 
     /// <summary>
     /// Loads the saved count, credits any time elapsed while closed, then starts the one-second
-    /// ticker in both branches.
+    /// ticker in both branches. Then the main screen's arrival bonuses run.
     /// </summary>
     void Start()
     {
@@ -123,6 +123,10 @@ public class B_Main_Time : MonoBehaviour {
             TimeControl(lastSeconds);
             lastSeconds = countTime;
         }
+        GameLoader.instance.checkLoginBonus();
+        GameLoader.instance.checkRateBonus();
+        GameLoader.instance.checkNewYearBonus();
+        GameLoader.instance.CheckFBFansBonus();
     }
 
 
