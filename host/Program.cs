@@ -51,7 +51,7 @@ public static class Program
 {
     public static void Main()
     {
-        using (var server = new GameServer())
+        using (var server = new GameServer(null, System.IO.Path.Combine(Application.persistentDataPath, "server.json")))
         {
             server.Start();
             Environment.SetEnvironmentVariable("GAME_SERVER", server.Url);
