@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 /// <summary>The first scene as the start makes it, against the server stand-in on this machine.</summary>
 public class LoginTests : IDisposable
@@ -24,24 +25,7 @@ public class LoginTests : IDisposable
         scene.Dispose();
     }
 
-    static void Tap(string name)
-    {
-        GameObject target = GameObject.Find(name);
-        Assert.True(target != null, name + " is not shown");
-        Engine.Tap(target);
-        Engine.Run(3);
-    }
-
     static bool Shows(string name) { return Engine.RunUntil(() => GameObject.Find(name) != null, 500); }
-
-    /// <summary>Makes the scene anew, as the game does at its next start; files and PlayerPrefs stay.</summary>
-    static void Restart()
-    {
-        PlayerPrefs.Save();
-        Engine.Reset();
-        LoginScene.Make();
-        Engine.RunFor(1.1f);
-    }
 
     void NewQuickPlayGame()
     {

@@ -34,6 +34,24 @@ public class Scene : IDisposable
         return go;
     }
 
+    /// <summary>Taps the active object of that name and runs the frames of the tap.</summary>
+    public static void Tap(string name)
+    {
+        GameObject target = GameObject.Find(name);
+        Assert.True(target != null, name + " is not shown");
+        Engine.Tap(target);
+        Engine.Run(3);
+    }
+
+    /// <summary>Makes the login scene anew, as the game does at its next start; files and PlayerPrefs stay.</summary>
+    public static void Restart()
+    {
+        PlayerPrefs.Save();
+        Engine.Reset();
+        LoginScene.Make();
+        Engine.RunFor(1.1f);
+    }
+
     /// <summary>The game's side of a login as "p1": the balance file handed to Generator; no save yet.</summary>
     public static GameLoader SignIn()
     {

@@ -3,27 +3,11 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 /// <summary>The server stand-in's state file, as the game meets it after both are restarted.</summary>
 public class ServerStateTests
 {
-    static void Tap(string name)
-    {
-        GameObject target = GameObject.Find(name);
-        Assert.True(target != null, name + " is not shown");
-        Engine.Tap(target);
-        Engine.Run(3);
-    }
-
-    /// <summary>Makes the login scene anew, as the game does at its next start; files and PlayerPrefs stay.</summary>
-    static void Restart()
-    {
-        PlayerPrefs.Save();
-        Engine.Reset();
-        LoginScene.Make();
-        Engine.RunFor(1.1f);
-    }
-
     static GameServer StartServer(string file)
     {
         var server = new GameServer(null, file);
