@@ -23,7 +23,7 @@ public class SendAchievement : MonoBehaviour
 				InterfacingParameter Parameter = new InterfacingParameter ();
 				dns = Parameter.dns;
 				
-				StartCoroutine (Send (dns+ "goal_got.do?method=doInsertMobile", fbOpenId, goalCode));
+				StartCoroutine (Send (dns+ "welrotor4/goal_got.do?method=doInsertMobile", fbOpenId, goalCode));
 		}
 
 	
@@ -58,14 +58,14 @@ public class SendAchievement : MonoBehaviour
 						case 1:
 								//第二次重試
 								count = 2;
-								Debug.Log ("連線失敗\u200B" + dns + "goal_got.do?method=doInsertMobile");
-								StartCoroutine (Send (dns + "goal_got.do?method=doInsertMobile", fbOpenId, goalCode));
+								Debug.Log ("連線失敗\u200B" + dns + "welrotor4/goal_got.do?method=doInsertMobile");
+								StartCoroutine (Send (dns + "welrotor4/goal_got.do?method=doInsertMobile", fbOpenId, goalCode));
 								break;
 						case 2:
 								//第三次重試
 								count = 3;
-								Debug.Log ("連線失敗" + dns + "goal_got.do?method=doInsertMobile");
-								StartCoroutine (Send (dns + "goal_got.do?method=doInsertMobile", fbOpenId, goalCode));
+								Debug.Log ("連線失敗" + dns + "welrotor4/goal_got.do?method=doInsertMobile");
+								StartCoroutine (Send (dns + "welrotor4/goal_got.do?method=doInsertMobile", fbOpenId, goalCode));
 								break;
 						case 3:
 								count = 1;
