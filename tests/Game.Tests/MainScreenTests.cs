@@ -6,6 +6,7 @@ using LitJson;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Scene;
 
 /// <summary>The main screen (B_Main) after a new game as "p1": the tests make the scene's objects.</summary>
 public class MainScreenTests : IDisposable
@@ -43,16 +44,6 @@ public class MainScreenTests : IDisposable
     static string Shown(string row)
     {
         return string.Concat(GameObject.Find(row).transform.Cast<Transform>().Reverse().Select(t => t.GetComponent<SpriteRenderer>().sprite.name));
-    }
-
-    static string TextOf(string path) { return GameObject.Find(path).GetComponent<TextMesh>().text; }
-
-    static void Tap(string name)
-    {
-        GameObject target = GameObject.Find(name);
-        Assert.True(target != null, name + " is not shown");
-        Engine.Tap(target);
-        Engine.Run(3);
     }
 
     /// <summary>The alert stack, the currency bar and the onigiri timer with its counters; their Start runs the arrival bonuses.</summary>
@@ -190,7 +181,7 @@ public class MainScreenTests : IDisposable
         Tap("LoginBonusOk");
         Assert.Null(GameObject.Find("loginBonusAlert(Clone)"));
         Assert.Equal(",goal03", Decrypt(PlayerPrefs.GetString("Goal")));
-        Assert.Equal("Log in 7 days in a row", TextOf("bonusAlert(Clone)/Text"));
+        Assert.Equal("Log in 7 days in a row", Text("bonusAlert(Clone)/Text"));
         Tap("OK");
         Assert.Null(GameObject.Find("bonusAlert(Clone)"));
     }
@@ -223,7 +214,7 @@ public class MainScreenTests : IDisposable
         PlayerPrefs.SetString("lastLogin", today);
         PlayerPrefs.SetInt("Rated", 1);
         Arrive();
-        Assert.Equal("5", TextOf("loginBonusAlert(Clone)/Text"));
+        Assert.Equal("5", Text("loginBonusAlert(Clone)/Text"));
         Assert.Equal("d_window_l", GameObject.Find("loginBonusAlert(Clone)").GetComponent<SpriteRenderer>().sprite.name);
         Assert.Equal(15, save.TCoin);
         Assert.Equal(15, B_Coin_Control.instance.tcoin.value);
@@ -249,7 +240,7 @@ public class MainScreenTests : IDisposable
         GameObject alert = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("X_Login/NewYearBonus/NewYearBonusAlert"), new Vector3(0, 0, 5), Quaternion.identity);
         AlertStack.instance.PushAlertIn(alert);
         Engine.Run(2);
-        Assert.Equal("6", TextOf("NewYearBonusAlert(Clone)/Text"));
+        Assert.Equal("6", Text("NewYearBonusAlert(Clone)/Text"));
         Assert.Equal(16, save.TCoin);
         Tap(button);
         Assert.Null(GameObject.Find("NewYearBonusAlert(Clone)"));
@@ -320,7 +311,7 @@ public class MainScreenTests : IDisposable
         Assert.Equal(1, Saved().GetItem(7));
         Assert.Empty(Saved().GetTreasureList());
         Assert.Equal(",goal10", Decrypt(PlayerPrefs.GetString("Goal")));
-        Assert.Equal("Collect all 7 runes", TextOf("bonusAlert(Clone)/Text"));
+        Assert.Equal("Collect all 7 runes", Text("bonusAlert(Clone)/Text"));
     }
 
     [Fact]

@@ -5,6 +5,7 @@ using System.Linq;
 using LitJson;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 /// <summary>
 /// The F screen: the strip of the save's treasures and the news page with its read, link and share
@@ -53,15 +54,6 @@ public class NewsScreenTests : IDisposable
     }
 
     GameObject Item(int i) { return strip.transform.GetChild(i).gameObject; }
-
-    static void Tap(GameObject target)
-    {
-        Assert.True(target != null, "not shown");
-        Engine.Tap(target);
-        Engine.Run(3);
-    }
-
-    static void Tap(string name) { Tap(GameObject.Find(name)); }
 
     NewsForm SavedNews(int id)
     {

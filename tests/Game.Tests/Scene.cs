@@ -39,9 +39,17 @@ public class Scene : IDisposable
     {
         GameObject target = GameObject.Find(name);
         Assert.True(target != null, name + " is not shown");
+        Tap(target);
+    }
+
+    public static void Tap(GameObject target)
+    {
         Engine.Tap(target);
         Engine.Run(3);
     }
+
+    /// <summary>The text of the TextMesh on the active object at that path.</summary>
+    public static string Text(string path) { return GameObject.Find(path).GetComponent<TextMesh>().text; }
 
     /// <summary>Makes the login scene anew, as the game does at its next start; files and PlayerPrefs stay.</summary>
     public static void Restart()

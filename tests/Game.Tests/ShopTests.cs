@@ -4,6 +4,7 @@ using System.Linq;
 using LitJson;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 /// <summary>The shop as the main screen opens it: B_Shop puts c_shop under the currency bar.</summary>
 public class ShopTests : IDisposable
@@ -24,16 +25,6 @@ public class ShopTests : IDisposable
     }
 
     public void Dispose() { scene.Dispose(); }
-
-    static void Tap(string name)
-    {
-        GameObject target = GameObject.Find(name);
-        Assert.True(target != null, name + " is not shown");
-        Engine.Tap(target);
-        Engine.Run(3);
-    }
-
-    static string Text(string name) { return GameObject.Find(name).GetComponent<TextMesh>().text; }
 
     /// <summary>The digits a level number shows, left to right.</summary>
     static string Digits(string name)

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 /// <summary>The team screen (k_team) on a signed-in new game, its objects made as the scene holds them.</summary>
 public class TeamTests : IDisposable
@@ -330,14 +331,6 @@ public class TeamTests : IDisposable
         Assert.Same(loader, GameLoader.instance);
     }
 
-    static void Tap(string name)
-    {
-        GameObject target = GameObject.Find(name);
-        Assert.True(target != null, name + " is not in the scene");
-        Engine.Tap(target);
-        Engine.Run(3);
-    }
-
     /// <summary>Taps the list's row i.</summary>
     static void Open(int i)
     {
@@ -347,6 +340,5 @@ public class TeamTests : IDisposable
 
     static Vector3 At(string name) { return GameObject.Find(name).transform.position; }
     static string Shown(GameObject part) { return part.GetComponent<TextMesh>().text; }
-    static string Text(string path) { return Shown(GameObject.Find(path)); }
     static readonly Vector3 hidden = new Vector3(20, 0, 20);
 }
