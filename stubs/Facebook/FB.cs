@@ -1,7 +1,8 @@
 // Stand-in for the Facebook SDK (a sign-in service, not rebuilt): signs in the user whose Graph
 // profile is in the JSON file named by FB_PROFILE (id, name, email, friends.data[id,name],
-// picture.data.url, likes.data[id,name]), or a built-in local user with no friends. Callbacks are
-// called at once. API answers the Graph queries the game makes from that profile.
+// picture.data.url, likes.data[id,name], invitable_friends.data[id,name]), or a built-in local user
+// with no friends. Callbacks are called at once. API answers the Graph queries the game makes from
+// that profile; "friends" are the friends who play, AppRequest offers them and the invitable ones.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -112,7 +113,7 @@ public static class FB
     public static void AppRequest(string message, string[] to = null, List<object> filters = null, string[] excludeIds = null,
         int? maxRecipients = null, string data = "", string title = "", FacebookDelegate callback = null)
     {
-        IEnumerable<string> ids = to ?? List("friends").Select(f => (string)f["id"]);
+        IEnumerable<string> ids = to ?? List("friends").Concat(List("invitable_friends")).Select(f => (string)f["id"]);
         ids = ids.Where(id => excludeIds == null || !excludeIds.Contains(id));
         if (maxRecipients.HasValue) ids = ids.Take(maxRecipients.Value);
         var answer = new JsonData();
