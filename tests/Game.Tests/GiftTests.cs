@@ -1,0 +1,178 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using LitJson;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The gifts and invites scene (i_message) against the server stand-in: Ann (p1) has the friends
+/// Bo (p2) and Cy (p3), who play too.
+/// </summary>
+public class GiftTests : IDisposable
+{
+    readonly Scene scene = new Scene();
+    readonly GameServer server = new GameServer();
+
+    public GiftTests()
+    {
+        server.Start();
+        Environment.SetEnvironmentVariable("GAME_SERVER", server.Url);
+        Environment.SetEnvironmentVariable("FB_PROFILE", null);
+        server.AddMember("p1", "Ann", "p2", "p3").Photo = "http://photo.example/p1.png";
+        server.AddMember("p2", "Bo").Photo = "http://photo.example/p2.png";
+        server.AddMember("p3", "Cy");
+    }
+
+    public void Dispose()
+    {
+        Environment.SetEnvironmentVariable("FB_PROFILE", null);
+        server.Dispose();
+        scene.Dispose();
+    }
+
+    /// <summary>Signs the member in with Facebook (its friends who play, the goals) and makes the i_message scene's objects.</summary>
+    static void Open(string id, params string[] friends)
+    {
+        Engine.Reset();
+        GameLoader loader = Scene.SignIn();
+        loader.fbForm = new FacebookForm { isFB = true, id = id, friends = new FriendList { data = friends.Select(f => new FriendsForm { id = f }).ToList() } };
+        loader.NewGame("SAVE_KEY", "");
+        loader.goalList = JsonMapper.ToObject<GoalList>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data", "goals.json"))).goalList;
+
+        var root = new GameObject("i_message");
+        root.SetActive(false);
+        var data = Child(root, "Data", 0, 0).AddComponent<I_Data>();
+        data.loding_list = Engine.Prefab("loding_list");
+        data.lodind_fail = Resources.Load<GameObject>("I_Message/retryMessage");
+        data.successMessage = Resources.Load<GameObject>("I_Message/successMessage");
+        data.friendsList = new List<FriendsListForm>();
+        data.giftList = new List<GiftListForm>();
+        Child(root, "AlertStack", 0, 0).AddComponent<AlertStack>();
+        Child(root, "Close", 6, 4).AddComponent<I_Close>();
+
+        GameObject giftPanel = Child(root, "GiftPanel", 0, 0), friendPanel = Child(root, "FriendPanel", 0, 0);
+        var gifts = giftPanel.AddComponent<I_Get_ScrollItemScript>();
+        gifts.scrollTarget = Child(giftPanel, "GiftList", 0, 2);
+        gifts.itemObjects = new[] { Resources.Load<GameObject>("I_Message/giftItem") };
+        var sent = friendPanel.AddComponent<I_Sent_ScrollItemScript>();
+        sent.scrollTarget = Child(friendPanel, "FriendList", 0, 2);
+        sent.itemObjects = new[] { Resources.Load<GameObject>("I_Message/friendItem") };
+        gifts.delta = sent.delta = new Vector3(0, -1.2f, 0);
+        gifts.objectsInPage = sent.objectsInPage = 4;
+        gifts.vertical = sent.vertical = true;
+
+        var tabs = Child(root, "Tabs", 0, 0).AddComponent<I_Select_But>();
+        tabs.getGift = Child(root, "Gifts", -3, 4);
+        tabs.sentGift = Child(root, "Friends", 0, 4);
+        tabs.invite = Child(root, "Invite", 3, 4);
+        tabs.message_Obj = Child(root, "Message", 0, 5);
+        tabs.i_message_get_item = giftPanel;
+        tabs.i_message_sent_item = friendPanel;
+        tabs.Currency = Resources.Load<GameObject>("B_Main/Currency");
+        root.SetActive(true);
+        Engine.Run(4);
+    }
+
+    static GameObject Child(GameObject parent, string name, float x, float y)
+    {
+        GameObject go = Scene.Tappable(name, x, y);
+        go.transform.SetParent(parent.transform);
+        return go;
+    }
+
+    static void Tap(GameObject target)
+    {
+        Assert.True(target != null, "nothing to tap");
+        Engine.Tap(target);
+        Engine.Run(4);
+    }
+
+    /// <summary>The row of the list that shows this name, and its child of the given name (null when gone).</summary>
+    static GameObject Row<T>(string name, string child) where T : Component
+    {
+        Transform row = UnityEngine.Object.FindObjectsOfType<T>().Select(c => c.transform)
+            .Single(t => t.Find("Name").GetComponent<TextMesh>().text == name);
+        Transform c = row.Find(child);
+        return c == null ? null : c.gameObject;
+    }
+
+    static string Count(string pref) { return AES256Coder.AES256Decrypt(PlayerData.AESKey, PlayerPrefs.GetString(pref)); }
+
+    static string Text(string path) { return GameObject.Find(path).GetComponent<TextMesh>().text; }
+
+    [Fact]
+    public void AGiftSentToAFriendHidesItsSendButtonWithinTheTimeLimitAndIsInTheFriendsList()
+    {
+        Open("p1", "p2", "p3");
+        Tap(GameObject.Find("Friends"));
+        Assert.Equal(0, GameObject.Find("FriendPanel").transform.position.x);
+        Assert.Equal(22, GameObject.Find("GiftPanel").transform.position.x);
+        Tap(Row<I_Send_Data>("Bo", "Send"));
+        Assert.Null(Row<I_Send_Data>("Bo", "Send"));
+        Assert.Equal("1", Count("SendGiftCount"));
+        lock (server.Members) Assert.Equal("p1", server.Find("p2").Gifts.Single().FromId);
+
+        Open("p1", "p2", "p3");
+        Assert.Null(Row<I_Send_Data>("Bo", "Send"));
+        Assert.NotNull(Row<I_Send_Data>("Cy", "Send"));
+        Open("p2", "p1");
+        Assert.NotNull(Row<I_Get_Data>("Ann", "Get"));
+        Assert.NotNull(Row<I_Get_Data>("Ann", "Photo").GetComponent<Renderer>().material.mainTexture);
+    }
+
+    [Fact]
+    public void ClaimingAGiftGivesOneOnigiriThroughTheCurrencyBarOnceAndCloseGoesBackToTheMainScreen()
+    {
+        server.AddGift("p2", "p1");
+        Open("p1", "p2", "p3");
+        int onigiri = GameLoader.instance.saveData.Onigiri;
+        Tap(GameObject.Find("Friends"));
+        Tap(GameObject.Find("Gifts"));
+        Assert.Equal(0, GameObject.Find("GiftPanel").transform.position.x);
+        Tap(Row<I_Get_Data>("Bo", "Get"));
+        Assert.Equal(onigiri + 1, GameLoader.instance.saveData.Onigiri);
+        Assert.Equal(onigiri + 1, B_Coin_Control.instance.onigiri.value);
+        Assert.Null(Row<I_Get_Data>("Bo", "Get"));
+        Assert.Null(Row<I_Get_Data>("Bo", "Gift"));
+        lock (server.Members) Assert.True(server.Find("p1").Gifts.Single().Got);
+
+        Tap(GameObject.Find("Close"));
+        Assert.Equal("B_Main", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void InviteLeavesOutFriendsWhoPlayAndThoseInvitedAndPaysOneOnigiriForEachNewOne()
+    {
+        string profile = Path.Combine(scene.dataPath, "profile.json");
+        File.WriteAllText(profile, "{\"id\":\"p1\",\"friends\":{\"data\":[{\"id\":\"p2\"},{\"id\":\"p3\"}]},"
+            + "\"invitable_friends\":{\"data\":[{\"id\":\"f4\"},{\"id\":\"f5\"},{\"id\":\"f6\"}]}}");
+        Environment.SetEnvironmentVariable("FB_PROFILE", profile);
+        server.Find("p1").Invites.Add("f4");
+        Open("p1", "p2", "p3");
+        int onigiri = GameLoader.instance.saveData.Onigiri;
+        Tap(GameObject.Find("Invite"));
+        lock (server.Members) Assert.Equal(new[] { "f4", "f5", "f6" }, server.Find("p1").Invites);
+        Assert.Equal(onigiri + 2, GameLoader.instance.saveData.Onigiri);
+        Assert.Equal("Invited friends success!", Text("successMessage(Clone)/Text"));
+        Assert.Equal("2", Text("successMessage(Clone)/Count"));
+        Assert.Equal("2", Count("InviteCount"));
+        Tap(GameObject.Find("OK"));
+        Assert.Null(GameObject.Find("successMessage(Clone)"));
+    }
+
+    [Fact]
+    public void AFailedListShowsTheRetryTextAndRetryLoadsTheListsAgain()
+    {
+        server.AddGift("p2", "p1");
+        Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:9/");
+        Open("p1", "p2", "p3");
+        Assert.Equal("Connection Timeout ! Try Again Later.", Text("retryMessage(Clone)/Text"));
+        Environment.SetEnvironmentVariable("GAME_SERVER", server.Url);
+        Tap(GameObject.Find("Retry"));
+        Assert.Null(GameObject.Find("retryMessage(Clone)"));
+        Assert.NotNull(Row<I_Send_Data>("Cy", "Send"));
+        Assert.NotNull(Row<I_Get_Data>("Bo", "Get"));
+    }
+}
