@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using LitJson;
@@ -47,8 +46,6 @@ public class GiftTests : IDisposable
         data.loding_list = Engine.Prefab("loding_list");
         data.lodind_fail = Resources.Load<GameObject>("I_Message/retryMessage");
         data.successMessage = Resources.Load<GameObject>("I_Message/successMessage");
-        data.friendsList = new List<FriendsListForm>();
-        data.giftList = new List<GiftListForm>();
         Child(root, "AlertStack", 0, 0).AddComponent<AlertStack>();
         Child(root, "Close", 6, 4).AddComponent<I_Close>();
 
@@ -82,13 +79,6 @@ public class GiftTests : IDisposable
         return go;
     }
 
-    static void Tap(GameObject target)
-    {
-        Assert.True(target != null, "nothing to tap");
-        Engine.Tap(target);
-        Engine.Run(4);
-    }
-
     /// <summary>The row of the list that shows this name, and its child of the given name (null when gone).</summary>
     static GameObject Row<T>(string name, string child) where T : Component
     {
@@ -100,16 +90,14 @@ public class GiftTests : IDisposable
 
     static string Count(string pref) { return AES256Coder.AES256Decrypt(PlayerData.AESKey, PlayerPrefs.GetString(pref)); }
 
-    static string Text(string path) { return GameObject.Find(path).GetComponent<TextMesh>().text; }
-
     [Fact]
     public void AGiftSentToAFriendHidesItsSendButtonWithinTheTimeLimitAndIsInTheFriendsList()
     {
         Open("p1", "p2", "p3");
-        Tap(GameObject.Find("Friends"));
+        Scene.Tap("Friends");
         Assert.Equal(0, GameObject.Find("FriendPanel").transform.position.x);
         Assert.Equal(22, GameObject.Find("GiftPanel").transform.position.x);
-        Tap(Row<I_Send_Data>("Bo", "Send"));
+        Scene.Tap(Row<I_Send_Data>("Bo", "Send"));
         Assert.Null(Row<I_Send_Data>("Bo", "Send"));
         Assert.Equal("1", Count("SendGiftCount"));
         lock (server.Members) Assert.Equal("p1", server.Find("p2").Gifts.Single().FromId);
@@ -123,27 +111,27 @@ public class GiftTests : IDisposable
     }
 
     [Fact]
-    public void ClaimingAGiftGivesOneOnigiriThroughTheCurrencyBarOnceAndCloseGoesBackToTheMainScreen()
+    public void ClaimingAGiftGivesOneOnigiriThroughTheCurrencyBarAndCloseGoesBackToTheMainScreen()
     {
         server.AddGift("p2", "p1");
         Open("p1", "p2", "p3");
         int onigiri = GameLoader.instance.saveData.Onigiri;
-        Tap(GameObject.Find("Friends"));
-        Tap(GameObject.Find("Gifts"));
+        Scene.Tap("Friends");
+        Scene.Tap("Gifts");
         Assert.Equal(0, GameObject.Find("GiftPanel").transform.position.x);
-        Tap(Row<I_Get_Data>("Bo", "Get"));
+        Scene.Tap(Row<I_Get_Data>("Bo", "Get"));
         Assert.Equal(onigiri + 1, GameLoader.instance.saveData.Onigiri);
         Assert.Equal(onigiri + 1, B_Coin_Control.instance.onigiri.value);
         Assert.Null(Row<I_Get_Data>("Bo", "Get"));
         Assert.Null(Row<I_Get_Data>("Bo", "Gift"));
         lock (server.Members) Assert.True(server.Find("p1").Gifts.Single().Got);
 
-        Tap(GameObject.Find("Close"));
+        Scene.Tap("Close");
         Assert.Equal("B_Main", Application.loadedLevelName);
     }
 
-    [Fact]
-    public void InviteLeavesOutFriendsWhoPlayAndThoseInvitedAndPaysOneOnigiriForEachNewOne()
+    /// <summary>Ann's Facebook friends are Bo and Cy, who play, and f4..f6, who do not; she invited f4 before. Gives her onigiri before the invite.</summary>
+    int Invite(int invitedBefore)
     {
         string profile = Path.Combine(scene.dataPath, "profile.json");
         File.WriteAllText(profile, "{\"id\":\"p1\",\"friends\":{\"data\":[{\"id\":\"p2\"},{\"id\":\"p3\"}]},"
@@ -151,15 +139,50 @@ public class GiftTests : IDisposable
         Environment.SetEnvironmentVariable("FB_PROFILE", profile);
         server.Find("p1").Invites.Add("f4");
         Open("p1", "p2", "p3");
+        PlayerPrefs.SetString("InviteCount", AES256Coder.AES256Encrypt(PlayerData.AESKey, invitedBefore.ToString()));
         int onigiri = GameLoader.instance.saveData.Onigiri;
-        Tap(GameObject.Find("Invite"));
+        Scene.Tap("Invite");
+        Engine.Run(2);   // invite_list, then friend_invite, then the success message starts
+        return onigiri;
+    }
+
+    [Fact]
+    public void InviteLeavesOutFriendsWhoPlayAndThoseInvitedAndPaysOneOnigiriForEachNewOne()
+    {
+        int onigiri = Invite(0);
         lock (server.Members) Assert.Equal(new[] { "f4", "f5", "f6" }, server.Find("p1").Invites);
         Assert.Equal(onigiri + 2, GameLoader.instance.saveData.Onigiri);
-        Assert.Equal("Invited friends success!", Text("successMessage(Clone)/Text"));
-        Assert.Equal("2", Text("successMessage(Clone)/Count"));
+        Assert.Equal("Invited friends success!", Scene.Text("successMessage(Clone)/Text"));
+        Assert.Equal("2", Scene.Text("successMessage(Clone)/Count"));
         Assert.Equal("2", Count("InviteCount"));
-        Tap(GameObject.Find("OK"));
+        Scene.Tap("OK");
         Assert.Null(GameObject.Find("successMessage(Clone)"));
+    }
+
+    [Theory]
+    [InlineData(7, "")]
+    [InlineData(8, ",goal22")]
+    [InlineData(28, ",goal22,goal23")]
+    [InlineData(48, ",goal22,goal23,goal24")]
+    public void TheTenthThirtiethAndFiftiethFriendInvitedReachTheirGoals(int invitedBefore, string goals)
+    {
+        Invite(invitedBefore);
+        Assert.Equal((invitedBefore + 2).ToString(), Count("InviteCount"));
+        Assert.Equal(goals, Count("Goal"));
+    }
+
+    [Theory]
+    [InlineData(8, "")]
+    [InlineData(9, ",goal25")]
+    [InlineData(29, ",goal25,goal26")]
+    [InlineData(49, ",goal25,goal26,goal27")]
+    public void TheTenthThirtiethAndFiftiethGiftSentReachTheirGoals(int sentBefore, string goals)
+    {
+        Open("p1", "p2", "p3");
+        PlayerPrefs.SetString("SendGiftCount", AES256Coder.AES256Encrypt(PlayerData.AESKey, sentBefore.ToString()));
+        Scene.Tap(Row<I_Send_Data>("Bo", "Send"));
+        Assert.Equal((sentBefore + 1).ToString(), Count("SendGiftCount"));
+        Assert.Equal(goals, Count("Goal"));
     }
 
     [Fact]
@@ -168,9 +191,10 @@ public class GiftTests : IDisposable
         server.AddGift("p2", "p1");
         Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:9/");
         Open("p1", "p2", "p3");
-        Assert.Equal("Connection Timeout ! Try Again Later.", Text("retryMessage(Clone)/Text"));
+        Assert.Equal("Connection Timeout ! Try Again Later.", Scene.Text("retryMessage(Clone)/Text"));
         Environment.SetEnvironmentVariable("GAME_SERVER", server.Url);
-        Tap(GameObject.Find("Retry"));
+        Scene.Tap("Retry");
+        Assert.True(Engine.RunUntil(() => GameObject.Find("giftItem(Clone)") != null, 10));
         Assert.Null(GameObject.Find("retryMessage(Clone)"));
         Assert.NotNull(Row<I_Send_Data>("Cy", "Send"));
         Assert.NotNull(Row<I_Get_Data>("Bo", "Get"));
