@@ -37,6 +37,11 @@ public static class Generator
 		return gameData.GetRoleValue(type);
 	}
 
+	public static EnemyValue GenerateEnemyValue(bool boss, int type)
+	{
+		return gameData.GetEnemyValue(boss, type);
+	}
+
 	public static List<RoleValue> GetLottoRoles(int lv)
 	{
 		return gameData.GetLottoRoles(lv);

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (not Unity): the frame loop that a host or a test drives.
-// One frame = input, Start and Update, coroutines, Invoke timers, 2D physics and triggers,
+// One frame = input, Start, FixedUpdate and Update, coroutines, Invoke timers, 2D physics and triggers,
 // LateUpdate, OnGUI with Event.current, deferred destroys and level loads. Messages are found by
 // name with reflection, public or private, as Unity finds them.
 using System;
@@ -70,7 +70,7 @@ namespace UnityEngine
             if (Input.GetButtonDown("Fire1")) PointerEvent("OnMouseDown", "OnPointerDown");
             if (Input.GetButtonUp("Fire1")) PointerEvent("OnMouseUp", "OnPointerUp");
             foreach (Behaviour b in Live()) if (!started.Contains(b) && b.isActiveAndEnabled) { started.Add(b); Send(b, "Start"); }
-            foreach (Behaviour b in Live()) if (started.Contains(b) && b.isActiveAndEnabled) Send(b, "Update");
+            foreach (Behaviour b in Live()) if (started.Contains(b) && b.isActiveAndEnabled) { Send(b, "FixedUpdate"); Send(b, "Update"); }
             RunCoroutines(false);
             RunTimers();
             Physics2D.Simulate();
