@@ -252,6 +252,12 @@ public class BattleTests : IDisposable
         return robot.GetComponent<En_RobotController>();
     }
 
+    /// <summary>The allied units on the field (the archer tower is an ally that does not walk).</summary>
+    static We_RobotController[] Allies()
+    {
+        return UnityEngine.Object.FindObjectsOfType<We_RobotController>().Where(r => !(r is AttTowerController)).ToArray();
+    }
+
     /// <summary>Holds a move button down for the given frames, then lets it go.</summary>
     static void Hold(string name, int frames)
     {
@@ -284,5 +290,190 @@ public class BattleTests : IDisposable
         hero.attEven();
         Assert.True(Engine.RunUntil(() => enemy.HP < enemy.original_maxHP, 20));
         Assert.Equal(enemy.original_maxHP - hero.att, enemy.HP);
+    }
+
+    [Fact]
+    public void TheStageSendsItsEnemiesWhichDieAndDropAndAHitTowerCallsMore()
+    {
+        Generator.GenerateEnemyValue(false, 1).dropRate = 100;
+        Begin();
+        Goal_A_Battlefield goal = Goal_A_Battlefield.instance;
+        Assert.True(Engine.RunUntil(() => goal.enRobotCall == 1, 300));
+        En_RobotController enemy = UnityEngine.Object.FindObjectOfType<En_RobotController>();
+        Assert.Equal(new[] { 60, 60, 8, 1 }, new[] { enemy.HP, enemy.original_maxHP, enemy.att, enemy.speed });
+        Assert.Equal(Find<TowerController_en>("en_tower").transform.position.x, enemy.transform.position.x, 1);
+
+        enemy.hurtFun(enemy.HP);
+        Engine.Run(1);
+        Assert.Equal(1, goal.enRobotDead);
+        DropController[] drops = UnityEngine.Object.FindObjectsOfType<DropController>();
+        Assert.Equal(10, drops.Single(d => d.typ == "coinB").coinB);
+        DropController other = drops.Single(d => d.typ != "coinB");
+        Assert.True(other.coinT == 1 || other.reel == 101 || (other.rune >= 1 && other.rune <= 7), other.typ);
+        Engine.RunFor(1);
+        Assert.Null(GameObject.Find("enRobot(Clone)"));
+
+        Find<TowerController_en>("en_tower").hurtFun(1);
+        Assert.Equal(4, goal.enRobotCall);
+        Assert.Equal(3, UnityEngine.Object.FindObjectsOfType<En_RobotController>().Length);
+    }
+
+    [Fact]
+    public void ATapCallsASoldierOfThePartyForItsEnergyThenWaitsItsCallCD()
+    {
+        var soldier = new Soldier(2);
+        save.GetSolderList().Add(soldier);
+        save.SaveParty(new Soldier[] { null, soldier, null, null, null });
+        save.EnergyGenSpeedLevel = 10;
+        stage.selectedFriend = new FriendsListForm { relationId = 7, fri_teamSet = "z004_lv02" };
+        Begin();
+        Assert.NotNull(GameObject.Find("Button_Call1"));
+        Assert.Null(GameObject.Find("Button_Call2"));
+        EnergyController energy = Find<EnergyController>("EnergyController");
+        Assert.True(Engine.RunUntil(() => energy.num.value >= soldier.Cost, 300));
+        int before = energy.num.value;
+
+        Tap("Button_Call0");
+        We_RobotController ally = Allies().Single();
+        Assert.Equal(new[] { soldier.HP, soldier.ATK, soldier.Speed }, new[] { ally.HP, ally.att, ally.speed });
+        Assert.Equal(1, Goal_A_Battlefield.instance.weRobotCall);
+        Assert.InRange(energy.num.value, before - soldier.Cost, before - soldier.Cost + 1);
+        Assert.True(ally.transform.position.x > GameObject.Find("we_tower").transform.position.x);
+
+        Engine.RunUntil(() => energy.num.value >= soldier.Cost, 100);
+        Tap("Button_Call0");
+        Assert.Equal(1, Goal_A_Battlefield.instance.weRobotCall);
+        Engine.RunFor(soldier.SummonCD);
+        Tap("Button_Call0");
+        Assert.Equal(2, Goal_A_Battlefield.instance.weRobotCall);
+        Tap("Button_Call1");
+        Assert.Equal(3, Goal_A_Battlefield.instance.weRobotCall);
+        Assert.Contains(Allies(), r => r.original_maxHP == new Soldier(4, 2).HP);
+    }
+
+    /// <summary>A boss stands in the skill's area, out of the archer tower's reach.</summary>
+    [Theory]
+    [InlineData(1, 1000 - (50 + 1000 / 2), 2f)]
+    [InlineData(2, 1000 - 1000 / 20, 2f)]
+    [InlineData(3, 1000, 4f)]
+    public void ASkillHitsTheEnemiesItTouchesOnceForItsButton(int skill, int hp, float cdTime)
+    {
+        stage.addCost(skill, 50);
+        Begin();
+        En_RobotController boss = Enemy(true, 1, Find<HeroController>("Hero").transform.position.x + 2.8f);
+        Tap("SkillButton1");
+        Assert.Null(GameObject.Find("SkillButton2"));
+        Tap("SkillButton1");
+        Assert.Equal(new List<int> { skill }, Goal_A_Battlefield.instance.useSkills);
+        Engine.RunFor(1.1f);
+        Assert.Equal(hp, boss.HP);
+        Assert.Equal(cdTime, boss.cdTime);
+    }
+
+    [Fact]
+    public void PauseStopsTheBattleYesGoesOnAndNoPaysTheStageAndLeavesForTheMap()
+    {
+        stage.addCost(2, 50);
+        stage.selectedRune = Item.Rune2;
+        save.AddItem(2);
+        Begin();
+        Tap("SkillButton1");
+        Tap("StopButton");
+        Assert.True(Goal_A_Battlefield.instance.isGameStop);
+        Assert.Equal(0f, Time.timeScale);
+        Tap("GameStop_msg/yes");
+        Assert.Null(GameObject.Find("GameStop_msg"));
+        Assert.False(Goal_A_Battlefield.instance.isGameStop);
+        Assert.Equal(1f, Time.timeScale);
+
+        Tap("StopButton");
+        Tap("GameStop_msg/no");
+        Engine.Run(1);
+        Assert.Equal("Map", Application.loadedLevelName);
+        Assert.Equal(new[] { 1000 - 50, 4, 0 }, new[] { save.Coin, save.Onigiri, save.GetItem(2) });
+    }
+
+    [Fact]
+    public void VictoryAddsWhatThePlayerPickedUpMovesTheStageOnAndShowsTheCoinsTreasuresAndGoals()
+    {
+        Begin();
+        Vector3 hero = Find<HeroController>("Hero").transform.position;
+        var drops = new Dictionary<string, int> { { "coinB", 10 }, { "coinT", 3 }, { "rune", 5 }, { "reel", 101 } };
+        foreach (var kind in drops)
+        {
+            var drop = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("A_Battlefield/" + kind.Key), hero, Quaternion.identity).GetComponent<DropController>();
+            typeof(DropController).GetField(kind.Key).SetValue(drop, kind.Value);
+        }
+        Engine.Run(3);
+        Assert.Empty(UnityEngine.Object.FindObjectsOfType<DropController>().Where(d => d.GetComponent<Collider2D>().enabled));
+
+        TowerController_en tower = Find<TowerController_en>("en_tower");
+        tower.hurtFun(tower.HP);
+        Assert.True(Goal_A_Battlefield.instance.isGameStop);
+        Assert.True(Engine.RunUntil(() => GameObject.Find("GameVictory_msg") != null, 200));
+        Assert.Equal(new[] { 1000 + 10, 10 + 3, 2, 4 }, new[] { save.Coin, save.TCoin, save.StageProgress, save.Onigiri });
+        Assert.Equal(new[] { "1:5", "2:101" }, save.GetTreasureList().Select(t => t.type + ":" + t.id));
+        Assert.True(loader.newsList.GetNewsInfo(101).isDropped);
+        Assert.Equal("10", Find<TextMesh>("GameVictory_msg/coinB").text);
+        Assert.Equal(1, PlayerPrefs.GetInt("continuousWin"));
+
+        Tap("GameVictory_msg/yes");
+        Assert.Equal("2", Find<TextMesh>("GiveTreasue_msg").text);
+        Tap("GiveTreasue_msg/yes");
+        var shown = new List<string> { Find<TextMesh>("Goal_msg").text };
+        Tap("Goal_msg/yes");
+        shown.Add(Find<TextMesh>("Goal_msg").text);
+        Assert.Equal(new[] { loader.GetGoalString("goal19"), loader.GetGoalString("goal21") }, shown);
+        Tap("Goal_msg/yes");
+        Engine.Run(1);
+        Assert.Equal("Map", Application.loadedLevelName);
+        Assert.Equal(1f, Time.timeScale);
+    }
+
+    /// <summary>The hero dies by its clip's last event, which the test fires where the clip would.</summary>
+    [Theory]
+    [InlineData("we_tower")]
+    [InlineData("Hero")]
+    public void OurTowerOrTheHeroAtZeroLosesTheBattleAndPaysTheStage(string loser)
+    {
+        Begin();
+        if (loser == "Hero")
+        {
+            HeroController hero = Find<HeroController>("Hero");
+            hero.hurtFun(hero.HP);
+            Engine.Run(1);
+            Assert.Contains("trigger:dead", hero.GetComponent<Animator>().calls);
+            hero.destorySelf();
+        }
+        else Find<TowerController>("we_tower").hurtFun(save.TowerHP);
+        Engine.Run(2);
+        Assert.NotNull(GameObject.Find("GameOver_msg"));
+        Assert.Equal(4, save.Onigiri);
+        Assert.Equal(1, PlayerPrefs.GetInt("continuousLose"));
+        Tap("GameOver_msg/yes");
+        Engine.Run(1);
+        Assert.Equal("Map", Application.loadedLevelName);
+        Assert.Equal(1000, save.Coin);
+    }
+
+    [Fact]
+    public void EnergyFillsToItsMaxAtTheSavedSpeedAndTheSealRaisesTheSpeed()
+    {
+        Begin();
+        EnergyController energy = Find<EnergyController>("EnergyController");
+        Assert.True(Engine.RunUntil(() => energy.num.value == 1, 200));
+        Engine.RunFor(1);
+        Assert.Equal(1 + Generator.GenerateEnvirEngGenSpd(1), energy.num.value);
+        energy.num.value = save.EnergyMax - 1;
+        Engine.RunFor(1);
+        Assert.Equal(save.EnergyMax, energy.num.value);
+
+        int cost = Generator.GenerateEnvirBattleEngReq(2);
+        energy.num.value = cost;
+        Tap("Button_Seal");
+        Assert.Equal(Generator.GenerateEnvirEngGenSpd(2), energy.addSpeed);
+        Assert.Equal(Generator.GenerateEnvirBattleEngReq(3), Find<Button_Seal>("Button_Seal").sealValue.value);
+        Engine.RunFor(1);
+        Assert.InRange(energy.num.value, 2, 4);
     }
 }
