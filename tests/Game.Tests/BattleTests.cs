@@ -245,6 +245,7 @@ public class BattleTests : IDisposable
         Engine.Run(3);
     }
 
+    /// <summary>An enemy placed where the test needs it, made as EnRobotMake makes one.</summary>
     static En_RobotController Enemy(bool boss, int type, float x)
     {
         var robot = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("A_Battlefield/enRobot"), new Vector3(x, -1, 0), Quaternion.identity);
@@ -268,14 +269,13 @@ public class BattleTests : IDisposable
     }
 
     [Fact]
-    public void TheHeroTakesItsStatsAndTheRuneWalksWithinTheMapAndShootsAnEnemyInRange()
+    public void TheHeroTakesItsStatsWalksWithinTheMapAndShootsAnEnemyInRange()
     {
-        stage.selectedRune = Item.Rune1;
         Begin();
         HeroController hero = Find<HeroController>("Hero");
         HeroMove move = Find<HeroMove>("HearMoveCon");
         HeroData data = save.Hero;
-        Assert.Equal(new[] { data.ATK + data.ATK / 2, data.HP, data.Speed }, new[] { hero.att, hero.HP, move.heroSpeed });
+        Assert.Equal(new[] { data.ATK, data.HP, data.Speed }, new[] { hero.att, hero.HP, move.heroSpeed });
 
         Hold("Button_left", 100);
         Assert.Equal(move.minX, move.transform.position.x);
@@ -290,6 +290,23 @@ public class BattleTests : IDisposable
         hero.attEven();
         Assert.True(Engine.RunUntil(() => enemy.HP < enemy.original_maxHP, 20));
         Assert.Equal(enemy.original_maxHP - hero.att, enemy.HP);
+    }
+
+    /// <summary>Hero attack 20, our tower 1000 HP, archer tower attack 10, enemy 3 attack 16, but for the rune.</summary>
+    [Theory]
+    [InlineData(Item.Rune1, 30, 1000, 10, 16)]
+    [InlineData(Item.Rune2, 20, 3000, 30, 16)]
+    [InlineData(Item.Rune3, 20, 1000, 10, 13)]
+    public void TheChosenRuneTakesEffectAtTheStart(Item rune, int heroAtt, int towerHP, int archerAtt, int enemyAtt)
+    {
+        stage.selectedRune = rune;
+        Begin();
+        En_RobotController enemy = Enemy(false, 3, Find<HeroController>("Hero").transform.position.x + 1);
+        Engine.Run(2);
+        Assert.Equal(heroAtt, Find<HeroController>("Hero").att);
+        Assert.Equal(towerHP, Find<TowerController>("we_tower").HP);
+        Assert.Equal(archerAtt, Find<AttTowerController>("attTower").att);
+        Assert.Equal(enemyAtt, enemy.att);
     }
 
     [Fact]
@@ -405,7 +422,7 @@ public class BattleTests : IDisposable
             typeof(DropController).GetField(kind.Key).SetValue(drop, kind.Value);
         }
         Engine.Run(3);
-        Assert.Empty(UnityEngine.Object.FindObjectsOfType<DropController>().Where(d => d.GetComponent<Collider2D>().enabled));
+        Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<DropController>(), d => d.GetComponent<Collider2D>().enabled);
 
         TowerController_en tower = Find<TowerController_en>("en_tower");
         tower.hurtFun(tower.HP);
