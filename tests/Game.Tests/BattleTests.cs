@@ -237,14 +237,6 @@ public class BattleTests : IDisposable
 
     static T Find<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
 
-    static void Tap(string name)
-    {
-        GameObject target = GameObject.Find(name);
-        Assert.True(target != null, name + " is not shown");
-        Engine.Tap(target);
-        Engine.Run(3);
-    }
-
     /// <summary>An enemy placed where the test needs it, made as EnRobotMake makes one.</summary>
     static En_RobotController Enemy(bool boss, int type, float x)
     {
@@ -350,7 +342,7 @@ public class BattleTests : IDisposable
         Assert.True(Engine.RunUntil(() => energy.num.value >= soldier.Cost, 300));
         int before = energy.num.value;
 
-        Tap("Button_Call0");
+        Scene.Tap("Button_Call0");
         We_RobotController ally = Allies().Single();
         Assert.Equal(new[] { soldier.HP, soldier.ATK, soldier.Speed }, new[] { ally.HP, ally.att, ally.speed });
         Assert.Equal(1, Goal_A_Battlefield.instance.weRobotCall);
@@ -358,12 +350,12 @@ public class BattleTests : IDisposable
         Assert.True(ally.transform.position.x > GameObject.Find("we_tower").transform.position.x);
 
         Engine.RunUntil(() => energy.num.value >= soldier.Cost, 100);
-        Tap("Button_Call0");
+        Scene.Tap("Button_Call0");
         Assert.Equal(1, Goal_A_Battlefield.instance.weRobotCall);
         Engine.RunFor(soldier.SummonCD);
-        Tap("Button_Call0");
+        Scene.Tap("Button_Call0");
         Assert.Equal(2, Goal_A_Battlefield.instance.weRobotCall);
-        Tap("Button_Call1");
+        Scene.Tap("Button_Call1");
         Assert.Equal(3, Goal_A_Battlefield.instance.weRobotCall);
         Assert.Contains(Allies(), r => r.original_maxHP == new Soldier(4, 2).HP);
     }
@@ -378,9 +370,9 @@ public class BattleTests : IDisposable
         stage.addCost(skill, 50);
         Begin();
         En_RobotController boss = Enemy(true, 1, Find<HeroController>("Hero").transform.position.x + 2.8f);
-        Tap("SkillButton1");
+        Scene.Tap("SkillButton1");
         Assert.Null(GameObject.Find("SkillButton2"));
-        Tap("SkillButton1");
+        Scene.Tap("SkillButton1");
         Assert.Equal(new List<int> { skill }, Goal_A_Battlefield.instance.useSkills);
         Engine.RunFor(1.1f);
         Assert.Equal(hp, boss.HP);
@@ -394,17 +386,17 @@ public class BattleTests : IDisposable
         stage.selectedRune = Item.Rune2;
         save.AddItem(2);
         Begin();
-        Tap("SkillButton1");
-        Tap("StopButton");
+        Scene.Tap("SkillButton1");
+        Scene.Tap("StopButton");
         Assert.True(Goal_A_Battlefield.instance.isGameStop);
         Assert.Equal(0f, Time.timeScale);
-        Tap("GameStop_msg/yes");
+        Scene.Tap("GameStop_msg/yes");
         Assert.Null(GameObject.Find("GameStop_msg"));
         Assert.False(Goal_A_Battlefield.instance.isGameStop);
         Assert.Equal(1f, Time.timeScale);
 
-        Tap("StopButton");
-        Tap("GameStop_msg/no");
+        Scene.Tap("StopButton");
+        Scene.Tap("GameStop_msg/no");
         Engine.Run(1);
         Assert.Equal("Map", Application.loadedLevelName);
         Assert.Equal(new[] { 1000 - 50, 4, 0 }, new[] { save.Coin, save.Onigiri, save.GetItem(2) });
@@ -431,17 +423,17 @@ public class BattleTests : IDisposable
         Assert.Equal(new[] { 1000 + 10, 10 + 3, 2, 4 }, new[] { save.Coin, save.TCoin, save.StageProgress, save.Onigiri });
         Assert.Equal(new[] { "1:5", "2:101" }, save.GetTreasureList().Select(t => t.type + ":" + t.id));
         Assert.True(loader.newsList.GetNewsInfo(101).isDropped);
-        Assert.Equal("10", Find<TextMesh>("GameVictory_msg/coinB").text);
+        Assert.Equal("10", Scene.Text("GameVictory_msg/coinB"));
         Assert.Equal(1, PlayerPrefs.GetInt("continuousWin"));
 
-        Tap("GameVictory_msg/yes");
-        Assert.Equal("2", Find<TextMesh>("GiveTreasue_msg").text);
-        Tap("GiveTreasue_msg/yes");
-        var shown = new List<string> { Find<TextMesh>("Goal_msg").text };
-        Tap("Goal_msg/yes");
-        shown.Add(Find<TextMesh>("Goal_msg").text);
+        Scene.Tap("GameVictory_msg/yes");
+        Assert.Equal("2", Scene.Text("GiveTreasue_msg"));
+        Scene.Tap("GiveTreasue_msg/yes");
+        var shown = new List<string> { Scene.Text("Goal_msg") };
+        Scene.Tap("Goal_msg/yes");
+        shown.Add(Scene.Text("Goal_msg"));
         Assert.Equal(new[] { loader.GetGoalString("goal19"), loader.GetGoalString("goal21") }, shown);
-        Tap("Goal_msg/yes");
+        Scene.Tap("Goal_msg/yes");
         Engine.Run(1);
         Assert.Equal("Map", Application.loadedLevelName);
         Assert.Equal(1f, Time.timeScale);
@@ -467,7 +459,7 @@ public class BattleTests : IDisposable
         Assert.NotNull(GameObject.Find("GameOver_msg"));
         Assert.Equal(4, save.Onigiri);
         Assert.Equal(1, PlayerPrefs.GetInt("continuousLose"));
-        Tap("GameOver_msg/yes");
+        Scene.Tap("GameOver_msg/yes");
         Engine.Run(1);
         Assert.Equal("Map", Application.loadedLevelName);
         Assert.Equal(1000, save.Coin);
@@ -487,7 +479,7 @@ public class BattleTests : IDisposable
 
         int cost = Generator.GenerateEnvirBattleEngReq(2);
         energy.num.value = cost;
-        Tap("Button_Seal");
+        Scene.Tap("Button_Seal");
         Assert.Equal(Generator.GenerateEnvirEngGenSpd(2), energy.addSpeed);
         Assert.Equal(Generator.GenerateEnvirBattleEngReq(3), Find<Button_Seal>("Button_Seal").sealValue.value);
         Engine.RunFor(1);
