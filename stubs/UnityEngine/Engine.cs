@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (not Unity): the frame loop that a host or a test drives.
-// One frame = input, Start, FixedUpdate and Update, coroutines, Invoke timers, 2D physics and triggers,
-// LateUpdate, OnGUI with Event.current, deferred destroys and level loads. Messages are found by
-// name with reflection, public or private, as Unity finds them.
+// One frame = input, Start, FixedUpdate and Update, coroutines, Invoke timers, 2D physics and
+// triggers, LateUpdate, OnGUI with Event.current, deferred destroys and level loads. Messages
+// are found by name with reflection, public or private, as Unity finds them.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -70,7 +70,8 @@ namespace UnityEngine
             if (Input.GetButtonDown("Fire1")) PointerEvent("OnMouseDown", "OnPointerDown");
             if (Input.GetButtonUp("Fire1")) PointerEvent("OnMouseUp", "OnPointerUp");
             foreach (Behaviour b in Live()) if (!started.Contains(b) && b.isActiveAndEnabled) { started.Add(b); Send(b, "Start"); }
-            foreach (Behaviour b in Live()) if (started.Contains(b) && b.isActiveAndEnabled) { Send(b, "FixedUpdate"); Send(b, "Update"); }
+            foreach (Behaviour b in Live()) if (started.Contains(b) && b.isActiveAndEnabled) Send(b, "FixedUpdate");
+            foreach (Behaviour b in Live()) if (started.Contains(b) && b.isActiveAndEnabled) Send(b, "Update");
             RunCoroutines(false);
             RunTimers();
             Physics2D.Simulate();
