@@ -9,22 +9,16 @@ using static Scene;
 public class AchievementTests : IDisposable
 {
     readonly Scene scene = new Scene();
-    readonly GameServer server = new GameServer();
+    readonly GameServer server = StartServer();
 
     public AchievementTests()
     {
-        server.Start();
-        Environment.SetEnvironmentVariable("GAME_SERVER", server.Url);
-        string profile = Path.Combine(scene.dataPath, "profile.json");
-        File.WriteAllText(profile, "{\"id\":\"7001\",\"name\":\"Ann\",\"email\":\"ann@example.org\",\"friends\":{\"data\":[]},\"picture\":{\"data\":{\"url\":\"\"}}}");
-        Environment.SetEnvironmentVariable("FB_PROFILE", profile);
-        FB.LogOut();
+        scene.Profile("{\"id\":\"7001\",\"name\":\"Ann\",\"email\":\"ann@example.org\",\"friends\":{\"data\":[]},\"picture\":{\"data\":{\"url\":\"\"}}}");
     }
 
     public void Dispose()
     {
         server.Dispose();
-        Environment.SetEnvironmentVariable("FB_PROFILE", null);
         scene.Dispose();
     }
 

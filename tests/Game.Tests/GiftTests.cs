@@ -12,13 +12,10 @@ using Xunit;
 public class GiftTests : IDisposable
 {
     readonly Scene scene = new Scene();
-    readonly GameServer server = new GameServer();
+    readonly GameServer server = Scene.StartServer();
 
     public GiftTests()
     {
-        server.Start();
-        Environment.SetEnvironmentVariable("GAME_SERVER", server.Url);
-        Environment.SetEnvironmentVariable("FB_PROFILE", null);
         server.AddMember("p1", "Ann", "p2", "p3").Photo = "http://photo.example/p1.png";
         server.AddMember("p2", "Bo").Photo = "http://photo.example/p2.png";
         server.AddMember("p3", "Cy");
@@ -26,7 +23,6 @@ public class GiftTests : IDisposable
 
     public void Dispose()
     {
-        Environment.SetEnvironmentVariable("FB_PROFILE", null);
         server.Dispose();
         scene.Dispose();
     }
@@ -133,10 +129,8 @@ public class GiftTests : IDisposable
     /// <summary>Ann's Facebook friends are Bo and Cy, who play, and f4..f6, who do not; she invited f4 before. Gives her onigiri before the invite.</summary>
     int Invite(int invitedBefore)
     {
-        string profile = Path.Combine(scene.dataPath, "profile.json");
-        File.WriteAllText(profile, "{\"id\":\"p1\",\"friends\":{\"data\":[{\"id\":\"p2\"},{\"id\":\"p3\"}]},"
+        scene.Profile("{\"id\":\"p1\",\"friends\":{\"data\":[{\"id\":\"p2\"},{\"id\":\"p3\"}]},"
             + "\"invitable_friends\":{\"data\":[{\"id\":\"f4\"},{\"id\":\"f5\"},{\"id\":\"f6\"}]}}");
-        Environment.SetEnvironmentVariable("FB_PROFILE", profile);
         server.Find("p1").Invites.Add("f4");
         Open("p1", "p2", "p3");
         PlayerPrefs.SetString("InviteCount", AES256Coder.AES256Encrypt(PlayerData.AESKey, invitedBefore.ToString()));

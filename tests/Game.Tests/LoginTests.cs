@@ -9,15 +9,7 @@ using static Scene;
 public class LoginTests : IDisposable
 {
     readonly Scene scene = new Scene();
-    readonly GameServer server = new GameServer();
-
-    public LoginTests()
-    {
-        server.Start();
-        Environment.SetEnvironmentVariable("GAME_SERVER", server.Url);
-        Environment.SetEnvironmentVariable("FB_PROFILE", null);
-        FB.LogOut();
-    }
+    readonly GameServer server = StartServer();
 
     public void Dispose()
     {
@@ -106,9 +98,7 @@ public class LoginTests : IDisposable
     [Fact]
     public void FacebookSignInThenNewGameLogsTheProfileInAndBringsItsFriendsDown()
     {
-        string profile = Path.Combine(scene.dataPath, "profile.json");
-        File.WriteAllText(profile, "{\"id\":\"5001\",\"name\":\"Ann\",\"email\":\"ann@example.org\",\"friends\":{\"data\":[{\"id\":\"5002\",\"name\":\"Bo\"}]},\"picture\":{\"data\":{\"url\":\"\"}}}");
-        Environment.SetEnvironmentVariable("FB_PROFILE", profile);
+        scene.Profile("{\"id\":\"5001\",\"name\":\"Ann\",\"email\":\"ann@example.org\",\"friends\":{\"data\":[{\"id\":\"5002\",\"name\":\"Bo\"}]},\"picture\":{\"data\":{\"url\":\"\"}}}");
         server.AddMember("5002", "Bo");
         LoginScene.Make();
         Engine.RunFor(1.1f);

@@ -19,8 +19,6 @@ public class MainScreenTests : IDisposable
 
     public MainScreenTests()
     {
-        Environment.SetEnvironmentVariable("FB_PROFILE", null);
-        FB.LogOut();
         loader = Scene.SignIn();
         loader.NewGame("SAVE_KEY", "");
         loader.goalList = JsonMapper.ToObject<GoalList>(File.ReadAllText(DataFile("goals.json"))).goalList;
@@ -29,8 +27,6 @@ public class MainScreenTests : IDisposable
 
     public void Dispose()
     {
-        Environment.SetEnvironmentVariable("FB_PROFILE", null);
-        FB.LogOut();
         scene.Dispose();
     }
 
@@ -206,9 +202,7 @@ public class MainScreenTests : IDisposable
     [Fact]
     public void AFanOfTheGamesFacebookPageGetsFiveTCoinsOnce()
     {
-        string profile = Path.Combine(scene.dataPath, "profile.json");
-        File.WriteAllText(profile, "{\"id\":\"5001\",\"name\":\"Ann\",\"likes\":{\"data\":[{\"id\":\"454545138015272\",\"name\":\"Fan page\"}]}}");
-        Environment.SetEnvironmentVariable("FB_PROFILE", profile);
+        scene.Profile("{\"id\":\"5001\",\"name\":\"Ann\",\"likes\":{\"data\":[{\"id\":\"454545138015272\",\"name\":\"Fan page\"}]}}");
         FB.Login("user_likes", null);
         loader.fbForm.isFB = true;
         PlayerPrefs.SetString("lastLogin", today);

@@ -21,7 +21,26 @@ public class Scene : IDisposable
         Environment.SetEnvironmentVariable("UNITY_DATA_PATH", dataPath);
         Environment.SetEnvironmentVariable("UNITY_OFFLINE", null);
         Environment.SetEnvironmentVariable("GAME_SERVER", null);
+        Environment.SetEnvironmentVariable("FB_PROFILE", null);
+        FB.LogOut();
         Engine.Reset();
+    }
+
+    /// <summary>The server stand-in on its own port, GAME_SERVER pointed at it; with a file, its state is kept there.</summary>
+    public static GameServer StartServer(string stateFile = null)
+    {
+        var server = new GameServer(null, stateFile);
+        server.Start();
+        Environment.SetEnvironmentVariable("GAME_SERVER", server.Url);
+        return server;
+    }
+
+    /// <summary>Signs Facebook in as the user of this Graph profile (FB_PROFILE) from now on.</summary>
+    public void Profile(string json)
+    {
+        string file = Path.Combine(dataPath, "profile.json");
+        File.WriteAllText(file, json);
+        Environment.SetEnvironmentVariable("FB_PROFILE", file);
     }
 
     /// <summary>An object in the scene at the given point, with a 1x1 box collider so that taps hit it.</summary>
@@ -83,6 +102,7 @@ public class Scene : IDisposable
     {
         Engine.Reset();
         Environment.SetEnvironmentVariable("UNITY_DATA_PATH", null);
+        Environment.SetEnvironmentVariable("FB_PROFILE", null);
         try { Directory.Delete(dataPath, true); } catch (IOException) { }
     }
 }

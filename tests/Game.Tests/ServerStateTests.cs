@@ -8,21 +8,12 @@ using static Scene;
 /// <summary>The server stand-in's state file, as the game meets it after both are restarted.</summary>
 public class ServerStateTests
 {
-    static GameServer StartServer(string file)
-    {
-        var server = new GameServer(null, file);
-        server.Start();
-        Environment.SetEnvironmentVariable("GAME_SERVER", server.Url);
-        return server;
-    }
-
     [Fact]
     public void LoadGameAgainstARestartedServerReadsTheRaisedLevelsAndTheNextQuickPlayIdGoesOn()
     {
         using (var scene = new Scene())
         {
             string file = Path.Combine(scene.dataPath, "server.json");
-            FB.LogOut();
             string id;
             using (StartServer(file))
             {
