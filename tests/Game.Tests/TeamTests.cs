@@ -332,11 +332,7 @@ public class TeamTests : IDisposable
     }
 
     /// <summary>Taps the list's row i.</summary>
-    static void Open(int i)
-    {
-        Engine.Tap(K_ScrollItemScript.instance.currentObjects[i]);
-        Engine.Run(3);
-    }
+    static void Open(int i) { Tap(K_ScrollItemScript.instance.currentObjects[i]); }
 
     static Vector3 At(string name) { return GameObject.Find(name).transform.position; }
     static string Shown(GameObject part) { return part.GetComponent<TextMesh>().text; }
