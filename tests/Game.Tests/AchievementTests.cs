@@ -48,7 +48,7 @@ public class AchievementTests : IDisposable
         var get = screen.AddComponent<GetAchievement>();
         get.FailMessage = Resources.Load<GameObject>("H_Achievement/FailMessage");
         get.Currency = Resources.Load<GameObject>("B_Main/Currency");
-        get.loding_list = Engine.Prefab("loding_list");
+        get.loding_list = Resources.Load<GameObject>("loding_list");
         Scene.Tappable("H_Close", -6, 4).AddComponent<H_Close>();
         Scene.Tappable("H_ExchangeDescription", 4, 4).AddComponent<H_ExchangeDescription>();
         Scene.Tappable("H_Untitled", 6, 4).AddComponent<H_Untitled>();

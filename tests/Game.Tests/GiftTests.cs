@@ -39,7 +39,7 @@ public class GiftTests : IDisposable
         var root = new GameObject("i_message");
         root.SetActive(false);
         var data = Child(root, "Data", 0, 0).AddComponent<I_Data>();
-        data.loding_list = Engine.Prefab("loding_list");
+        data.loding_list = Resources.Load<GameObject>("loding_list");
         data.lodind_fail = Resources.Load<GameObject>("I_Message/retryMessage");
         data.successMessage = Resources.Load<GameObject>("I_Message/successMessage");
         Child(root, "AlertStack", 0, 0).AddComponent<AlertStack>();

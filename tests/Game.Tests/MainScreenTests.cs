@@ -117,13 +117,13 @@ public class MainScreenTests : IDisposable
         save.SetSoldierList(soldiers);
         save.SaveParty(new[] { soldiers[1], null, soldiers[0], null, null });
         var team = new GameObject("B_Team").AddComponent<B_Team>();
-        team.members = Enumerable.Range(0, 4).Select(i => Engine.Prefab("z00" + i)).ToArray();
+        team.members = Scene.Soldiers();
         team.lvs = Enumerable.Range(0, 5).Select(i => new GameObject("lv" + i)).ToArray();
         team.lvTexts = team.lvs.Select(lv => new GameObject("lvText", typeof(IntForImage))).ToArray();
         for (int i = 0; i < 5; i++) team.lvTexts[i].transform.SetParent(team.lvs[i].transform);
         Engine.Run(2);
-        Assert.Equal(new Vector3(0, -1.1f, 90), GameObject.Find("z003(Clone)").transform.position);
-        Assert.Equal(new Vector3(2.4f, -0.6f, 95), GameObject.Find("z002(Clone)").transform.position);
+        Assert.Equal(new Vector3(0, -1.1f, 90), GameObject.Find("j_toy03(Clone)").transform.position);
+        Assert.Equal(new Vector3(2.4f, -0.6f, 95), GameObject.Find("j_toy02(Clone)").transform.position);
         Assert.Equal(7, GameObject.Find("lv0/lvText").GetComponent<IntForImage>().value);
         Assert.Equal(1, GameObject.Find("lv2/lvText").GetComponent<IntForImage>().value);
         Assert.Equal(new[] { "lv0", "lv2" }, Enumerable.Range(0, 5).Select(i => "lv" + i).Where(n => GameObject.Find(n) != null));
@@ -241,20 +241,14 @@ public class MainScreenTests : IDisposable
         Assert.Equal(level, Application.loadedLevelName);
     }
 
-    /// <summary>The main screen's buttons in a row; the upgrade dialog is the scene's prefab with its cancel button.</summary>
+    /// <summary>The main screen's buttons in a row; the upgrade dialog is its prefab.</summary>
     static void Buttons()
     {
         Scene.Tappable("B_Strat", -6, -4).AddComponent<B_Strat>();
         Scene.Tappable("B_MyTeam", -3, -4).AddComponent<B_MyTeam>();
         Scene.Tappable("C_Invite", 0, -4).AddComponent<C_Invite>().message = Resources.Load<GameObject>("B_Main/fbMessage");
         Scene.Tappable("B_Website", 6, -4).AddComponent<B_Website>();
-        GameObject dialog = Engine.Prefab("upgrade"), cancel = Engine.Prefab("UpgradeCancel");
-        cancel.transform.SetParent(dialog.transform);
-        cancel.transform.localPosition = new Vector3(0, -1.5f, 0);
-        cancel.AddComponent<SpriteRenderer>();
-        cancel.AddComponent<BoxCollider2D>();
-        cancel.AddComponent<B_Updreade_Cancel>().message = dialog;
-        Scene.Tappable("B_Ohbear_Updrade", 3, -4).AddComponent<B_Ohbear_Updrade>().message = dialog;
+        Scene.Tappable("B_Ohbear_Updrade", 3, -4).AddComponent<B_Ohbear_Updrade>().message = Resources.Load<GameObject>("B_Main/upgrade");
         Engine.Run(1);
     }
 

@@ -177,27 +177,13 @@ public class MapTests : IDisposable
         Assert.Equal(2, loader.currentStage.currentStage);
     }
 
-    /// <summary>A card prefab of a preparation list: its script, and a label child with a number and a text.</summary>
-    static GameObject Card<T>(string name) where T : Component
-    {
-        GameObject card = Engine.Prefab(name);
-        card.AddComponent<SpriteRenderer>();
-        card.AddComponent<BoxCollider2D>();
-        card.AddComponent<T>();
-        GameObject label = Engine.Prefab("Label");
-        label.transform.SetParent(card.transform);
-        label.AddComponent<CreateNumberWithIcon>();
-        label.AddComponent<TextMesh>();
-        return card;
-    }
-
-    static T Panel<T>(string name, bool shown, GameObject card) where T : ScrollList
+    static T Panel<T>(string name, bool shown, string card) where T : ScrollList
     {
         var panel = new GameObject(name);
         panel.SetActive(shown);
         var list = panel.AddComponent<T>();
         list.scrollTarget = panel;
-        list.itemObject = card;
+        list.itemObject = Resources.Load<GameObject>("E_PrepareBattle/" + card);
         list.delta = new Vector3(2, 0, 0);
         list.objectsInPage = 7;
         list.horizontal = true;
@@ -213,11 +199,11 @@ public class MapTests : IDisposable
     static void PrepareScene(int stage)
     {
         GameLoader.instance.currentStage = new CurrentStageData(stage);
-        var skill = Panel<SkillScrollList>("Skill", true, Card<SkillItemScript>("SkillCard"));
+        var skill = Panel<SkillScrollList>("Skill", true, "skillItem");
         skill.list = Enumerable.Range(1, 5).Select(i => new SkillObject { skillIndex = i, cost = 50 }).ToList();
-        var rune = Panel<RuneScrollList>("Rune", false, Card<RuneItemScript>("RuneCard"));
+        var rune = Panel<RuneScrollList>("Rune", false, "runeItem");
         rune.itemList = Enumerable.Range(1, 7).Select(i => new RuneObject { runeType = (Item)i }).ToList();
-        var friends = Panel<FriendsScrollList>("Friends", false, Card<FriendsItemScript>("FriendCard"));
+        var friends = Panel<FriendsScrollList>("Friends", false, "friendItem");
         var back = Scene.Tappable("Back", -3, -3).AddComponent<BackButtonScript>();
         var next = Scene.Tappable("Next", 3, -3).AddComponent<NextButtonScript>();
         back.skill = next.skill = skill.gameObject;

@@ -30,18 +30,14 @@ public class NewsScreenTests : IDisposable
 
     public void Dispose() { scene.Dispose(); }
 
-    /// <summary>The scene's objects; the prefabs' links to the other prefabs as the editor sets them.</summary>
+    /// <summary>The scene's objects.</summary>
     void Open(params Treasure[] treasures)
     {
         foreach (Treasure t in treasures) loader.saveData.AddTreasure(t);
-        var item = Resources.Load<GameObject>("F_Treasure/f__treasues").GetComponent<F_Treasues_Prefab>();
-        item.f_second = Resources.Load<GameObject>("F_Treasure/f_second");
-        item.message = Resources.Load<GameObject>("F_Treasure/f_stone_message");
-        item.f_second.GetComponent<F_Time>().message = Resources.Load<GameObject>("F_Treasure/f_fb_message");
         var list = new GameObject("f_treasues_list");
         list.transform.position = new Vector3(-4, 2, 0);
         strip = list.AddComponent<F_Treasues_List>();
-        strip.f__treasues = item.gameObject;
+        strip.f__treasues = Resources.Load<GameObject>("F_Treasure/f__treasues");
         Scene.Tappable("f_close", -7, -4).AddComponent<F_Close>();
         Engine.Run(2);
     }

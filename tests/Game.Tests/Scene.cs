@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using LitJson;
 using UnityEngine;
 using Xunit;
@@ -96,6 +97,12 @@ public class Scene : IDisposable
         var bar = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("B_Main/Currency"));
         Engine.Run(1);
         return bar.GetComponent<B_Coin_Control>();
+    }
+
+    /// <summary>The soldier models by soldier type, as the scenes hold them: the shop's toys (type 0 is none).</summary>
+    public static GameObject[] Soldiers()
+    {
+        return Enumerable.Range(0, 13).Select(i => i == 0 ? null : Resources.Load<GameObject>("B_Main/Toys/j_toy" + i.ToString("00"))).ToArray();
     }
 
     public void Dispose()

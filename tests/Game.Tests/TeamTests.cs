@@ -125,18 +125,15 @@ public class TeamTests : IDisposable
         upYes.health_text = detail.health_text;
         Button<K_Message_Cancel>("upNo", upgrade.gameObject, 1.5f, -2).message = upgrade.gameObject;
 
-        GameObject item = Engine.Prefab("k_item");
-        item.AddComponent<BoxCollider2D>().size = new Vector2(3, 1);
-        Fill(item.AddComponent<K_TeamData>(), true);
         var list = Node("scroll", root, 0, 0).AddComponent<K_ScrollItemScript>();
         list.scrollTarget = Node("list", root, 6, 2);
-        list.itemObjects = new[] { item };
+        list.itemObjects = new[] { Resources.Load<GameObject>("K_Team/k_item") };
         list.delta = new Vector3(0, -1.5f, 0);
         list.vertical = true;
         list.objectsInPage = 4;
         list.slideSpeed = 1;
 
-        Node("party", root, 0, 0).AddComponent<K_PartyData>().allSoldier = Enumerable.Range(0, 13).Select(i => Engine.Prefab("model" + i)).ToArray();
+        Node("party", root, 0, 0).AddComponent<K_PartyData>().allSoldier = Scene.Soldiers();
         var team = Node("team", root, 0, 0).AddComponent<K_Team>();
         float[,] slots = { { -5.15f, -1.1f }, { -3.7f, -1.55f }, { -2.2f, -2f }, { -0.6f, -1.55f }, { 1.2f, -1.1f } };
         GameObject[] party = new GameObject[5];
@@ -170,7 +167,7 @@ public class TeamTests : IDisposable
         Assert.Equal(new[] { "1", "11", "3", "25" }, K_ScrollItemScript.instance.currentObjects
             .Select(row => row.GetComponent<K_TeamData>()).SelectMany(row => new[] { Shown(row.listLvText), Shown(row.listPay) }));
         Assert.Equal(new Vector3(6, 0.5f, 0), K_ScrollItemScript.instance.currentObjects[1].transform.position);
-        Assert.Equal(new Vector3(-2.2f, -2, 97), At("model1(Clone)"));
+        Assert.Equal(new Vector3(-2.2f, -2, 97), At("j_toy01(Clone)"));
         Assert.Equal(103.1f, At("Currency(Clone)/onigiri").y);
 
         Open(1);
@@ -212,7 +209,7 @@ public class TeamTests : IDisposable
         Tap("party2");
         Assert.False(K_Data.canJoinTeam);
         Assert.Equal(101, At("k_on").z);
-        Assert.Equal(new Vector3(-3.7f, -1.5f, 98), At("model5(Clone)"));
+        Assert.Equal(new Vector3(-3.7f, -1.5f, 98), At("j_toy05(Clone)"));
         Tap("party2");
         Assert.Equal(new Vector3(0, 0, 20), At("d_window_m"));
         Assert.Equal("2", Text("d_window_m/listLvText"));
@@ -225,10 +222,10 @@ public class TeamTests : IDisposable
     {
         Add(2, 1, 0);
         MakeScene();
-        Assert.NotNull(GameObject.Find("model2(Clone)"));
+        Assert.NotNull(GameObject.Find("j_toy02(Clone)"));
         Tap("party1");
         Tap("k_leave");
-        Assert.Null(GameObject.Find("model2(Clone)"));
+        Assert.Null(GameObject.Find("j_toy02(Clone)"));
         Assert.Equal(hidden, At("d_window_m"));
         PlayerData saved = Saved();
         Assert.All(saved.GetParty(), Assert.Null);
