@@ -1,7 +1,7 @@
 // The start, not part of the game: it plays Unity's part for the first scene (X_Login). It starts
 // the game's server stand-in on 127.0.0.1, points GAME_SERVER at it, makes the scene's objects and
 // runs the frames. Each line of standard input taps the active object of that name; the game's log
-// is printed.
+// is printed. When the input ends, the app is paused, as a phone does when the player leaves.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -71,6 +71,8 @@ public static class Program
                 Engine.RunFor(2);
                 Console.WriteLine("[host] tap one of: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<Collider2D>().Select(c => c.name)));
             } while ((line = Console.ReadLine()) != null);
+            // The player leaves the game: the app goes to the background, as on a phone.
+            Engine.Pause(true);
         }
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (not Unity): the frame loop that a host or a test drives.
 // One frame = input, Start, FixedUpdate and Update, coroutines, Invoke timers, 2D physics and
-// triggers, LateUpdate, OnGUI with Event.current, deferred destroys and level loads. Messages
+// triggers, LateUpdate, OnGUI with Event.current, deferred destroys and level loads; OnApplicationPause
+// when the host pauses the app. Messages
 // are found by name with reflection, public or private, as Unity finds them.
 using System;
 using System.Collections;
@@ -50,6 +51,9 @@ namespace UnityEngine
         {
             Input.held = points.Select((p, i) => new Touch { fingerId = i, position = p, phase = TouchPhase.Stationary, tapCount = 1 }).ToArray();
         }
+
+        /// <summary>The app goes to the background (true) or comes back (false): OnApplicationPause to the active behaviours.</summary>
+        public static void Pause(bool paused) { foreach (Behaviour b in Live()) if (b.isActiveAndEnabled) Send(b, "OnApplicationPause", paused); }
 
         /// <summary>Runs frames, n of them.</summary>
         public static void Run(int frames) { for (int i = 0; i < frames; i++) Step(); }

@@ -403,6 +403,17 @@ public class BattleTests : IDisposable
     }
 
     [Fact]
+    public void ComingBackToTheGameDuringTheBattleShowsThePauseDialog()
+    {
+        Begin();
+        Engine.Pause(true);
+        Assert.Null(GameObject.Find("GameStop_msg"));
+        Engine.Pause(false);
+        Assert.NotNull(GameObject.Find("GameStop_msg"));
+        Assert.True(Goal_A_Battlefield.instance.isGameStop);
+    }
+
+    [Fact]
     public void VictoryAddsWhatThePlayerPickedUpMovesTheStageOnAndShowsTheCoinsTreasuresAndGoals()
     {
         Begin();

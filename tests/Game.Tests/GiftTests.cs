@@ -107,7 +107,7 @@ public class GiftTests : IDisposable
     }
 
     [Fact]
-    public void ClaimingAGiftGivesOneOnigiriThroughTheCurrencyBarAndCloseGoesBackToTheMainScreen()
+    public void ClaimingAGiftGivesOneOnigiriThroughTheCurrencyBarSavedOnPauseAndCloseGoesBackToTheMainScreen()
     {
         server.AddGift("p2", "p1");
         Open("p1", "p2", "p3");
@@ -121,6 +121,10 @@ public class GiftTests : IDisposable
         Assert.Null(Row<I_Get_Data>("Bo", "Get"));
         Assert.Null(Row<I_Get_Data>("Bo", "Gift"));
         lock (server.Members) Assert.True(server.Find("p1").Gifts.Single().Got);
+        // The claim is written to the save file when the app goes to the background.
+        Assert.Equal(onigiri, DataLoader.LoadSaveData("SAVE_KEY", "").Onigiri);
+        Engine.Pause(true);
+        Assert.Equal(onigiri + 1, DataLoader.LoadSaveData("SAVE_KEY", "").Onigiri);
 
         Scene.Tap("Close");
         Assert.Equal("B_Main", Application.loadedLevelName);

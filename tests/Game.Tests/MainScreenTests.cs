@@ -146,6 +146,20 @@ public class MainScreenTests : IDisposable
         Assert.Equal(shown, Shown(expected < 5 ? "min" : "onigiricount"));
     }
 
+    [Fact]
+    public void OnTheReturnToTheGameTheOnigiriRefillCountsTheTimeAway()
+    {
+        save.Onigiri = 2;
+        PlayerPrefs.SetString("lastTime", Encrypt(DateTime.Now.ToString("yyyyMMddHHmmss")));
+        PlayerPrefs.SetString("timeLeft", Encrypt("899"));
+        Arrive();
+        Engine.Pause(true);
+        // Away for 1800 s: the stored timestamp is that much older on the return.
+        PlayerPrefs.SetString("lastTime", Encrypt(DateTime.Now.AddSeconds(-1800).ToString("yyyyMMddHHmmss")));
+        Engine.Pause(false);
+        Assert.Equal(4, Saved().Onigiri);
+    }
+
     [Theory]
     [InlineData(null, 0, 1, 1, "1")] // the first start
     [InlineData(1, 6, 3, 7, "3")] // the seventh day in a row
