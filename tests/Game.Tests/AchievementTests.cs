@@ -110,6 +110,30 @@ public class AchievementTests : IDisposable
     }
 
     [Theory]
+    [InlineData("7001", "success")]
+    [InlineData("7002", "fail")]
+    [InlineData(null, "fail")]
+    public void FBLoginAndGetNewsPostNoGoalCodeSoGoalGotMarksNothingAndAnswersInTheirKey(string id, string answer)
+    {
+        server.AddMember("7001");
+        TextWriter console = Console.Out;
+        var log = new StringWriter();
+        Console.SetOut(log);
+        try
+        {
+            if (id != null) new GameObject("FBLogin").AddComponent<FBLogin>().DoLogin(id, "ann@example.org", "Ann", "", "android", "tw", "");
+            else new GameObject("GetNews").AddComponent<GetNews>().DoSend();
+            Assert.True(Engine.RunUntil(() => log.ToString().Contains("return text1 = "), 100));
+        }
+        finally { Console.SetOut(console); }
+        string text = log.ToString().Split("return text1 = ")[1].Split('\n')[0].Trim();
+        Assert.Equal(answer, RS_AES.AES_DecryptStringFromString(text, id != null ? WELROTOR2.PUBLIC_AES_KEY : "YOUR_GOAL_KEY"));
+        Assert.Single(server.Requests, r => r.StartsWith("POST /welrotor4/goal_got.do"));
+        Assert.Empty(server.Find("7001").Goals);
+        Assert.Null(server.Find("7002"));
+    }
+
+    [Theory]
     [InlineData("H_Retry_But", 22, "")]
     [InlineData("H_Cancel", 0, ",goal05")]
     public void WhenTheUploadFailsTheMessageRetriesTheUploadAndTheListOrCloses(string button, int rows, string pending)
