@@ -100,9 +100,10 @@ public class GameData
         };
     }
 
+    /// <summary>Null for a stage that the balance file does not hold.</summary>
     public StageData GetStageData(int stageIndex)
     {
-        return level_list[level_list.FindIndex(FindStage(stageIndex))];
+        return level_list.Find(FindStage(stageIndex));
     }
 
     private Predicate<StageData> FindStage(int index)

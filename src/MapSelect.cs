@@ -40,8 +40,8 @@ public class MapSelect : MonoBehaviour {
 	/// </summary>
 	public void NextStage()
 	{
-		// NextStage never raises stage above StageProgress.
-		if (stage < GameLoader.instance.saveData.StageProgress)
+		// NextStage never raises stage above StageProgress, nor past the balance file's last stage.
+		if (stage < GameLoader.instance.saveData.StageProgress && Generator.LoadStageData(stage + 1) != null)
 			++stage;
 	}
 

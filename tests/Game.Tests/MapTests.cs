@@ -177,6 +177,18 @@ public class MapTests : IDisposable
         Assert.Equal(2, loader.currentStage.currentStage);
     }
 
+    [Fact]
+    public void AfterTheLastStageIsWonMapSelectStopsAtTheLastStageOfTheBalanceFile()
+    {
+        GameLoader loader = SignedIn(61);
+        MapSelect select = MapSelectScene();
+        select.stage = 59;
+        Tap("Next"); Tap("Next");
+        Assert.Equal(60, select.stage);
+        Tap("Go");
+        Assert.Equal(60, loader.currentStage.currentStage);
+    }
+
     static T Panel<T>(string name, bool shown, string card) where T : ScrollList
     {
         var panel = new GameObject(name);
