@@ -103,7 +103,8 @@ public class B_Main_Time : MonoBehaviour {
 
     /// <summary>
     /// Loads the saved count, credits any time elapsed while closed, then starts the one-second
-    /// ticker in both branches. Then the main screen's arrival bonuses run.
+    /// ticker in both branches. Then the main screen's arrival bonuses run, and the currency bar
+    /// shows their pay.
     /// </summary>
     void Start()
     {
@@ -127,6 +128,8 @@ public class B_Main_Time : MonoBehaviour {
         GameLoader.instance.checkRateBonus();
         GameLoader.instance.checkNewYearBonus();
         GameLoader.instance.CheckFBFansBonus();
+        // The bar may have started first: it shows the counts after the bonuses.
+        B_Coin_Control.instance.CheckSolider();
     }
 
 

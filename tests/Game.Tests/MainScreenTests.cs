@@ -166,7 +166,7 @@ public class MainScreenTests : IDisposable
     [InlineData(1, 7, 1, 8, "1")] // the eighth starts the week again
     [InlineData(2, 4, 1, 1, "1")] // a day skipped: the count starts again
     [InlineData(0, 3, 0, 3, null)] // a second start on the same day
-    public void TheLoginBonusPaysOneTCoinADayAndThreeOnTheSeventhDayInARow(int? daysSinceLogin, int loginCount, int bonus, int loginCountAfter, string shown)
+    public void TheLoginBonusPaysOneTCoinADayAndThreeOnTheSeventhDayInARowAndTheBarShowsIt(int? daysSinceLogin, int loginCount, int bonus, int loginCountAfter, string shown)
     {
         if (daysSinceLogin.HasValue) PlayerPrefs.SetString("lastLogin", DateTime.Now.AddDays(-daysSinceLogin.Value).ToString("yyyyMMdd"));
         PlayerPrefs.SetInt("loginCount", loginCount);
@@ -174,6 +174,7 @@ public class MainScreenTests : IDisposable
         Arrive();
         Assert.Equal(10 + bonus, save.TCoin);
         Assert.Equal(10 + bonus, Saved().TCoin);
+        Assert.Equal(10 + bonus, B_Coin_Control.instance.tcoin.value);   // the bar started first
         Assert.Equal(loginCountAfter, PlayerPrefs.GetInt("loginCount"));
         Assert.Equal(today, PlayerPrefs.GetString("lastLogin"));
         GameObject alert = GameObject.Find("loginBonusAlert(Clone)/Text");
