@@ -360,6 +360,23 @@ public class BattleTests : IDisposable
         Assert.Contains(Allies(), r => r.original_maxHP == new Soldier(4, 2).HP);
     }
 
+    /// <summary>A soldier 1 and a stronger enemy 5 meet right of the archer tower's reach, the hero kept aside.</summary>
+    [Fact]
+    public void AnAllyAndAnEnemyShootEachOtherTillTheAllyDiesThenTheArcherTowerHitsTheEnemy()
+    {
+        Begin();
+        Hold("Button_left", 100);
+        var ally = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("A_Battlefield/weRobot"), new Vector3(3, -1, 0), Quaternion.identity).GetComponent<We_RobotController>();
+        ally.setRobot(new Soldier(1));
+        En_RobotController enemy = Enemy(false, 5, 8);
+        Assert.True(Engine.RunUntil(() => ally.HP < ally.original_maxHP && enemy.HP < enemy.original_maxHP, 300));
+        Assert.Equal(new[] { ally.original_maxHP - enemy.att, enemy.original_maxHP - ally.att }, new[] { ally.HP, enemy.HP });
+        Assert.True(Engine.RunUntil(() => Goal_A_Battlefield.instance.weRobotDead == 1, 600));
+        int hp = enemy.HP;
+        Assert.True(Engine.RunUntil(() => enemy.HP < hp, 600));
+        Assert.Equal(hp - Find<AttTowerController>("attTower").att, enemy.HP);
+    }
+
     /// <summary>A boss stands in the skill's area, out of the archer tower's reach.</summary>
     [Theory]
     [InlineData(1, 1000 - (50 + 1000 / 2), 2f)]
