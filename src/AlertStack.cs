@@ -35,10 +35,10 @@ public class AlertStack : MonoBehaviour {
         if (current == null && alerts.Count > 0)
         {
             current = alerts[0];
+            alerts.RemoveAt(0);
             if (current != null)
             {
                 current.SetActive(true);
-                alerts.Remove(current);
             }
         }
 	}

@@ -10,11 +10,12 @@ public class EasySerializer {
 	public static void SerializeObjectToFile(object serializableObject, string filePath)
 	{
 		SetEnvironmentVariables();
-		Stream stream = File.Open(filePath, FileMode.Create);
-		BinaryFormatter binaryFormatter = new BinaryFormatter();
-        binaryFormatter.Binder = new VersionDeserializationBinder();
-        binaryFormatter.Serialize(stream, serializableObject);
-		stream.Close();
+		using (Stream stream = File.Open(filePath, FileMode.Create))
+		{
+			BinaryFormatter binaryFormatter = new BinaryFormatter();
+			binaryFormatter.Binder = new VersionDeserializationBinder();
+			binaryFormatter.Serialize(stream, serializableObject);
+		}
 	}
 	
 	public static object DeserializeObjectFromFile(string filePath)
@@ -37,9 +38,14 @@ public class EasySerializer {
         }
         BinaryFormatter binaryFormatter = new BinaryFormatter();
         binaryFormatter.Binder = new VersionDeserializationBinder();
-        object player_Infomation =  binaryFormatter.Deserialize( openFileStream );
-        openFileStream.Close();
-        return player_Infomation;
+        try
+        {
+            return binaryFormatter.Deserialize( openFileStream );
+        }
+        finally
+        {
+            openFileStream.Close();
+        }
 	}
 	
     private static void SetEnvironmentVariables()

@@ -39,6 +39,7 @@ public class FBLogin: MonoBehaviour {
         {
             print("連線成功");
             Debug.Log("return text1 = " + _www.text);
+            count = 1;
         }
         else
         {

@@ -20,7 +20,7 @@ public class GameData
     {
         public int Compare(HeroValue x, HeroValue y)
         {
-            return x.level > y.level ? 1 : -1;
+            return x.level.CompareTo(y.level);
         }
     }
 

@@ -141,7 +141,7 @@ public class GameLoader : MonoBehaviour {
 			StopCoroutine(doWELROTOR01());
 		}
 		else if(www.error != null){
-			print ("WELROTOR1 error =" + www.error + "\nSTATUS: " + www.responseHeaders["STATUS"]);		
+			print ("WELROTOR1 error =" + www.error + "\nSTATUS: " + (www.responseHeaders.ContainsKey("STATUS") ? www.responseHeaders["STATUS"] : string.Empty));		
 			dismissLoading();
 			TimeoutAlert(StartWELROTOR01);
 			StopCoroutine(doWELROTOR01());
@@ -252,7 +252,10 @@ public class GameLoader : MonoBehaviour {
 			for(int i = 0; i < goals.Length; i++){
 				print(goals[i]);
 				if(goals[i].Length > 0){
-					goalList[goalList.FindIndex(FindGoal(goals[i]))].status = 1;
+					int index = goalList.FindIndex(FindGoal(goals[i]));
+					if(index != -1){
+						goalList[index].status = 1;
+					}
 				}
 			}
 		}
@@ -398,9 +401,17 @@ public class GameLoader : MonoBehaviour {
 		
 		if(www.error != null || duration >= timeout) {
 			print("SubmitProgress 連線失敗:" + www.error);
-			StartCoroutine(SubmitStageProgress());
+			//重試最多三次
+			if(count < 3){
+				count++;
+				StartCoroutine(SubmitStageProgress());
+			}
+			else{
+				count = 1;
+			}
 		} 
 		else {
+			count = 1;
 			print("Progress Uploaded");		
 			StopCoroutine(SubmitStageProgress());
 		}
@@ -605,7 +616,7 @@ public class GameLoader : MonoBehaviour {
 	private void SaveNewsList(){
 		string path = Application.persistentDataPath + "/" + fbForm.id + "newsList.txt";
 		print("Test"+fbForm.id);
-		Stream s = File.Open(path,FileMode.OpenOrCreate);
+		Stream s = File.Open(path,FileMode.Create);
 		Serializer.Serialize(s,newsList);
 		s.Close();
 		
@@ -619,17 +630,17 @@ public class GameLoader : MonoBehaviour {
 		FileInfo t = new FileInfo(path);
 		if(t.Exists){
 			try{
-			Stream s = File.Open(path,FileMode.OpenOrCreate);
-			newsList = Serializer.Deserialize<NewsList>(s);
-			s.Close();
+			using(Stream s = File.Open(path,FileMode.OpenOrCreate)){
+				newsList = Serializer.Deserialize<NewsList>(s);
+			}
 			}catch(Exception e){
 				print(e.StackTrace);
 				print("Load bak File");
 				string oldpath = Application.persistentDataPath + "/" + fbForm.id + "newsList_bak.txt";
 				print("Back File Path : " + oldpath);
-				Stream s = File.Open(oldpath,FileMode.OpenOrCreate);
-				newsList = Serializer.Deserialize<NewsList>(s);
-				s.Close();
+				using(Stream s = File.Open(oldpath,FileMode.OpenOrCreate)){
+					newsList = Serializer.Deserialize<NewsList>(s);
+				}
 			}
 		}
 		else{
@@ -805,6 +816,9 @@ public class GameLoader : MonoBehaviour {
 
 	private void LikeCallback(FBResult result){
 		print (result.Text);
+		if(result.Error != null){
+			return;
+		}
 		CatchUserLike cul = JsonMapper.ToObject<CatchUserLike>(result.Text);
 		if(cul.data.Count > 0){
 			string id = cul.data[0]["id"].ToString();

@@ -104,6 +104,7 @@ public class H_Retry_But : RSButton2D {
 		} else {
 			print("連線失敗");
 			Debug.LogError(_www.error);
+			fail(_www.error);
 		}
 		
 		Destroy(loding_list_PObj);

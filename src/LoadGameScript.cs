@@ -124,6 +124,12 @@ public class LoadGameScript : RSButton2D
     void AboutMeCallback(FBResult result)
     {
         print("FBResult : " + result.Text);
+        if (result.Error != null)
+        {
+            canStart = true;
+            GameLoader.instance.TimeoutAlert(facebookLogin);
+            return;
+        }
 
         FacebookForm fbForm = LitJson.JsonMapper.ToObject<FacebookForm>(result.Text);
         GameLoader.instance.fbForm = fbForm;

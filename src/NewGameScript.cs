@@ -113,6 +113,10 @@ public class NewGameScript : RSButton2D
     void LoginCallback(FBResult result)
     {
         print(result.Text);
+        if (!FB.IsLoggedIn)
+        {
+            GameLoader.instance.dismissLoading();
+        }
         FinishedLogin();
     }
 
@@ -136,6 +140,13 @@ public class NewGameScript : RSButton2D
     void AboutMeCallback(FBResult result)
     {
         print("FBResult : " + result.Text);
+        if (result.Error != null)
+        {
+            canStart = true;
+            GameLoader.instance.dismissLoading();
+            GameLoader.instance.TimeoutAlert(facebookLogin);
+            return;
+        }
 
         FacebookForm fbForm = LitJson.JsonMapper.ToObject<FacebookForm>(result.Text);
         GameLoader.instance.fbForm = fbForm;

@@ -47,6 +47,7 @@ public class SendAchievement : MonoBehaviour
 				if (_www.error == null) {
 						print ("連線成功");
 						Debug.Log ("return text1 = " + _www.text);
+						count = 1;
 
 				} else {
 						//接続に失敗した場合

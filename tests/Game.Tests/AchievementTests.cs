@@ -134,6 +134,36 @@ public class AchievementTests : IDisposable
     }
 
     [Theory]
+    [InlineData("SendAchievement")]
+    [InlineData("GetNews")]
+    [InlineData("FBLogin")]
+    public void AfterASendThatWentThroughOnItsRetryTheNextSendAgainTriesThreeTimes(string sender)
+    {
+        server.AddMember("7001");
+        var go = new GameObject(sender);
+        SendAchievement achievement = go.AddComponent<SendAchievement>();
+        GetNews news = go.AddComponent<GetNews>();
+        FBLogin login = go.AddComponent<FBLogin>();
+        Action send = sender == "SendAchievement" ? () => achievement.DoSend("7001", "goal05")
+            : sender == "GetNews" ? news.DoSend : () => login.DoLogin("7001", "", "Ann", "", "android", "tw", "");
+        TextWriter console = Console.Out;
+        var log = new StringWriter();
+        Console.SetOut(log);
+        try
+        {
+            Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:9/");
+            send();   // the first try fails, its retry reaches the server
+            Environment.SetEnvironmentVariable("GAME_SERVER", server.Url);
+            Engine.Run(5);
+            Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:9/");
+            send();
+            Engine.Run(10);
+        }
+        finally { Console.SetOut(console); }
+        Assert.Equal(4, log.ToString().Split("ERROR: ").Length - 1);
+    }
+
+    [Theory]
     [InlineData("H_Retry_But", 22, "")]
     [InlineData("H_Cancel", 0, ",goal05")]
     public void WhenTheUploadFailsTheMessageRetriesTheUploadAndTheListOrCloses(string button, int rows, string pending)

@@ -95,6 +95,11 @@ public class SerializerTests
         Assert.Equal("b", back.m_text_2);
         Assert.Null(back.m_text_3);
         Assert.Null(EasySerializer.DeserializeObjectFromFile(file + ".missing"));
+        // a failed write or read leaves the file free for the next
+        Assert.ThrowsAny<System.Runtime.Serialization.SerializationException>(() => EasySerializer.SerializeObjectToFile(new SerializerTests(), file));
+        Assert.ThrowsAny<System.Runtime.Serialization.SerializationException>(() => EasySerializer.DeserializeObjectFromFile(file));
+        EasySerializer.SerializeObjectToFile(new ExampleObjectSerializableAttribute { m_text_1 = "d" }, file);
+        Assert.Equal("d", ((ExampleObjectSerializableAttribute)EasySerializer.DeserializeObjectFromFile(file)).m_text_1);
         File.Delete(file);
     }
 }

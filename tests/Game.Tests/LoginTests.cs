@@ -130,6 +130,48 @@ public class LoginTests : IDisposable
         Tap("Retry");
         Assert.True(Shows("VideoYes"));
         Assert.Null(GameObject.Find("Retry"));
+        Restart(); // the login itself gets no answer: no STATUS header
+        Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:9/");
+        Tap("LoadGame");
+        Assert.True(Shows("Retry"));
+        Assert.Null(GameObject.FindWithTag("loading"));
+        Environment.SetEnvironmentVariable("GAME_SERVER", server.Url);
+        Tap("Retry");
+        Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "B_Main", 500));
+    }
+
+    [Fact]
+    public void AGoalTheListLacksIsSkippedAndAFailedProgressUploadIsTriedThreeTimes()
+    {
+        TextWriter console = Console.Out;
+        var log = new StringWriter();
+        Console.SetOut(log);
+        try
+        {
+            NewQuickPlayGame();
+            PlayerPrefs.SetString("Goal", AES256Coder.AES256Encrypt(PlayerData.AESKey, ",goal99,goal05"));
+            Assert.True(Engine.RunUntil(() => log.ToString().Contains("Progress Uploaded")));
+            server.Stop();
+            GameLoader.instance.doLoadGame();
+            Engine.Run(30);
+        }
+        finally { Console.SetOut(console); }
+        Assert.Equal(1, GameLoader.instance.goalList.Single(g => g.goalCode == "goal05").status);
+        Assert.Equal(3, log.ToString().Split("SubmitProgress").Length - 1);
+    }
+
+    [Fact]
+    public void ADamagedNewsFileIsReadFromItsCopyAndWrittenAnewWhole()
+    {
+        NewQuickPlayGame();
+        string news = Path.Combine(scene.dataPath, GameLoader.instance.fbForm.id + "newsList.txt");
+        File.WriteAllBytes(news, Enumerable.Repeat((byte)0xFF, 4000).ToArray());
+        Restart();
+        Tap("LoadGame");
+        Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "B_Main", 500));
+        var written = new MemoryStream();
+        ProtoBuf.Serializer.Serialize(written, GameLoader.instance.newsList);
+        Assert.Equal(written.ToArray(), File.ReadAllBytes(news));
     }
 
     [Theory]

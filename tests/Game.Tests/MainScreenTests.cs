@@ -247,8 +247,11 @@ public class MainScreenTests : IDisposable
         Arrive();
         Assert.False(PlayerPrefs.HasKey("newYearBonus")); // only from 18 to 24 February 2015
         GameObject alert = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("X_Login/NewYearBonus/NewYearBonusAlert"), new Vector3(0, 0, 5), Quaternion.identity);
+        GameObject gone = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("BonusAlert/bonusAlert"));
+        AlertStack.instance.PushAlertIn(gone);
+        UnityEngine.Object.DestroyImmediate(gone); // a queued alert gone before its turn does not hold up the next
         AlertStack.instance.PushAlertIn(alert);
-        Engine.Run(2);
+        Engine.Run(3);
         Assert.Equal("6", Text("NewYearBonusAlert(Clone)/Text"));
         Assert.Equal(16, save.TCoin);
         Tap(button);
