@@ -44,7 +44,7 @@ public class B_TreasureListScroll : MonoBehaviour {
     private float minX;//顯示物件最後一格X位置
     private float minY;//顯示物件最後一格Y位置
     /// <summary>
-    /// Number of items beyond one screen, which is also the number of snap stops.
+    /// Number of items beyond one screen, which is also the index of the last snap stop.
     /// </summary>
     private int pages = 0;//多餘顯示格數
     
@@ -134,7 +134,7 @@ public class B_TreasureListScroll : MonoBehaviour {
                         landingY = minY;
                     }
                     else {
-                        for (int i = 0; i < pages; i++) {
+                        for (int i = 0; i <= pages; i++) {
                             // Snaps to stop i when the position lies within half a spacing of it;
                             // if nothing matches, the last landing value is kept.
                             if (scrollTarget.transform.position.y < minY - i * delta.y - delta.y / 2 && scrollTarget.transform.position.y > minY - i * delta.y + delta.y / 2) {
@@ -162,7 +162,7 @@ public class B_TreasureListScroll : MonoBehaviour {
                         landingX = maxX;
                     }
                     else{ 
-                        for (int i = 0; i < pages; i++){
+                        for (int i = 0; i <= pages; i++){
                                 if (scrollTarget.transform.position.x > maxX - i * delta.x - delta.x / 2 && scrollTarget.transform.position.x < maxX - i * delta.x + delta.x / 2){
                                 landingX = maxX - i * delta.x;
                             }
@@ -174,9 +174,7 @@ public class B_TreasureListScroll : MonoBehaviour {
                     }
                     else{
                         movingVariable.x = 0f;
-                        // The y and z come from this component's own transform, not from
-                        // scrollTarget.
-                        scrollTarget.transform.position = new Vector3(landingX, transform.position.y, transform.position.z);
+                        scrollTarget.transform.position = new Vector3(landingX, scrollTarget.transform.position.y, scrollTarget.transform.position.z);
                     }
                 }
             }

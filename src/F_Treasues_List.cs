@@ -113,9 +113,9 @@ public class F_Treasues_List : MonoBehaviour {
 			}
 			else
 			{
-				for(int i=0;i<pages;i++)
+				for(int i=0;i<=pages;i++)
 				{
-					// Stops are maxX, maxX-intervalX, ... for i below pages. With intervalX 2 and
+					// Stops are maxX, maxX-intervalX, ... for i up to pages. With intervalX 2 and
 					// maxX 0, x = -2.7 lands on -2. A position exactly halfway matches no stop and
 					// keeps the previous landingx.
 					if(transform.position.x > maxX-i*intervalX - intervalX/2 && transform.position.x < maxX-i*intervalX+intervalX/2)

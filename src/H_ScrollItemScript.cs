@@ -115,7 +115,7 @@ public class H_ScrollItemScript : MonoBehaviour {
 					} else if(scrollTarget.transform.position.y < minY) {
 						landingY = minY;
 					} else {
-						for(int i = 0; i < pages; i++) {
+						for(int i = 0; i <= pages; i++) {
 							if(scrollTarget.transform.position.y < minY - i*delta.y - delta.y/2 && scrollTarget.transform.position.y > minY - i*delta.y + delta.y/2) {
 								landingY = minY - i*delta.y;
 							}
@@ -138,7 +138,7 @@ public class H_ScrollItemScript : MonoBehaviour {
 					} else if(scrollTarget.transform.position.x > maxX) {
 						landingX = maxX;
 					} else {
-						for(int i = 0; i < pages; i++) {
+						for(int i = 0; i <= pages; i++) {
 							if(scrollTarget.transform.position.x > maxX - i*delta.x - delta.x/2 && scrollTarget.transform.position.x < maxX - i*delta.x + delta.x/2) {
 								landingX = maxX - i*delta.x;
 							}

@@ -144,7 +144,7 @@ public class I_Get_ScrollItemScript : MonoBehaviour {
 					else
 					{
 						// seek for the nearest y
-						for(int i = 0 ; i < pages ; i ++)
+						for(int i = 0 ; i <= pages ; i ++)
 						{
 							if(scrollTarget.transform.position.y < (minY - i * delta.y - delta.y/2))
 							{
@@ -192,7 +192,7 @@ public class I_Get_ScrollItemScript : MonoBehaviour {
 					else
 					{
 						// seek for the nearest x
-						for(int i = 0 ; i < pages ; i ++)
+						for(int i = 0 ; i <= pages ; i ++)
 						{
 							if(scrollTarget.transform.position.x > (maxX - i * delta.x - delta.x/2))
 							{
@@ -220,7 +220,7 @@ public class I_Get_ScrollItemScript : MonoBehaviour {
 						
 						// to guarantee the final ending point
 						scrollTarget.transform.position = new Vector3(
-							landingX, transform.position.y, transform.position.z);
+							landingX, scrollTarget.transform.position.y, scrollTarget.transform.position.z);
 					}
 				}
 			}

@@ -41,8 +41,8 @@ public class I_Sent_ScrollItemScript : MonoBehaviour {
 	private float minX;
 	private float minY;
 	/// <summary>
-	/// The number of rows beyond objectsInPage, which is also the number of snap steps the release
-	/// loops test.
+	/// The number of rows beyond objectsInPage, which is also the index of the last snap step the
+	/// release loops test.
 	/// </summary>
 	private int pages;
 	private bool scrollable;
@@ -114,7 +114,7 @@ public class I_Sent_ScrollItemScript : MonoBehaviour {
 					} else if (scrollTarget.transform.position.y < minY) {
 						landingY = minY;
 					} else {
-						for (int j = 0; j < pages; j++) {
+						for (int j = 0; j <= pages; j++) {
 							// With minY 0, delta.y -1 and a release at 1.3, j = 1 gives the window
 							// from 0.5 to 1.5, so landingY becomes 1.
 							if (scrollTarget.transform.position.y < (minY - (j * delta.y) - (delta.y/2))) {
@@ -144,7 +144,7 @@ public class I_Sent_ScrollItemScript : MonoBehaviour {
 					} else if (scrollTarget.transform.position.x > maxX) {
 						landingX = maxX;
 					} else {
-						for (int j = 0; j < pages; j++) {
+						for (int j = 0; j <= pages; j++) {
 							if (scrollTarget.transform.position.x > (maxX - (j * delta.x) - (delta.x/2))) {
 								if (scrollTarget.transform.position.x < (maxX - (j * delta.x) + (delta.x/2))) {
 									landingX = (maxX - (j * delta.x));

@@ -155,7 +155,7 @@ public class K_ScrollItemScript : MonoBehaviour {
 					}else if(scrollTarget.transform.position.y < minY){
 						landingY = minY;
 					}else{
-						for(int i = 0; i < pages; i++){
+						for(int i = 0; i <= pages; i++){
 							if(scrollTarget.transform.position.y < minY - i * delta.y - delta.y/2f && scrollTarget.transform.position.y > minY - i * delta.y + delta.y/2f){
 								landingY = minY - i * delta.y;
 							}
@@ -183,7 +183,7 @@ public class K_ScrollItemScript : MonoBehaviour {
 					}else if(scrollTarget.transform.position.x > maxX){
 						landingX = maxX;
 					}else{
-						for(int i = 0; i < pages; i++){
+						for(int i = 0; i <= pages; i++){
 							if(scrollTarget.transform.position.x > maxX - i * delta.x - delta.x/2f && scrollTarget.transform.position.x < maxX - i * delta.x + delta.x/2f){	
 								landingX = maxX - i * delta.x;
 							}

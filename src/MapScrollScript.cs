@@ -129,7 +129,7 @@ public class MapScrollScript : MonoBehaviour {
                     else
                     {
                         // The map lands on a page only when it is within half a page of it. With
-                        // delta.y 10 and minY 0, page 1 covers -15 to -5.
+                        // delta.y -10 and minY 0, page 1 covers 5 to 15.
                         for (int i = 0; i < pages; i++)
                         {
                             if((scrollTarget.transform.position.y < minY - (i*delta.y) - (delta.y/2)) && (scrollTarget.transform.position.y > minY - (i*delta.y) + (delta.y/2)))
@@ -180,7 +180,7 @@ public class MapScrollScript : MonoBehaviour {
                     else
                     {
                         movingVariable.x = 0;
-                        scrollTarget.transform.position = new Vector3(landingX, transform.position.y, transform.position.z);
+                        scrollTarget.transform.position = new Vector3(landingX, scrollTarget.transform.position.y, scrollTarget.transform.position.z);
                     }
                 }
             }

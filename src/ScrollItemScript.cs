@@ -140,7 +140,7 @@ public class ScrollItemScript : MonoBehaviour
                     }
                     else
                     {
-                        for (int i = 0; i < pages; i++)
+                        for (int i = 0; i <= pages; i++)
                         {
                             // With a negative delta.y, page i spans half a step either side of
                             // minY - i*delta.y; a positive delta.y makes this test never true and
@@ -180,7 +180,7 @@ public class ScrollItemScript : MonoBehaviour
                     }
                     else
                     {
-                        for (int i = 0; i < pages; i++)
+                        for (int i = 0; i <= pages; i++)
                         { //해당 좌표 범위에 있으면 가장 가까운 페이지 위치(landingX)에 안착할 수 있도록 한다.
                             // Page i sits at maxX - i*delta.x; with delta.x = 2 and maxX = 0, x =
                             // -3.2 lies in (-5, -3) and lands at -4 for i = 2.
@@ -200,9 +200,7 @@ public class ScrollItemScript : MonoBehaviour
                     else
                     {
                         movingVariable.x = 0;
-                        // Only x comes from the landing point; y and z are taken from this object,
-                        // not from the scroll target.
-                        scrollTarget.transform.position = new Vector3(landingX, transform.position.y, transform.position.z);
+                        scrollTarget.transform.position = new Vector3(landingX, scrollTarget.transform.position.y, scrollTarget.transform.position.z);
                     }
                 }
             }

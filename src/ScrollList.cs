@@ -185,8 +185,7 @@ public abstract class ScrollList : MonoBehaviour
                     else
                     {
                         movingVariable.x = 0;
-                        // y and z come from this object's own transform, not the scroll target's.
-                        scrollTarget.transform.position = new Vector3(landingX, transform.position.y, transform.position.z);
+                        scrollTarget.transform.position = new Vector3(landingX, scrollTarget.transform.position.y, scrollTarget.transform.position.z);
                     }
                 }
             }
