@@ -27,7 +27,8 @@ public class Text3DLable : MonoBehaviour
 	public void setTextAndWidth(string lableText,float lableWidth){
 		
 		
-		int cols = (int)(lableWidth * 200 / textM.fontSize + 0.5f);//在这里一个中文占两个字符 行数
+		// At least one Chinese character (two columns) fits a line, or wrapping never ends.
+		int cols = Mathf.Max (2, (int)(lableWidth * 200 / textM.fontSize + 0.5f));//在这里一个中文占两个字符 行数
 		
 		textM.text = warpWord (lableText, cols);
 							

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -98,6 +99,19 @@ public class DebugAndEffectTests
             Assert.EndsWith("AndroidPns", plugin.className);
             Assert.EndsWith("UnityPlayer.currentActivity", ((AndroidJavaObject)plugin.args[0]).className);
             Assert.Equal(new object[] { "sender", null, null, "p1" }, plugin.args.Skip(1).Take(4));
+        }
+    }
+
+    [Fact]
+    public void A3DLabelNarrowerThanOneCharacterStillWrapsItsTextOnePerLine()
+    {
+        using (new Scene())
+        {
+            var mesh = new GameObject("label").AddComponent<TextMesh>();
+            mesh.fontSize = 1000;
+            var label = mesh.gameObject.AddComponent<Text3DLable>();
+            Assert.True(Task.Run(() => label.setTextAndWidth("熊熊谷", 6.2f)).Wait(1000), "wrapping never ends");
+            Assert.Equal("熊\n熊\n谷", mesh.text);
         }
     }
 }
