@@ -21,8 +21,7 @@ public class K_Sell_Message : RSButton2D {
         var soldiers = GameLoader.instance.saveData.GetSolderList();
         Soldier soldier = null;
         int sellNumber;
-        // The last soldier with a matching SN wins. If none matches, soldier stays null and
-        // reading SellCoin throws.
+        // The last soldier with a matching SN wins. If none matches, nothing is sold.
         for (int i = 0; i < soldiers.Count; i++)
         {
             if (soldiers[i].SN == K_Data.sellSn)
@@ -30,8 +29,6 @@ public class K_Sell_Message : RSButton2D {
                 soldier = soldiers[i];
             }
         }
-        sellNumber = soldier.SellCoin;
-        B_Coin_Control.instance.setMoney(sellNumber);
         Soldier[] party = GameLoader.instance.saveData.GetParty();
         // A soldier that is still in the party is kept in the list.
         for (int i = 0; i < party.Length; i++)
@@ -42,8 +39,11 @@ public class K_Sell_Message : RSButton2D {
             }
 
         }
-        if (canSell)
+        // A soldier that is sold pays its SellCoin; a party member is neither sold nor paid for.
+        if (canSell && soldier != null)
         {
+            sellNumber = soldier.SellCoin;
+            B_Coin_Control.instance.setMoney(sellNumber);
             soldiers.Remove(soldier);
             GameLoader.instance.SaveData();
             K_ScrollItemScript.instance.GenerateObjects();
