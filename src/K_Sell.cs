@@ -35,12 +35,13 @@ public class K_Sell : RSButton2D {
 	{
 		List<Soldier> soldierList = GameLoader.instance.saveData.GetSolderList ();
 		Soldier soldier = null;
-		// If several soldiers share the SN, the last match wins.
+		// If several soldiers share the SN, the last match wins; with none the button does nothing.
 		for (int i = 0; i < soldierList.Count; i++) {
 			if(soldierList[i].SN == K_Data.sellSn){
 				soldier = soldierList[i];
 			}
 		}
+		if(soldier == null) return;
 		int soldierLevel = soldier.Level;
 		if(soldierLevel <= 10){
 			message.transform.position = new Vector3( 0f, 0f, 10f);

@@ -25,12 +25,12 @@ public class K_Uplevel : RSButton2D {
 		List<Soldier> soldierList = GameLoader.instance.saveData.GetSolderList();	//原數值
 		Soldier x = null;
 		for (int i=0; i < soldierList.Count ; i++) {
-			// The last soldier matching sellSn is used; no match leaves x null and reading Level
-			// throws.
+			// The last soldier matching sellSn is used; with no match the button does nothing.
 			if (soldierList[i].SN == K_Data.sellSn) {
 				x = soldierList[i];
 			}
 		}
+		if (x == null) return;
 		int k_Lv = x.Level;
 		
 		// Level cap is ten; at level ten the upgrade dialog does not open.

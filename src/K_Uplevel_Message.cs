@@ -34,7 +34,8 @@ public class K_Uplevel_Message : RSButton2D {
 			}
 		}
 
-		// x must be found in the saved list, or reading Level throws.
+		// With no soldier found in the saved list the button does nothing.
+		if (x == null) return;
 		int k_Lv = x.Level;
 		
 		if (k_Lv<10) {

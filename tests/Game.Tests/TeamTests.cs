@@ -249,13 +249,27 @@ public class TeamTests : IDisposable
         Tap("sellYes");
         Assert.Equal(hidden, At("sell_message"));
         Assert.Equal(hidden, At("d_window_m"));
-        Assert.Equal(1100, B_Coin_Control.instance.coin.value);
+        Assert.Equal(inParty ? 1000 : 1100, B_Coin_Control.instance.coin.value);
+        Assert.Equal(inParty ? 1000 : 1100, loader.saveData.Coin);
         Assert.Equal(inParty, loader.saveData.GetSolderList().Contains(soldier));
         Assert.Equal(inParty ? 2 : 1, K_ScrollItemScript.instance.currentObjects.Count);
-        // A party member is paid for and kept, and nothing is saved.
+        // A party member is kept and not paid for, and nothing is saved.
         PlayerData saved = Saved();
         Assert.Equal(inParty ? 1000 : 1100, saved.Coin);
         Assert.Equal(inParty ? 2 : 1, saved.GetSolderList().Count);
+    }
+
+    [Fact]
+    public void SellAndUpgradeDoNothingWhileNoSavedSoldierIsSelected()
+    {
+        Add(1, 1, -1);
+        MakeScene();
+        foreach (string button in new[] { "k_sell", "sellYes", "k_uplevel", "upYes" })
+            GameObject.Find(button).GetComponent<RSButton2D>().touchUpButton();
+        Assert.Equal(hidden, At("sell_message"));
+        Assert.Equal(hidden, At("k_updrade"));
+        Assert.Equal(1000, loader.saveData.Coin);
+        Assert.Single(loader.saveData.GetSolderList());
     }
 
     [Fact]
