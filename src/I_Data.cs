@@ -384,7 +384,8 @@ public class I_Data : MonoBehaviour {
 		Debug.Log("appRequestCallback = " + result.Text);
 
 		
-		if(resultForm != null && resultForm.to.Count > 0){
+		// A cancelled or failed request has no recipient list.
+		if(resultForm != null && resultForm.to != null && resultForm.to.Count > 0){
 
 			for(int i = 0;i < resultForm.to.Count;i++){
 				bool check = false;

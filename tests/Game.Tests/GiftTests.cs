@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using LitJson;
 using UnityEngine;
 using Xunit;
@@ -155,6 +156,14 @@ public class GiftTests : IDisposable
         Assert.Equal("2", Count("InviteCount"));
         Scene.Tap("OK");
         Assert.Null(GameObject.Find("successMessage(Clone)"));
+    }
+
+    [Fact]
+    public void ACancelledInviteCountsNoOne()
+    {
+        Open("p1", "p2", "p3");
+        typeof(I_Data).GetMethod("RequestCallback", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(I_Data.instance, new object[] { new FBResult("{\"cancelled\":true}") });
+        Assert.Equal("", PlayerPrefs.GetString("InviteCount"));
     }
 
     [Theory]
