@@ -65,8 +65,8 @@ public class Hero03_Hide : MonoBehaviour
 
     void OnTriggerExit2D(Collider2D other)
     {
-        // Only an army-tagged exit by the current target ends hiding; air exits do not.
-        if (other.tag == "en_collider_army" && attObject == other.gameObject)
+        // Only an exit by the current target, army or air, ends hiding.
+        if ((other.tag == "en_collider_army" || other.tag == "en_collider_air") && attObject == other.gameObject)
         {
             hearMoveCon.isHear03Hide = false;
             checkMoveAnime();

@@ -420,6 +420,27 @@ public class BattleTests : IDisposable
     }
 
     [Fact]
+    public void TheThirdHeroStopsHidingWhenTheAirEnemyItHidFromFliesOutOfRange()
+    {
+        Begin();
+        var hide = new GameObject("hide03");
+        hide.transform.SetParent(new GameObject("hero03").transform);
+        hide.transform.position = new Vector3(50, 50, 0);
+        hide.AddComponent<BoxCollider2D>().isTrigger = true;
+        hide.AddComponent<Hero03_Hide>().playerAnim = hide.AddComponent<Animator>();
+        var air = new GameObject("air") { tag = "en_collider_air" };
+        air.transform.position = new Vector3(50, 50, 0);
+        air.AddComponent<BoxCollider2D>();
+        air.AddComponent<Rigidbody2D>().isKinematic = true;
+        Engine.Run(2);
+        HeroMove move = Find<HeroMove>("HearMoveCon");
+        Assert.True(move.isHear03Hide);
+        air.transform.position = new Vector3(60, 50, 0);
+        Engine.Run(2);
+        Assert.False(move.isHear03Hide);
+    }
+
+    [Fact]
     public void ComingBackToTheGameDuringTheBattleShowsThePauseDialog()
     {
         Begin();
