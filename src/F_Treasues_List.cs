@@ -184,10 +184,11 @@ public class F_Treasues_List : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Shifts the last found items 22 units along x rather than destroying them.
+	/// Shifts the items now in the scene 22 units along x rather than destroying them.
 	/// </summary>
 	public void DestroyGameObject()
 	{
+		allObject = GameObject.FindGameObjectsWithTag(touchObjectTag);
 		for (int i = 0; i < allObject.Length; i++) {
 			allObject[i].transform.position = new Vector3 (allObject[i].transform.position.x + 22f, allObject[i].transform.position.y, allObject[i].transform.position.z);
 		}

@@ -163,4 +163,14 @@ public class NewsScreenTests : IDisposable
         Tap("f_close");
         Assert.Equal("B_Main", Application.loadedLevelName);
     }
+
+    [Fact]
+    public void TheRefilledStripsItemsAreTheOnesShiftedAside()
+    {
+        Open(ReadNews(101));
+        Tap(Item(0));
+        Tap("f_close_second");
+        strip.DestroyGameObject();
+        Assert.Equal(18, Item(0).transform.position.x);
+    }
 }
