@@ -148,12 +148,13 @@ public class F_Time : MonoBehaviour
             else
             {
                 // Other languages wrap at word boundaries, with line limits near 67, 133, 199 and
-                // 265 characters of builder length.
+                // 265 characters of builder length; a fifth line runs to 320 and then ends in "...".
                 string[] strArr = text.Split(' ');
                 StringBuilder sb = new StringBuilder();
                 for (int i = 0; i < strArr.Length; i++)
                 {
-                    if (sb.Length + strArr[i].Length <= text.Length)
+                    // The inserted newlines are not part of the text.
+                    if (sb.ToString().Replace("\n", "").Length + strArr[i].Length <= text.Length)
                     {
                         if (sb.Length + strArr[i].Length < 67)
                         {
@@ -189,7 +190,7 @@ public class F_Time : MonoBehaviour
                                 sb.Append("\n");
                             }
                         }
-                        else if (sb.Length + strArr[i].Length < 265)
+                        else if (sb.Length + strArr[i].Length < 320)
                         {
                             sb.Append(strArr[i]).Append(" ");
                             if (i + 1 < strArr.Length && sb.Length + strArr[i + 1].Length > 320)

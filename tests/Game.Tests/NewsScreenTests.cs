@@ -141,6 +141,17 @@ public class NewsScreenTests : IDisposable
         Assert.Equal("1", AES256Coder.AES256Decrypt(PlayerData.AESKey, PlayerPrefs.GetString("ShareCount")));
     }
 
+    [Theory]
+    [InlineData(30, "w29 w30 ")]
+    [InlineData(100, "...")]
+    public void LongEnglishNewsIsWrappedToItsLastWordOrCutWithAnEllipsis(int words, string end)
+    {
+        loader.GetNewsInfo(101).newsContent = string.Join(" ", Enumerable.Range(1, words).Select(i => "w" + i));
+        Open(ReadNews(101));
+        Tap(Item(0));
+        Assert.EndsWith(end, Text("f_text"));
+    }
+
     [Fact]
     public void AnAwardOfTypeZeroHasNoButton()
     {
