@@ -56,9 +56,7 @@ public class F_Treasues_Prefab : RSButton2D {
 					//开启的
 					F_Data.treasure = treasure;
 					GameObject game_copy = (GameObject)Instantiate (f_second, new Vector3(0,0,20), transform.rotation);
-					// The animator is fetched from the prefab asset, not from the new copy
-					// game_copy.
-					Animator[] animator = f_second.transform.GetComponents<Animator>();
+					Animator[] animator = game_copy.transform.GetComponents<Animator>();
 					animator[0].Play("f_second_open");
 					GameLoader.instance.saveData.UpdateTreasureState(treasure);
 					if(isRead)

@@ -100,6 +100,7 @@ public class NewsScreenTests : IDisposable
         Assert.Null(GameObject.Find("f_second(Clone)"));
         Assert.True(DataLoader.LoadSaveData("SAVE_KEY", "").GetTreasureList()[0].isOpen);
         Tap(Item(0));
+        Assert.Contains("play:f_second_open", GameObject.Find("f_second(Clone)").GetComponent<Animator>().calls);
         Assert.Equal("Welcome to the bear valley", GameObject.Find("f_title").GetComponent<TextMesh>().text);
         Assert.Equal(new[] { 100, 1, 1 }, new[] { "f_read_num", "f_forword_num", "f_share_num" }.Select(n => GameObject.Find(n).GetComponent<IntForImage>().value));
         Assert.Equal(new[] { "f_coin", "f_onigiri", "f_t_coin" }, new[] { "f_read_type", "f_forword_type", "f_share_type" }.Select(n => GameObject.Find(n).GetComponent<SpriteRenderer>().sprite.name));
