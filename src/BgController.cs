@@ -28,10 +28,10 @@ public class BgController : MonoBehaviour
 		
 		bgPage = currentStage.stageData.sceneLength;
 		
-		// Later themes past the last slot reuse the final background instead of indexing out of
-		// range.
+		// Later themes past the last slot reuse the final theme's background for the same time of
+		// day instead of indexing out of range.
 		if (theIndex >= allBgObj.Length) {
-			theIndex = allBgObj.Length - 1;
+			theIndex = allBgObj.Length - 2 + theIndex % 2;
 		}
 		
 		bgSpriteObj = allBgObj [theIndex];
