@@ -198,7 +198,7 @@ public class B_TreasureListScroll : MonoBehaviour {
         for (int i = 0; i < itemList.Count; i++) {
             // Item i sits at origin + delta*i; with delta.x = -2 the third item is at x-4 from
             // origin.
-            GameObject temp = (GameObject)Instantiate(itemObjects[0], origin + delta * i, new Quaternion());
+            GameObject temp = (GameObject)Instantiate(itemObjects[0], origin + delta * i, Quaternion.identity);
             temp.transform.parent = gameObject.transform;
             temp.transform.localPosition = origin + delta * i;
             temp.GetComponent<F_Treasues_Prefab>().treasure = itemList[i];
