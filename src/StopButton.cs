@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 
 /// <summary>
-/// Opens the pause message from a tap or when the app goes to the background.
+/// Opens the pause message from a tap or when the app comes back from the background.
 /// </summary>
 public class StopButton : MonoBehaviour {
 
@@ -26,8 +26,8 @@ public class StopButton : MonoBehaviour {
 	}
 
 	void OnApplicationPause (bool focusStatus) {
-		// Only on going to the background, and not if already stopped, so the message is never
-		// shown twice.
+		// Only on coming back from the background (focusStatus false), and not if already stopped,
+		// so the message is never shown twice.
 		if(!focusStatus){
 			if(!Goal_A_Battlefield.instance.isGameStop){
 				stopMsg.gameObject.SetActive (true);
