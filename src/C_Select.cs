@@ -34,26 +34,26 @@ public class C_Select : MonoBehaviour {
 
             if (hit.transform.name.Equals("c_coin"))
             {
-                SwitchItem(20, 25, 25, 25);
 				isSoundOn = true;
+                SwitchItem(20, 25, 25, 25);
             }
 
             if (hit.transform.name.Equals("c_onigiri"))
             {
-                SwitchItem(25, 20, 25, 25);
 				isSoundOn = true;
+                SwitchItem(25, 20, 25, 25);
             }
 
 			if (hit.transform.name.Equals("c_toy"))
 			{
-				SwitchItem(25, 25, 20, 25);
 				isSoundOn = true;
+				SwitchItem(25, 25, 20, 25);
 			}
 
             if (hit.transform.name.Equals("c_bear"))
             {
-                SwitchItem(25, 25, 25, 20);
 				isSoundOn = true;
+                SwitchItem(25, 25, 25, 20);
             }
         }
     }
@@ -68,9 +68,9 @@ public class C_Select : MonoBehaviour {
       	if (isSoundOn) {
 			// Play Sound
 			_yesMus = Resources.Load ("sound_but_yes") as AudioClip;
-			// Every play adds another AudioSource to this object, so repeated taps accumulate
-			// components.
-			yesAudioSource = this.gameObject.AddComponent<AudioSource> ();
+			// The AudioSource is added on the first play and reused after.
+			if (yesAudioSource == null)
+				yesAudioSource = this.gameObject.AddComponent<AudioSource> ();
 			yesAudioSource.clip = _yesMus;
 			yesAudioSource.playOnAwake = false;
 			yesAudioSource.Play ();

@@ -112,19 +112,19 @@ public class I_Select_But : MonoBehaviour {
 			
 			if(hit.transform == getGift.transform)
 			{
+				isSoundOn = true ;
 				SwitchItem( 1 ) ;
 				i_message_get_item.transform.position = getItem_On ;
 				i_message_sent_item.transform.position = sendItem_Off;
-				isSoundOn = true ;
 
 			}else if(hit.transform == sentGift.transform){
+				isSoundOn = true ;
 				SwitchItem( 2 ) ;
 				i_message_get_item.transform.position = getItem_Off ;
 				i_message_sent_item.transform.position = sendItem_On;
-				isSoundOn = true ;
 			}else if(hit.transform == invite.transform){
-				SwitchItem( 3 ) ;
 				isSoundOn = true ;
+				SwitchItem( 3 ) ;
 			}
 			
 			
@@ -185,10 +185,12 @@ public class I_Select_But : MonoBehaviour {
 		}
 		
 		// Loads sound_but_yes from Resources and plays it through an AudioSource added to this
-		// object, then clears the flag so a later call needs the flag set again.
+		// object on the first play and reused after, then clears the flag so a later call needs
+		// the flag set again.
 		if(isSoundOn){
 			_yesMus = Resources.Load("sound_but_yes") as AudioClip ;
-			yesAudioSource =gameObject.AddComponent<AudioSource>() ;
+			if(yesAudioSource == null)
+				yesAudioSource =gameObject.AddComponent<AudioSource>() ;
 			yesAudioSource.clip = _yesMus ;
 			yesAudioSource.playOnAwake = false ;
 			yesAudioSource.Play() ;

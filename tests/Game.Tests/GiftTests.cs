@@ -108,6 +108,14 @@ public class GiftTests : IDisposable
     }
 
     [Fact]
+    public void EachTabClickPlaysTheClickThroughOneAudioSource()
+    {
+        Open("p1", "p2", "p3");
+        foreach (string tab in new[] { "Friends", "Gifts", "Friends" }) Scene.Tap(tab);
+        Assert.Equal(new[] { 3 }, GameObject.Find("Tabs").GetComponents<AudioSource>().Select(a => a.timesPlayed));
+    }
+
+    [Fact]
     public void ClaimingAGiftGivesOneOnigiriThroughTheCurrencyBarSavedOnPauseAndCloseGoesBackToTheMainScreen()
     {
         server.AddGift("p2", "p1");

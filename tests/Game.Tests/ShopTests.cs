@@ -64,6 +64,14 @@ public class ShopTests : IDisposable
         Assert.True(GameObject.Find("Background_Sound").GetComponent<AudioSource>().isPlaying);
     }
 
+    [Fact]
+    public void EachTabTapPlaysTheClickThroughOneAudioSource()
+    {
+        Tap("B_Shop");
+        foreach (string tab in new[] { "c_coin", "c_onigiri", "c_toy" }) Tap(tab);
+        Assert.Equal(new[] { 3 }, GameObject.Find("c_shop(Clone)").GetComponents<AudioSource>().Select(a => a.timesPlayed));
+    }
+
     [Theory]
     [InlineData("c_coin", "c_coin_but2", 12000, 0)]
     [InlineData("c_onigiri", "c_onigiri_but3", 0, 120)]
