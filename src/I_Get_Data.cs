@@ -47,7 +47,8 @@ public class I_Get_Data : MonoBehaviour {
 			print(www.text);
 			icon.GetComponent<Renderer>().material.mainTexture = www.texture;
 		}
-
+		// Releases the download, and stops one that timed out.
+		www.Dispose();
 	}
 
 }

@@ -65,5 +65,7 @@ public class I_Send_Data : MonoBehaviour {
 			
 			icon.GetComponent<Renderer>().material.mainTexture = www.texture;
 		}
+		// Releases the download, and stops one that timed out.
+		www.Dispose();
 	}
 }
