@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using LitJson;
 using UnityEngine;
 using Xunit;
@@ -107,6 +108,14 @@ public class GiftTests : IDisposable
     }
 
     [Fact]
+    public void EachTabClickPlaysTheClickThroughOneAudioSource()
+    {
+        Open("p1", "p2", "p3");
+        foreach (string tab in new[] { "Friends", "Gifts", "Friends" }) Scene.Tap(tab);
+        Assert.Equal(new[] { 3 }, GameObject.Find("Tabs").GetComponents<AudioSource>().Select(a => a.timesPlayed));
+    }
+
+    [Fact]
     public void ClaimingAGiftGivesOneOnigiriThroughTheCurrencyBarSavedOnPauseAndCloseGoesBackToTheMainScreen()
     {
         server.AddGift("p2", "p1");
@@ -155,6 +164,14 @@ public class GiftTests : IDisposable
         Assert.Equal("2", Count("InviteCount"));
         Scene.Tap("OK");
         Assert.Null(GameObject.Find("successMessage(Clone)"));
+    }
+
+    [Fact]
+    public void ACancelledInviteCountsNoOne()
+    {
+        Open("p1", "p2", "p3");
+        typeof(I_Data).GetMethod("RequestCallback", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(I_Data.instance, new object[] { new FBResult("{\"cancelled\":true}") });
+        Assert.Equal("", PlayerPrefs.GetString("InviteCount"));
     }
 
     [Theory]

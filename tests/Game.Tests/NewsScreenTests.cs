@@ -100,6 +100,7 @@ public class NewsScreenTests : IDisposable
         Assert.Null(GameObject.Find("f_second(Clone)"));
         Assert.True(DataLoader.LoadSaveData("SAVE_KEY", "").GetTreasureList()[0].isOpen);
         Tap(Item(0));
+        Assert.Contains("play:f_second_open", GameObject.Find("f_second(Clone)").GetComponent<Animator>().calls);
         Assert.Equal("Welcome to the bear valley", GameObject.Find("f_title").GetComponent<TextMesh>().text);
         Assert.Equal(new[] { 100, 1, 1 }, new[] { "f_read_num", "f_forword_num", "f_share_num" }.Select(n => GameObject.Find(n).GetComponent<IntForImage>().value));
         Assert.Equal(new[] { "f_coin", "f_onigiri", "f_t_coin" }, new[] { "f_read_type", "f_forword_type", "f_share_type" }.Select(n => GameObject.Find(n).GetComponent<SpriteRenderer>().sprite.name));
@@ -141,6 +142,17 @@ public class NewsScreenTests : IDisposable
         Assert.Equal("1", AES256Coder.AES256Decrypt(PlayerData.AESKey, PlayerPrefs.GetString("ShareCount")));
     }
 
+    [Theory]
+    [InlineData(30, "w29 w30 ")]
+    [InlineData(100, "...")]
+    public void LongEnglishNewsIsWrappedToItsLastWordOrCutWithAnEllipsis(int words, string end)
+    {
+        loader.GetNewsInfo(101).newsContent = string.Join(" ", Enumerable.Range(1, words).Select(i => "w" + i));
+        Open(ReadNews(101));
+        Tap(Item(0));
+        Assert.EndsWith(end, Text("f_text"));
+    }
+
     [Fact]
     public void AnAwardOfTypeZeroHasNoButton()
     {
@@ -162,5 +174,15 @@ public class NewsScreenTests : IDisposable
         Assert.Equal(5, Item(1).GetComponent<F_Treasues_Prefab>().treasure.id);
         Tap("f_close");
         Assert.Equal("B_Main", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void TheRefilledStripsItemsAreTheOnesShiftedAside()
+    {
+        Open(ReadNews(101));
+        Tap(Item(0));
+        Tap("f_close_second");
+        strip.DestroyGameObject();
+        Assert.Equal(18, Item(0).transform.position.x);
     }
 }
