@@ -75,7 +75,7 @@ public class Bullet_en : MonoBehaviour
         {
             // Points the sprite along its velocity, with 180 added because the art faces the
             // opposite way from the travel.
-            gameObject.transform.eulerAngles = new Vector3(0, 0, Mathf.Atan2(rb.velocity.y, rb.velocity.x) * 360 / 2 / 3.1415927f + 180);
+            gameObject.transform.eulerAngles = new Vector3(0, 0, Mathf.Atan2(rb.velocity.y, rb.velocity.x) * 360 / 2 / Mathf.PI + 180);
         }
 
     }

@@ -71,7 +71,7 @@ public class Bullet_we : MonoBehaviour
         if (!isMagic)
         {
             // No 180 offset here because these shots travel in the direction the art faces.
-            gameObject.transform.eulerAngles = new Vector3(0, 0, Mathf.Atan2(rb.velocity.y, rb.velocity.x) * 360 / 2 / 3.1415927f );
+            gameObject.transform.eulerAngles = new Vector3(0, 0, Mathf.Atan2(rb.velocity.y, rb.velocity.x) * 360 / 2 / Mathf.PI );
         }
     }
     void OnTriggerEnter2D(Collider2D other)
