@@ -4,8 +4,8 @@ public class ChangeCameraSize : MonoBehaviour {
 	float width = 1280f;
 
 	void  Awake(){
-	float realscreenSizeW = (float) Screen.width;
-	float realscreenSizeH = (float) Screen.height;
+	float realscreenSizeW = Screen.width;
+	float realscreenSizeH = Screen.height;
 	float realcamSizeW =  width / 100 / 2;
 	float realcamSizeH = realcamSizeW * realscreenSizeH / realscreenSizeW;
 	GetComponent<Camera>().orthographicSize = realcamSizeH; 

@@ -91,7 +91,7 @@ public class DropController : MonoBehaviour
         AudioClip mus = Resources.Load(soundName) as AudioClip;
         GameObject objMus = new GameObject();
         objMus.transform.parent = gameObject.transform;
-        AudioSource sou = objMus.AddComponent<AudioSource>() as AudioSource;
+        AudioSource sou = objMus.AddComponent<AudioSource>();
         sou.clip = mus;
         sou.loop = false;
         sou.playOnAwake = false;

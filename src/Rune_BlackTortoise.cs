@@ -22,6 +22,6 @@ public class Rune_BlackTortoise : MonoBehaviour {
         SpriteRenderer image = attTower.GetComponent<SpriteRenderer>();
         // Places the attack-up icon 0.3 units above the top edge of the tower sprite.
         Vector3 position = new Vector3(attTower.transform.position.x, attTower.transform.position.y + image.bounds.size.y / 2 + 0.3f, attTower.transform.position.z);
-        GameObject curIcon = Instantiate(this.icon_att_up, position, Quaternion.identity) as GameObject;
+        Instantiate(this.icon_att_up, position, Quaternion.identity);
     }
 }
