@@ -25,10 +25,10 @@ public class StopButton : MonoBehaviour {
 		}
 	}
 
-	void OnApplicationPause (bool focusStatus) {
-		// Only on coming back from the background (focusStatus false), and not if already stopped,
+	void OnApplicationPause (bool pauseStatus) {
+		// Only on coming back from the background (pauseStatus false), and not if already stopped,
 		// so the message is never shown twice.
-		if(!focusStatus){
+		if(!pauseStatus){
 			if(!Goal_A_Battlefield.instance.isGameStop){
 				stopMsg.gameObject.SetActive (true);
 				stopMsg.GetComponent<GameStop_msg> ().showMsg ();
