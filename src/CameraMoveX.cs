@@ -69,21 +69,21 @@ public class CameraMoveX : MonoBehaviour {
 			now = new Vector3(t1.position.x, t1.position.y, 0);
 			// Previous minus current world point makes the map follow the finger: moving the
 			// finger right gives a negative x, and the camera moves left.
-			Vector3 position = GetComponent<Camera>().ScreenToWorldPoint(ori) - GetComponent<Camera>().ScreenToWorldPoint(now);
+			Vector3 move = GetComponent<Camera>().ScreenToWorldPoint(ori) - GetComponent<Camera>().ScreenToWorldPoint(now);
 			
 			//X
 			Vector3 v = GetComponent<Camera>().transform.position;
 			// A step that would pass an edge snaps the camera onto that edge rather than stopping
 			// short of it.
-			if(v.x+position.x < left+GetComponent<Camera>().orthographicSize/UnityEngine.Screen.height*UnityEngine.Screen.width){
+			if(v.x+move.x < left+GetComponent<Camera>().orthographicSize/UnityEngine.Screen.height*UnityEngine.Screen.width){
 				v.x = left+GetComponent<Camera>().orthographicSize/UnityEngine.Screen.height*UnityEngine.Screen.width;
 			}
-			else if(v.x+position.x > right-GetComponent<Camera>().orthographicSize/UnityEngine.Screen.height*UnityEngine.Screen.width){
+			else if(v.x+move.x > right-GetComponent<Camera>().orthographicSize/UnityEngine.Screen.height*UnityEngine.Screen.width){
 				v.x = right-GetComponent<Camera>().orthographicSize/UnityEngine.Screen.height*UnityEngine.Screen.width;
 			}
 			else{
 
-				v.x = v.x + position.x;
+				v.x = v.x + move.x;
 			}
 			
 			GetComponent<Camera>().transform.position = v;
@@ -107,17 +107,17 @@ public class CameraMoveX : MonoBehaviour {
 			}
 			Vector2 po = (t1.position + t2.position) / 2;
 			Vector3 newcenter = GetComponent<Camera>().ScreenToWorldPoint(new Vector3(po.x, po.y, 0));
-			Vector3 position = center - newcenter;
+			Vector3 move = center - newcenter;
 			
 			Vector3 v = GetComponent<Camera>().transform.position;
-			if(v.x+position.x < left+GetComponent<Camera>().orthographicSize/UnityEngine.Screen.height*UnityEngine.Screen.width){
+			if(v.x+move.x < left+GetComponent<Camera>().orthographicSize/UnityEngine.Screen.height*UnityEngine.Screen.width){
 				v.x = left+GetComponent<Camera>().orthographicSize/UnityEngine.Screen.height*UnityEngine.Screen.width;
 			}
-			else if(v.x+position.x > right-GetComponent<Camera>().orthographicSize/UnityEngine.Screen.height*UnityEngine.Screen.width){
+			else if(v.x+move.x > right-GetComponent<Camera>().orthographicSize/UnityEngine.Screen.height*UnityEngine.Screen.width){
 				v.x = right-GetComponent<Camera>().orthographicSize/UnityEngine.Screen.height*UnityEngine.Screen.width;
 			}
 			else{
-				v.x = v.x + position.x;
+				v.x = v.x + move.x;
 			}
 
 			GetComponent<Camera>().transform.position = v;

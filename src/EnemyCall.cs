@@ -17,8 +17,8 @@ public class EnemyCall
     /// </summary>
     public EnemyCall(string enemyCode)
     {
-        string[] kk = enemyCode.Split("_".ToCharArray());
-        typeId = kk[0].ToUpper();
-        dTime = float.Parse(kk[1]);
+        string[] parts = enemyCode.Split("_".ToCharArray());
+        typeId = parts[0].ToUpper();
+        dTime = float.Parse(parts[1]);
     }
 }

@@ -40,8 +40,8 @@ public class EnergyController : MonoBehaviour {
 		speedLV ++;
 		addSpeed = Generator.GenerateEnvirEngGenSpd(speedLV);
 		addEnergyNum.setNumber (addSpeed);
-		GameObject g = (GameObject)Instantiate (starObj, addEnergyNum.transform.position, Quaternion.identity);
-		Destroy (g, 4);
+		GameObject star = (GameObject)Instantiate (starObj, addEnergyNum.transform.position, Quaternion.identity);
+		Destroy (star, 4);
 
 		InvokeRepeating ("upDataEnergy", 0, 1.0f / addSpeed);
 	}

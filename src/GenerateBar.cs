@@ -4,9 +4,9 @@ public class GenerateBar : MonoBehaviour {
 	public GameObject Currency;
 
 	void Awake() {
-		GameObject lightCt = (GameObject)Instantiate(Currency, new Vector3(0, 0, 30), transform.rotation);
+		GameObject currencyBar = (GameObject)Instantiate(Currency, new Vector3(0, 0, 30), transform.rotation);
 		// Parented to the main camera so the bar moves with the view.
-		lightCt.transform.parent = Camera.main.transform;
+		currencyBar.transform.parent = Camera.main.transform;
 		// Resets time scale so this scene runs normally even if it was paused before loading.
 		Time.timeScale = 1;
 	}

@@ -49,11 +49,11 @@ public class Goal_A_Battlefield : MonoBehaviour
 		gameOverMus = setSound ("bgm_emotion_fail");
 		bgMus.Play ();
 
-		int scence = GameLoader.instance.currentStage.stageData.sceneLength;
+		int mapLength = GameLoader.instance.currentStage.stageData.sceneLength;
 
 		// The timer starts after a delay that grows with stage length; 6 pages start counting
 		// after 4 seconds, then one tick per second.
-		InvokeRepeating ("upDataTime", scence*0.5f + 1f, 1);
+		InvokeRepeating ("upDataTime", mapLength*0.5f + 1f, 1);
 	}
 
 	void upDataTime()
@@ -172,13 +172,13 @@ public class Goal_A_Battlefield : MonoBehaviour
 		// Five flags, one per skill; skill ids are 1-based, so id n sets flag n-1 and an id above
 		// 5 throws.
 		string useSkillStr = PlayerPrefs.GetString ("useSkill", "0,0,0,0,0");
-		string[] sks = useSkillStr.Split(',');
+		string[] flags = useSkillStr.Split(',');
 		for (int i = 0; i < useSkills.Count; i++) {
-			sks[useSkills[i]-1] = "1";
+			flags[useSkills[i]-1] = "1";
 		}
 		useSkillStr = string.Empty;
-		for (int i = 0; i < sks.Length; i++) {
-			useSkillStr = useSkillStr + sks[i] + ",";
+		for (int i = 0; i < flags.Length; i++) {
+			useSkillStr = useSkillStr + flags[i] + ",";
 		}
 		// Drops the trailing comma left by the join loop.
 		useSkillStr = useSkillStr.Substring (0, useSkillStr.Length-1);

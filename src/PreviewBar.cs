@@ -24,10 +24,10 @@ public class PreviewBar : MonoBehaviour {
 		bgDis = GameObject.Find ("BgController").GetComponent<BgController> ().bgDis;
 		// The tower_we terms cancel, leaving (mapLength − 1) × bgDis − bgDis/2 as the world
 		// distance that maps onto the icon span.
-		float up = tower_we.position.x + (mapLength - 1) * bgDis - tower_we.position.x - bgDis/2;
-		float down = (tIcon_en.transform.position.x)  - (tIcon_we.transform.position.x) ;
+		float worldSpan = tower_we.position.x + (mapLength - 1) * bgDis - tower_we.position.x - bgDis/2;
+		float iconSpan = (tIcon_en.transform.position.x)  - (tIcon_we.transform.position.x) ;
 		// Scale from world X to minimap X; for example, an icon span of 4 over 40 world units
 		// gives 0.1.
-		coefficient = down / up;
+		coefficient = iconSpan / worldSpan;
 	}
 }

@@ -25,16 +25,16 @@ public class RobotBlood : MonoBehaviour {
 	}
 
 	public void updataHpSprite(int _hp){
-		float temp;
+		float fill;
 		// Fill ratio is clamped to 0..1 so overheal or negative HP never distorts the bar.
 		if (_hp < 0) {
-			temp = 0;
+			fill = 0;
 		} else if (_hp <= maxHP) {
-			temp = (float)_hp/(float)maxHP;
+			fill = (float)_hp/(float)maxHP;
 		} else {
-			temp = 1;
+			fill = 1;
 		}
-		hpSprite.transform.localScale = new Vector3 (temp, 1, 1);
+		hpSprite.transform.localScale = new Vector3 (fill, 1, 1);
 		// The bar is hidden only at exactly full HP; a maxHP of 0 with HP 0 stays hidden.
 		if (_hp == maxHP) {
 			GetComponent<SpriteRenderer>().color = new Color(1, 1, 1,0);

@@ -32,13 +32,13 @@ public class SkillButton : MonoBehaviour, IPointerDownHandler {
 
 	public void setSkill(int typ){
 		this.useSkill = typ;
-		Image t = this.GetComponent<Image> ();
+		Image image = this.GetComponent<Image> ();
 
 		// Skill numbers start at 1 while the resource arrays start at 0, so skill 1 uses element
 		// 0; 0 or a number past the arrays throws.
 		int index = typ -1;
 		this.skillObg = A_Resources.instance.skillObjs [index];
-		t.sprite =  A_Resources.instance.skillButImage[index];
+		image.sprite =  A_Resources.instance.skillButImage[index];
 	}
 
 	//使用可能かの判定処理+++++++++++++++++++++++++++++++++++
@@ -54,12 +54,12 @@ public class SkillButton : MonoBehaviour, IPointerDownHandler {
 	//タップした時のみ呼ばれる+++++++++++++++++++++++++++++++
 	public void buttonEven(){
 		if (this.isCanDischarge) {
-			Image t = this.GetComponent<Image> ();
-			t.color = new Color (0.5f, 0.5f, 0.5f);
+			Image image = this.GetComponent<Image> ();
+			image.color = new Color (0.5f, 0.5f, 0.5f);
 			// Cleared before spawning so the skill fires at most once per button.
 			this.isCanDischarge = false;
-			Transform name = GameObject.FindGameObjectWithTag("Player").transform;
-			Instantiate (this.skillObg, name.position, Quaternion.identity);
+			Transform player = GameObject.FindGameObjectWithTag("Player").transform;
+			Instantiate (this.skillObg, player.position, Quaternion.identity);
 			// Records the skill number for the battlefield.
 			Goal_A_Battlefield.instance.useSkills.Add (this.useSkill);
 		}
