@@ -69,7 +69,7 @@ public class I_Get_ScrollItemScript : MonoBehaviour {
 		if(Input.GetButtonDown("Fire1"))
 		{
 			// turn the touch location (on screen, not the real world on device) into world location
-			Vector2 touch = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+			Vector2 touch = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			
 			// new a ray
 			RaycastHit2D hit = Physics2D.Raycast(touch, Vector2.zero);
@@ -237,16 +237,16 @@ public class I_Get_ScrollItemScript : MonoBehaviour {
 		
 		currentObjects.Clear ();
 
-		List<GiftListForm> friendsList_new = I_Data.instance.giftList;
+		List<GiftListForm> gifts = I_Data.instance.giftList;
 
 		// create objects
-		for (int i = 0; i < friendsList_new.Count; i++) {
+		for (int i = 0; i < gifts.Count; i++) {
 			GameObject go = Instantiate<GameObject> (itemObjects [0]);
 			go.transform.parent = scrollTarget.transform;
 			go.transform.localPosition = origin + delta * i;
 			currentObjects.Add (go);
 			Debug.Log("get list create");
-			go.GetComponent<I_Get_Data>().setData(friendsList_new[i].giftId,friendsList_new[i].from_photo_url,friendsList_new[i].fri_name);
+			go.GetComponent<I_Get_Data>().setData(gifts[i].giftId,gifts[i].from_photo_url,gifts[i].fri_name);
 		}
 
 		// reset the position

@@ -79,9 +79,9 @@ public class I_Sent_ScrollItemScript : MonoBehaviour {
 			Vector2 touchPosition = Camera.main.ScreenToWorldPoint (Input.mousePosition);
 			// A ray with zero direction picks the collider under the pointer; a drag starts only
 			// if that hit is a row's own root transform.
-			RaycastHit2D http = Physics2D.Raycast (touchPosition, Vector2.zero);
+			RaycastHit2D hit = Physics2D.Raycast (touchPosition, Vector2.zero);
 			foreach (GameObject item in currentObjects) {
-				if (http.transform == item.transform) {
+				if (hit.transform == item.transform) {
 					moving = true;
 					isMouseUp = false;
 					startPoint = new Vector2 (Input.mousePosition.x, Input.mousePosition.y);
@@ -195,8 +195,8 @@ public class I_Sent_ScrollItemScript : MonoBehaviour {
 		// With 10 friends and objectsInPage 4, pages is 6; 4 or fewer friends give 0 or less and
 		// turn scrolling off.
 		pages = totalCount - objectsInPage;
-		minX = maxX - (float)pages * delta.x;
-		maxY = minY - (float)pages * delta.y;
+		minX = maxX - pages * delta.x;
+		maxY = minY - pages * delta.y;
 		if (pages <= 0) {
 			scrollable = false;
 		} else {

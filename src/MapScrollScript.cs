@@ -63,7 +63,7 @@ public class MapScrollScript : MonoBehaviour {
         {
             for (int i = 0; i < currentObjects.Count; i++)
             {
-                currentObjects[i].transform.localPosition = origin + delta * (float)i;
+                currentObjects[i].transform.localPosition = origin + delta * i;
             }
         }
 

@@ -113,10 +113,9 @@ public class SkillItemScript : MonoBehaviour
 
     void OnMouseDrag()
     {
-        // Only horizontal movement is measured, despite the variable name, since the list scrolls
-        // along x.
-        float currentMousePointY = Camera.main.ScreenToWorldPoint(Input.mousePosition).x;
-        if (Mathf.Abs(mousePosition.x - currentMousePointY) > 0.2f)
+        // Only horizontal movement is measured, since the list scrolls along x.
+        float currentMousePointX = Camera.main.ScreenToWorldPoint(Input.mousePosition).x;
+        if (Mathf.Abs(mousePosition.x - currentMousePointX) > 0.2f)
         {
             clicked = false;
         }

@@ -201,7 +201,7 @@ public class StageScript : MonoBehaviour
   //滑動莫位
   private void OnMouseDrag()
   {
-    var abs = Mathf.Abs((mousePosition - (Vector3)Camera.main.ScreenToWorldPoint(Input.mousePosition)).x);
+    var abs = Mathf.Abs((mousePosition - Camera.main.ScreenToWorldPoint(Input.mousePosition)).x);
     // Only movement along x counts: moving from 1.0 to 1.3 exceeds 0.2 and clears clicked.
     if (abs > 0.2f)
     {//if drag = not to click.
