@@ -41,8 +41,7 @@ public class F_Time : MonoBehaviour
         
 
         treasure = F_Data.treasure;
-        int tId = treasure.id;
-        news = GameLoader.instance.GetNewsInfo(tId);
+        news = GameLoader.instance.GetNewsInfo(treasure.id);
         isRead = news.newsRdFinish;
         isForWord = news.newsUrlFinish;
         isShare = news.newsFbFinish;
@@ -227,7 +226,7 @@ public class F_Time : MonoBehaviour
         // Clicks are ignored until the countdown sets canClick.
         if (Input.GetButtonDown("Fire1") && canClick)
         {
-            Vector2 pos = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            Vector2 pos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             RaycastHit2D hit = Physics2D.Raycast(pos, Vector2.zero);
             if (f_read_but != null && hit.transform == f_read_but.transform)
             {
@@ -256,7 +255,7 @@ public class F_Time : MonoBehaviour
         {
             isTouch = false;
             gameObject.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1);
-            Vector2 pos = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            Vector2 pos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             RaycastHit2D hit = Physics2D.Raycast(pos, Vector2.zero);
             if (f_read_but != null && hit.transform == f_read_but.transform)
             {

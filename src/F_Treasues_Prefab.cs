@@ -85,14 +85,14 @@ public class F_Treasues_Prefab : RSButton2D {
 				}
 			} else {
 
-				GameObject clone_message2 = (GameObject)Instantiate (message, new Vector3(0,0,10), transform.rotation);
-				Transform[] obj2 = clone_message2.GetComponentsInChildren<Transform>();
-				for(int i=0;i<obj2.Length;i++)
+				GameObject stoneMessage = (GameObject)Instantiate (message, new Vector3(0,0,10), transform.rotation);
+				Transform[] parts = stoneMessage.GetComponentsInChildren<Transform>();
+				for(int i=0;i<parts.Length;i++)
 				{
-					if(obj2[i].name.Equals("e_stone"))
+					if(parts[i].name.Equals("e_stone"))
 					{
 						// The treasure id indexes sprites, so it must lie within the array.
-						obj2[i].GetComponent<SpriteRenderer>().sprite = sprites[treasure.id];
+						parts[i].GetComponent<SpriteRenderer>().sprite = sprites[treasure.id];
 					}
 				}
 				gameObject.GetComponent<SpriteRenderer>().sprite = treasues_Open;

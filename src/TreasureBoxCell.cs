@@ -52,8 +52,8 @@ public class TreasureBoxCell : MonoBehaviour {
 			{
 			case 1:
 				TreasureList.instance.ClickMask(true);
-				GameObject game_copy1 = (GameObject)GameObject.Instantiate(Resources.Load("f_message"));
-				game_copy1.GetComponentInChildren<F_Message>().SetStone(treasure);
+				GameObject stoneMessage = (GameObject)GameObject.Instantiate(Resources.Load("f_message"));
+				stoneMessage.GetComponentInChildren<F_Message>().SetStone(treasure);
 				boxImage.sprite = TreasureList.instance.boxOpen; 
 				break;
 			case 2:
