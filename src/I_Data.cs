@@ -80,7 +80,7 @@ public class I_Data : MonoBehaviour {
 			{
 				print("FriendsList 連線失敗:" + www.error);
 				retryNum = 1;
-				GameObject loding_fail = Instantiate(lodind_fail, new Vector3(0f,0f,20f), Quaternion.identity) as GameObject;
+				Instantiate(lodind_fail, new Vector3(0f,0f,20f), Quaternion.identity);
 			}
 			else
 			{
@@ -138,7 +138,7 @@ public class I_Data : MonoBehaviour {
 			{
 				print("FriendsList 連線失敗:" + www.error);
 				retryNum = 2;
-				GameObject loding_fail = Instantiate(lodind_fail, new Vector3(0f,0f,20f), Quaternion.identity) as GameObject;
+				Instantiate(lodind_fail, new Vector3(0f,0f,20f), Quaternion.identity);
 			}
 			else
 			{
@@ -185,7 +185,7 @@ public class I_Data : MonoBehaviour {
 		{
 			print("FriendsList 連線失敗:" + www.error);
 			retryNum = 3;
-			GameObject loding_fail = Instantiate(lodind_fail, new Vector3(0f,0f,20f), Quaternion.identity) as GameObject;
+			Instantiate(lodind_fail, new Vector3(0f,0f,20f), Quaternion.identity);
 		}
 		else
 		{
@@ -200,7 +200,7 @@ public class I_Data : MonoBehaviour {
 				Destroy(gift_image);
 			}else{
 				retryNum = 3;
-				GameObject loding_fail = Instantiate(lodind_fail, new Vector3(0f,0f,20f), Quaternion.identity) as GameObject;
+				Instantiate(lodind_fail, new Vector3(0f,0f,20f), Quaternion.identity);
 			}
 		}
 
@@ -242,7 +242,7 @@ public class I_Data : MonoBehaviour {
 		{
 			print("FriendsList 連線失敗:" + www.error);
 			retryNum = 4;
-			GameObject loding_fail = Instantiate(lodind_fail, new Vector3(0f,0f,20f), Quaternion.identity) as GameObject;
+			Instantiate(lodind_fail, new Vector3(0f,0f,20f), Quaternion.identity);
 		}
 		else
 		{
@@ -256,7 +256,7 @@ public class I_Data : MonoBehaviour {
 
 			}else{
 				retryNum = 4;
-				GameObject loding_fail = Instantiate(lodind_fail, new Vector3(0f,0f,20f), Quaternion.identity) as GameObject;
+				Instantiate(lodind_fail, new Vector3(0f,0f,20f), Quaternion.identity);
 			}
 		}
 
@@ -328,7 +328,7 @@ public class I_Data : MonoBehaviour {
 			{
 				print("FriendsList 連線失敗:" + www.error);
 				retryNum = 5;
-				GameObject loding_fail = Instantiate(lodind_fail, new Vector3(0f,0f,20f), Quaternion.identity) as GameObject;
+				Instantiate(lodind_fail, new Vector3(0f,0f,20f), Quaternion.identity);
 			}
 			else
 			{
@@ -341,12 +341,12 @@ public class I_Data : MonoBehaviour {
 
 				Debug.Log("returnText = " + returnText);
 
-				string lineage = Application.systemLanguage.ToString();
+				string language = Application.systemLanguage.ToString();
 
 				string messageStr = string.Empty;
 				string titleStr = string.Empty;
 
-				if(lineage.StartsWith("Chinese"))
+				if(language.StartsWith("Chinese"))
 				{ 
 					messageStr = "遊戲官網：http://game.example/welrotor4/app_refer.do?method=doReferMobile";
 					titleStr = "熊熊谷遭入侵! 快來拯救喔熊的家!"; 
@@ -355,13 +355,13 @@ public class I_Data : MonoBehaviour {
 					titleStr = "Saving OhBear Right Now !";
 				}
 
-				string[] toSter = null;
+				string[] toIds = null;
 
 				excludeIdsStr = returnText.Split(',');
 
 				FB.AppRequest(
 					message: messageStr,
-					to: toSter,
+					to: toIds,
 					filters: null,
 					excludeIds: excludeIdsStr,
 					maxRecipients: null,
@@ -377,7 +377,7 @@ public class I_Data : MonoBehaviour {
 
 	private void RequestCallback(FBResult result)
 	{
-		string sendId = string.Empty;
+		string guestIds = string.Empty;
 		int inviteCount =0;
 
 		InviteForm resultForm = JsonMapper.ToObject<InviteForm>(result.Text);
@@ -388,15 +388,15 @@ public class I_Data : MonoBehaviour {
 		if(resultForm != null && resultForm.to != null && resultForm.to.Count > 0){
 
 			for(int i = 0;i < resultForm.to.Count;i++){
-				bool check = false;
+				bool excluded = false;
 				for(int j = 0;j < excludeIdsStr.Length;j++){
 					if(resultForm.to[i].Equals(excludeIdsStr[j])){
-						check = true;
+						excluded = true;
 						break;
 					}
 				}
-				if(!check){
-					sendId = sendId + resultForm.to[i] + ",";
+				if(!excluded){
+					guestIds = guestIds + resultForm.to[i] + ",";
 					inviteCount += 1;
 				}
 			}
@@ -428,8 +428,8 @@ public class I_Data : MonoBehaviour {
 			
 			PlayerPrefs.SetString("InviteCount",EncrypTime(inviteNum.ToString()));
 
-			StartCoroutine (SendInviteProgress(sendId,inviteCount));
-			Debug.Log("appRequestCallback = " + result.Text + "," + sendId);
+			StartCoroutine (SendInviteProgress(guestIds,inviteCount));
+			Debug.Log("appRequestCallback = " + result.Text + "," + guestIds);
 		}
 	}
 
@@ -471,7 +471,7 @@ public class I_Data : MonoBehaviour {
 			{
 				print("FriendsList 連線失敗:" + www.error);
 				retryNum = 5;
-				GameObject loding_fail = Instantiate(lodind_fail, new Vector3(0f,0f,20f), Quaternion.identity) as GameObject;
+				Instantiate(lodind_fail, new Vector3(0f,0f,20f), Quaternion.identity);
 			}
 			else
 			{
@@ -490,7 +490,7 @@ public class I_Data : MonoBehaviour {
 					
 				}else{
 					retryNum = 5;
-					GameObject loding_fail = Instantiate(lodind_fail, new Vector3(0f,0f,20f), Quaternion.identity) as GameObject;
+					Instantiate(lodind_fail, new Vector3(0f,0f,20f), Quaternion.identity);
 				}
 			}
 		}

@@ -13,8 +13,7 @@ public class I_Gift_But : RSButton2D {
 	}
 	
 	public override void touchUpButton(){
-		int Num = thisFont.GetComponent<I_Send_Data>().FormNum;
-		I_Data.instance.sendId = Num;
+		I_Data.instance.sendId = thisFont.GetComponent<I_Send_Data>().FormNum;
 		I_Data.instance.destroy_Obj = this.gameObject;
 		StartCoroutine(I_Data.instance.SendGiftProgress());
 	}

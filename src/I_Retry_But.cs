@@ -30,53 +30,53 @@ public class I_Retry_But : RSButton2D   {
 		
 		// Any system language whose enum name starts with Chinese, such as ChineseSimplified,
 		// picks the Chinese text.
-		bool lang = true ;
-		string laneage = System.Enum.GetName( typeof(SystemLanguage), Application.systemLanguage ).ToString() ;
-		if (laneage.StartsWith ("Chinese")) {
-			lang = true;
+		bool chinese = true ;
+		string language = System.Enum.GetName( typeof(SystemLanguage), Application.systemLanguage ).ToString() ;
+		if (language.StartsWith ("Chinese")) {
+			chinese = true;
 		} else {
-			lang = false;
+			chinese = false;
 		}
 		
 		// Codes 1, 2 and any unknown code all show the same connection-failure text.
 		switch (i) {
 			case 1 :
-				if (lang) {
+				if (chinese) {
 					text.text =  "連線失敗! 請稍後再試!"  ;
 				} else {
 					text.text =  "Connection Timeout ! Try Again Later."  ;
 				}
 				break;
 			case 2 :
-				if (lang) {
+				if (chinese) {
 					text.text =  "連線失敗! 請稍後再試!"  ;
 				} else {
 					text.text =  "Connection Timeout ! Try Again Later."  ;
 				}
 				break;
 			case 3 :
-				if (lang) {
+				if (chinese) {
 					text.text =  "接收禮物失敗!"  ;
 				} else {
 					text.text =  "Fail"  ;
 				}
 				break;
 			case 4 :
-				if (lang) {
+				if (chinese) {
 					text.text =  "送出禮物失敗!"  ;
 				} else {
 					text.text =  "Fail"  ;
 				}
 				break;
 			case 5 :
-				if (lang) {
+				if (chinese) {
 					text.text =  "邀請失敗"  ;
 				} else {
 					text.text =  "Invited friends fail !"  ;
 				}
 				break;
 			default :
-				if (lang) {
+				if (chinese) {
 					text.text =  "連線失敗! 請稍後再試!"  ;
 				} else {
 					text.text =  "Connection Timeout ! Try Again Later."  ;

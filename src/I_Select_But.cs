@@ -41,7 +41,7 @@ public class I_Select_But : MonoBehaviour {
 	/// Awake fills this with the SystemLanguage name and SwitchItem reads it, so SwitchItem relies
 	/// on Awake having run.
 	/// </summary>
-	private string laneage = string.Empty ;
+	private string language = string.Empty ;
 	
 	private bool gift_on;
 	private bool send_on;
@@ -70,14 +70,14 @@ public class I_Select_But : MonoBehaviour {
 		Debug.Log( i_message_sent_item.transform.position.x +"," + i_message_sent_item.transform.position.y + "," + i_message_sent_item.transform.position.z);
 		
 		
-		laneage = System.Enum.GetName( typeof(SystemLanguage), Application.systemLanguage ).ToString() ;
-		if (laneage.StartsWith ("Chinese")) {
+		language = System.Enum.GetName( typeof(SystemLanguage), Application.systemLanguage ).ToString() ;
+		if (language.StartsWith ("Chinese")) {
 			message_Obj.GetComponent<SpriteRenderer>().sprite = message_Cn ;
 		} else {
 			message_Obj.GetComponent<SpriteRenderer>().sprite = message_En ;
 		}
 		
-		if (laneage.StartsWith ("Chinese")) {
+		if (language.StartsWith ("Chinese")) {
 			getGift.GetComponent<SpriteRenderer>().sprite = getGift_On_Cn ;
 			sentGift.GetComponent<SpriteRenderer>().sprite = sentGift_Off_Cn ;
 			invite.GetComponent<SpriteRenderer>().sprite = invite_Off_Cn ;
@@ -146,7 +146,7 @@ public class I_Select_But : MonoBehaviour {
 			gift_on = true ;
 			send_on = false ;
 			
-			if (laneage.StartsWith ("Chinese")) {
+			if (language.StartsWith ("Chinese")) {
 				getGift.GetComponent<SpriteRenderer>().sprite = getGift_On_Cn ;
 				sentGift.GetComponent<SpriteRenderer>().sprite = sentGift_Off_Cn ;
 				invite.GetComponent<SpriteRenderer>().sprite = invite_Off_Cn ;
@@ -161,7 +161,7 @@ public class I_Select_But : MonoBehaviour {
 			gift_on = false ;
 			send_on = true ;
 			
-			if (laneage.StartsWith ("Chinese")) {
+			if (language.StartsWith ("Chinese")) {
 				getGift.GetComponent<SpriteRenderer>().sprite = getGift_Off_Cn ;
 				sentGift.GetComponent<SpriteRenderer>().sprite = sentGift_On_Cn ;
 				invite.GetComponent<SpriteRenderer>().sprite = invite_Off_Cn ;
