@@ -31,7 +31,7 @@ public class GameLoader : MonoBehaviour {
 	private GameObject alertObj;
 	private MessageAlertScript mas;
 
-	private string tempKey;
+	private string saveKey;
 
 	private readonly int version = 1;
 	public bool deleteQP;
@@ -147,11 +147,11 @@ public class GameLoader : MonoBehaviour {
 			StopCoroutine(doWELROTOR01());
 		}
 		else{
-			string[] s = www.text.Split(",".ToCharArray());
-			if(int.Parse(RS_AES.AES_DecryptStringFromString(s[0],key)) == 1){
+			string[] answer = www.text.Split(",".ToCharArray());
+			if(int.Parse(RS_AES.AES_DecryptStringFromString(answer[0],key)) == 1){
 				print ("Login Success");
-				if(int.Parse(RS_AES.AES_DecryptStringFromString(s[1],key)) == version){
-					tempKey = RS_AES.AES_DecryptStringFromString(s[2],key);
+				if(int.Parse(RS_AES.AES_DecryptStringFromString(answer[1],key)) == version){
+					saveKey = RS_AES.AES_DecryptStringFromString(answer[2],key);
 					print("WELROTOR1 Finished");				
 					GetNewsList();
 					StartJsonDownload();
@@ -431,7 +431,7 @@ public class GameLoader : MonoBehaviour {
 	}
 
 	public void doNewGame(){
-		NewGame(tempKey,string.Empty);
+		NewGame(saveKey,string.Empty);
 		if(System.IO.File.Exists(Application.persistentDataPath + "/" + fbForm.id + "newsList.txt")){
 			System.IO.File.Delete(Application.persistentDataPath + "/" + fbForm.id + "newsList.txt");
 		}
@@ -449,7 +449,7 @@ public class GameLoader : MonoBehaviour {
 	}
 
 	public void doLoadGame(){
-		LoadSave(tempKey,string.Empty);
+		LoadSave(saveKey,string.Empty);
 		if(fbForm.isFB){
 			StartFriendListDownload();
 		}
@@ -609,8 +609,7 @@ public class GameLoader : MonoBehaviour {
 	}
 
 	public NewsForm GetNewsInfo(int pk){
-		NewsForm news = newsList.GetNewsInfo(pk);		
-		return news;
+		return newsList.GetNewsInfo(pk);
 	}
 
 	private void SaveNewsList(){
@@ -627,8 +626,8 @@ public class GameLoader : MonoBehaviour {
 
 	private void GetNewsList(){
 		string path = Application.persistentDataPath + "/" + fbForm.id + "newsList.txt";
-		FileInfo t = new FileInfo(path);
-		if(t.Exists){
+		FileInfo newsFile = new FileInfo(path);
+		if(newsFile.Exists){
 			try{
 			using(Stream s = File.Open(path,FileMode.OpenOrCreate)){
 				newsList = Serializer.Deserialize<NewsList>(s);
@@ -681,9 +680,9 @@ public class GameLoader : MonoBehaviour {
 					int res = DateTime.Compare(lastDate.Date,today.Date);
 					if(res < 0){
 						PlayerPrefs.SetString("newYearBonus",today.ToString("yyyyMMdd"));
-						GameObject rateAlert = Resources.Load<GameObject>("X_Login/NewYearBonus/NewYearBonusAlert");
-						rateAlert = (GameObject)Instantiate(rateAlert, new Vector3(0,0,5), Quaternion.identity);
-						AlertStack.instance.PushAlertIn(rateAlert);
+						GameObject newYearAlert = Resources.Load<GameObject>("X_Login/NewYearBonus/NewYearBonusAlert");
+						newYearAlert = (GameObject)Instantiate(newYearAlert, new Vector3(0,0,5), Quaternion.identity);
+						AlertStack.instance.PushAlertIn(newYearAlert);
 					}
 					else{
 						print("New Year Bonus Not Show");
@@ -699,9 +698,9 @@ public class GameLoader : MonoBehaviour {
 		DateTime lastDate = DateTime.ParseExact(last,"yyyyMMdd",null);
 		DateTime today = System.DateTime.Now;
 
-		DateTime twoDayAfterLast = lastDate.AddDays(1);
+		DateTime dayAfterLast = lastDate.AddDays(1);
 		
-		if(twoDayAfterLast.ToString("yyyyMMdd") == today.ToString("yyyyMMdd")){
+		if(dayAfterLast.ToString("yyyyMMdd") == today.ToString("yyyyMMdd")){
 			int count = PlayerPrefs.GetInt("loginCount",0);
 			int goalCount = PlayerPrefs.GetInt("loginGoal",0);
 			count ++;
@@ -710,7 +709,7 @@ public class GameLoader : MonoBehaviour {
 			PlayerPrefs.SetString("lastLogin",today.ToString("yyyyMMdd"));
 		}
 		else{
-			int res = DateTime.Compare(twoDayAfterLast.Date,today.Date);
+			int res = DateTime.Compare(dayAfterLast.Date,today.Date);
 			if(res < 0){
 				PlayerPrefs.SetString("lastLogin",today.ToString("yyyyMMdd"));
 				PlayerPrefs.SetInt("loginCount",1);
@@ -721,21 +720,21 @@ public class GameLoader : MonoBehaviour {
 			}
 		}
 
-		int hasLogin = PlayerPrefs.GetInt("loginCount",0);
-		if(hasLogin > 0){
-			int k = (hasLogin - 1) % 7 + 1;
+		int loginCount = PlayerPrefs.GetInt("loginCount",0);
+		if(loginCount > 0){
+			int bonusDay = (loginCount - 1) % 7 + 1;
 			GameObject loginPop = Resources.Load<GameObject>("LoginBonusAlert/loginBonusAlert");
 			loginPop = (GameObject)Instantiate(loginPop, new Vector3(0,0,10), Quaternion.identity);
 			
 			LoginBonusAlertScript lbas = loginPop.GetComponent<LoginBonusAlertScript>();
-			lbas.setBonus(k);
+			lbas.setBonus(bonusDay);
 			
 			AlertStack.instance.PushAlertIn(loginPop);
 
-			if(k == 7){
+			if(bonusDay == 7){
 				saveData.TCoin += 3;
 			}
-			else if(k > 0 && k < 7){
+			else if(bonusDay > 0 && bonusDay < 7){
 				saveData.TCoin += 1;
 			}
 
@@ -747,11 +746,11 @@ public class GameLoader : MonoBehaviour {
 	}
 
 	public void CheckLoginGoal(){
-		int k = PlayerPrefs.GetInt("loginCount");
-		if(k == 7){
+		int loginCount = PlayerPrefs.GetInt("loginCount");
+		if(loginCount == 7){
 			GetGoalBonus("goal03",true);
 		}
-		else if(k == 30){
+		else if(loginCount == 30){
 			GetGoalBonus("goal04",true);
 		}
 	}
