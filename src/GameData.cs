@@ -41,12 +41,12 @@ public class GameData
         // Picks the first row whose cost for this level is not zero. When no row matches,
         // FindIndex returns -1 and the indexer throws. The other lookups below throw the same way
         // on a miss.
-        EnvirUpgrade1 str = envir_upgrade_1[envir_upgrade_1.FindIndex(FindUpgrade(level))];
+        EnvirUpgrade1 row = envir_upgrade_1[envir_upgrade_1.FindIndex(FindUpgrade(level))];
         // CostType is 0 for "coin_b" and 1 for any other string.
         UpgradeCost cost = new UpgradeCost()
         {
-            CostType = str.CostType.Equals("coin_b") ? 0 : 1,
-            CostValue = str.GetCost(level)
+            CostType = row.CostType.Equals("coin_b") ? 0 : 1,
+            CostValue = row.GetCost(level)
         };
 
         return cost;

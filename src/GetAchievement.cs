@@ -152,8 +152,8 @@ public class GetAchievement : MonoBehaviour
 				Debug.Log (RS_AES.AES_DecryptStringFromString(text, key));
 				string Data = RS_AES.AES_DecryptStringFromString(text, key);
 				//成就列表
-				GetGoalList TEEST = JsonMapper.ToObject<GetGoalList> (Data);
-				H_ScrollItemScript.goalList = TEEST.goalList;
+				GetGoalList goals = JsonMapper.ToObject<GetGoalList> (Data);
+				H_ScrollItemScript.goalList = goals.goalList;
   				H_ScrollItemScript.instance.GenerateObjects ();
 		}
 

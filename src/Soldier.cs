@@ -51,17 +51,17 @@ public class Soldier
             }
             else
             {
-                int sv;
+                int result;
                 try
                 {
-                    sv = int.Parse(AES256Coder.AES256Decrypt(PlayerData.AESKey, level));
+                    result = int.Parse(AES256Coder.AES256Decrypt(PlayerData.AESKey, level));
                 }
                 catch (Exception)
                 {
                     Debug.Log("小兵等級解密失敗");
-                    sv = 1;
+                    result = 1;
                 }
-                return sv;
+                return result;
             }
         }
         set { level = AES256Coder.AES256Encrypt(PlayerData.AESKey, value.ToString()); }
