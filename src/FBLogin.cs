@@ -24,7 +24,6 @@ public class FBLogin: MonoBehaviour {
     IEnumerator Login(string url, string fbOpenId, string fbMail, string nickname, string fbPhotoUrl, string platform, string language, string ffbId)
     {
         string key = "YOUR_AES_KEY";
-        string myUrl = url;
         WWWForm _wwwform = new WWWForm();
         _wwwform.AddField("fbOpenId", RS_AES.AES_EncryptStringFromString(fbOpenId, key));
         _wwwform.AddField("fbMail", RS_AES.AES_EncryptStringFromString(fbMail, key));
@@ -33,7 +32,7 @@ public class FBLogin: MonoBehaviour {
         _wwwform.AddField("platform", RS_AES.AES_EncryptStringFromString(platform, key));
         _wwwform.AddField("language", RS_AES.AES_EncryptStringFromString(language, key));
         _wwwform.AddField("ffbId", RS_AES.AES_EncryptStringFromString(ffbId, key));
-        WWW _www = new WWW(myUrl, _wwwform);
+        WWW _www = new WWW(url, _wwwform);
         yield return _www;
         if (_www.error == null)
         {

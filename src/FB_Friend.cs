@@ -62,7 +62,6 @@ public class FB_Friend : MonoBehaviour
 				
 		
 				string key = "YOUR_INVITE_KEY";
-				string myUrl = url;
 				
 			
 				
@@ -71,7 +70,7 @@ public class FB_Friend : MonoBehaviour
 				_wwwform.AddField ("fbOpenId", RS_AES.AES_EncryptStringFromString(fbOpenId, key));
 				_wwwform.AddField ("guestId", RS_AES.AES_EncryptStringFromString(guestId, key));
 
-				WWW _www = new WWW (myUrl, _wwwform);
+				WWW _www = new WWW (url, _wwwform);
 				yield return _www;
 		
 				if (_www.error == null) {

@@ -59,13 +59,12 @@ public class FB_List : MonoBehaviour
 		{
 		
 				string key = "YOUR_INVITE_KEY";
-				string myUrl = url;
 				
 				//リクエストパラメーターオブジェクトを作成
 				WWWForm _wwwform = new WWWForm ();
 				_wwwform.AddField ("uId", RS_AES.AES_EncryptStringFromString(uId, key));
 
-				WWW _www = new WWW (myUrl, _wwwform);
+				WWW _www = new WWW (url, _wwwform);
 				yield return _www;
 		
 				if (_www.error == null) {

@@ -25,7 +25,7 @@ public class GetAchievement : MonoBehaviour
 				instance = this;
 				
 				// 实例化参照物独有的对象
-				GameObject moneyImgTarget = (GameObject)Instantiate (Currency, new Vector3 (0, 0, 30), transform.rotation);
+				Instantiate (Currency, new Vector3 (0, 0, 30), transform.rotation);
 
 		}
 	
@@ -162,6 +162,6 @@ public class GetAchievement : MonoBehaviour
 		/// </summary>
 		private void Fail (string error)
 		{
-				GameObject FailMessagePobj = (GameObject)Instantiate (FailMessage, new Vector3 (0, 0, 25), Quaternion.identity);
+				Instantiate (FailMessage, new Vector3 (0, 0, 25), Quaternion.identity);
 		}
 }

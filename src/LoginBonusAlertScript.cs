@@ -26,8 +26,7 @@ public class LoginBonusAlertScript : MonoBehaviour {
   public void setBonus(int days)
   {
     string t_systemLanguage = Application.systemLanguage.ToString();
-    int t_day = days;
-    switch (t_day)
+    switch (days)
     {
       case 1: case 2: case 3: case 4: case 5: case 6:
         if (t_systemLanguage.StartsWith("Chinese"))
