@@ -5,7 +5,7 @@ public class B_Message_Cencle : RSButton2D {
     public GameObject message;
     // Use this for initialization
     public override void Start () {
-        value = "sound_but_no";
+        soundName = "sound_but_no";
     }
 
     public override void touchUpButton()

@@ -12,7 +12,7 @@ public class C_But_Buy : RSButton2D
 
     public override void Start()
     {
-        value = string.Empty;
+        soundName = string.Empty;
     }
 
     public override void touchUpButton()

@@ -10,7 +10,7 @@ public class C_Buy_Bear : RSButton2D
     bool isEnoughMoney;
     public override void Start()
     {
-        value = string.Empty;
+        soundName = string.Empty;
     }
     public override void touchUpButton()
     {

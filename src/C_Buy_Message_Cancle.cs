@@ -8,7 +8,7 @@ public class C_Buy_Message_Cancle : RSButton2D {
 	public GameObject message;
 
     public override void Start(){
-		value = "sound_but_no";
+		soundName = "sound_but_no";
 	}
 	public override void touchUpButton( )
     {

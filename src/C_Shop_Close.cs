@@ -8,7 +8,7 @@ public class C_Shop_Close : RSButton2D {
     public GameObject shop;
 
 	public override void Start(){
-		value = "sound_but_no";
+		soundName = "sound_but_no";
 	}
     public override void touchUpButton( )
     {

@@ -8,7 +8,7 @@ public class F_Close : RSButton2D {
 
     public override void Start()
     {
-        this.value = "sound_but_no";
+        this.soundName = "sound_but_no";
     }
 
 	public override void touchUpButton()

@@ -10,7 +10,7 @@ public class F_Close_Second : RSButton2D
     public Sprite[] bgSprites;
     public override void Start()
     {
-        this.value = "sound_but_no";
+        this.soundName = "sound_but_no";
     }
 
     public override void touchUpButton()

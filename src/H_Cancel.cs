@@ -8,7 +8,7 @@ public class H_Cancel : RSButton2D {
 	public GameObject message_Obj;
 
 	public override void Start() {
-		value = "sound_but_no";
+		soundName = "sound_but_no";
 	}
 
 	public override void touchUpButton() {

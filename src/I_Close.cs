@@ -3,7 +3,7 @@ using UnityEngine;
 public class I_Close : RSButton2D {
 	
 	public override void Start() {
-		value = "sound_but_no";
+		soundName = "sound_but_no";
 	}
 	
 	public override void touchUpButton() {

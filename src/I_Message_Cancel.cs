@@ -7,7 +7,7 @@ public class I_Message_Cancel : RSButton2D {
 	// Use this for initialization
 	
 	public override void Start(){
-		value = "sound_but_no";
+		soundName = "sound_but_no";
 	}
 	
 	public override void touchUpButton(){

@@ -5,7 +5,7 @@ public class K_Message_Cancel : RSButton2D {
 
     public override void Start()
     {
-        value = "sound_but_no";
+        soundName = "sound_but_no";
     }
     public override void touchUpButton()
     {

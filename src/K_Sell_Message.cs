@@ -9,8 +9,8 @@ public class K_Sell_Message : RSButton2D {
 
     public override void Start()
     {
-        // An empty value is set because this button plays sound_sell itself.
-        value = "";
+        // An empty sound name is set because this button plays sound_sell itself.
+        soundName = "";
 
     }
     public override void touchUpButton()

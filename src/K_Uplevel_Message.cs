@@ -16,7 +16,7 @@ public class K_Uplevel_Message : RSButton2D {
 	public Sprite[] images;
 
 	public override void Start () {
-		value = "";
+		soundName = "";
 	}
 
 	public override void touchUpButton() {

@@ -11,7 +11,7 @@ public class RSButton2D : MonoBehaviour
 	[HideInInspector]
 	public bool isEnabled=true;
 
-	public string value{
+	public string soundName{
 		set{
 			_soundName = value;
 			setButSound(value);

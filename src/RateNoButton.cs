@@ -6,7 +6,7 @@ public class RateNoButton : RSButton2D
     {
         base.Start();
         // Set after base.Start so it overrides the default sound.
-        value = "sound_but_no";
+        soundName = "sound_but_no";
     }
     
     public override void touchUpButton()

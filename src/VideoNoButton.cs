@@ -5,7 +5,7 @@ public class VideoNoButton : RSButton2D
     public override void Start()
     {
         base.Start();
-        value = "sound_but_no";
+        soundName = "sound_but_no";
     }
 
 	public override void touchUpButton()
