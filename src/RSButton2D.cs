@@ -4,8 +4,8 @@ public class RSButton2D : MonoBehaviour
 {
 
 	bool isTouch;
-	AudioSource yesAudioSource;
-	AudioClip _yesMus;
+	AudioSource soundSource;
+	AudioClip _soundClip;
 	string _soundName;
 	public bool isChangeColor;
 	[HideInInspector]
@@ -39,10 +39,10 @@ public class RSButton2D : MonoBehaviour
 	void setButSound (string soundName)
 	{
 		
-		_yesMus = Resources.Load (soundName) as AudioClip;
-		yesAudioSource = gameObject.AddComponent<AudioSource> ();
-		yesAudioSource.clip = _yesMus;
-		yesAudioSource.playOnAwake = false;
+		_soundClip = Resources.Load (soundName) as AudioClip;
+		soundSource = gameObject.AddComponent<AudioSource> ();
+		soundSource.clip = _soundClip;
+		soundSource.playOnAwake = false;
 		
 	}
 
@@ -57,7 +57,7 @@ public class RSButton2D : MonoBehaviour
 				
 				
 				
-				yesAudioSource.Play ();
+				soundSource.Play ();
 				
 				if (isChangeColor) {
 					gameObject.GetComponent<SpriteRenderer> ().color = new Color (0.5f, 0.5f, 0.5f);
