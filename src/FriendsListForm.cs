@@ -34,9 +34,9 @@ public class FriendsListForm
             // is true, since a null or empty fri_teamSet throws here.
             string[] teams = fri_teamSet.Split('#');            
             for (int i = 0; i < teams.Length; i++) {
-                string[] condition = teams[i].Split('_');
+                string[] parts = teams[i].Split('_');
 
-                Soldier soldier = new Soldier(int.Parse(condition[0].Substring(1)), int.Parse(condition[1].Substring(2)));
+                Soldier soldier = new Soldier(int.Parse(parts[0].Substring(1)), int.Parse(parts[1].Substring(2)));
                 result.Add(soldier);
             }
 
