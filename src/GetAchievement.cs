@@ -25,7 +25,7 @@ public class GetAchievement : MonoBehaviour
 				instance = this;
 				
 				// 实例化参照物独有的对象
-				GameObject moneyImgTarget = (GameObject)Instantiate (Currency, new Vector3 (0, 0, 30), transform.rotation);
+				Instantiate (Currency, new Vector3 (0, 0, 30), transform.rotation);
 
 		}
 	
@@ -152,8 +152,8 @@ public class GetAchievement : MonoBehaviour
 				Debug.Log (RS_AES.AES_DecryptStringFromString(text, key));
 				string Data = RS_AES.AES_DecryptStringFromString(text, key);
 				//成就列表
-				GetGoalList TEEST = JsonMapper.ToObject<GetGoalList> (Data);
-				H_ScrollItemScript.goalList = TEEST.goalList;
+				GetGoalList goals = JsonMapper.ToObject<GetGoalList> (Data);
+				H_ScrollItemScript.goalList = goals.goalList;
   				H_ScrollItemScript.instance.GenerateObjects ();
 		}
 
@@ -162,6 +162,6 @@ public class GetAchievement : MonoBehaviour
 		/// </summary>
 		private void Fail (string error)
 		{
-				GameObject FailMessagePobj = (GameObject)Instantiate (FailMessage, new Vector3 (0, 0, 25), Quaternion.identity);
+				Instantiate (FailMessage, new Vector3 (0, 0, 25), Quaternion.identity);
 		}
 }

@@ -4,14 +4,14 @@ public class RSButton2D : MonoBehaviour
 {
 
 	bool isTouch;
-	AudioSource yesAudioSource;
-	AudioClip _yesMus;
+	AudioSource soundSource;
+	AudioClip _soundClip;
 	string _soundName;
 	public bool isChangeColor;
 	[HideInInspector]
 	public bool isEnabled=true;
 
-	public string value{
+	public string soundName{
 		set{
 			_soundName = value;
 			setButSound(value);
@@ -39,10 +39,10 @@ public class RSButton2D : MonoBehaviour
 	void setButSound (string soundName)
 	{
 		
-		_yesMus = Resources.Load (soundName) as AudioClip;
-		yesAudioSource = gameObject.AddComponent<AudioSource> ();
-		yesAudioSource.clip = _yesMus;
-		yesAudioSource.playOnAwake = false;
+		_soundClip = Resources.Load (soundName) as AudioClip;
+		soundSource = gameObject.AddComponent<AudioSource> ();
+		soundSource.clip = _soundClip;
+		soundSource.playOnAwake = false;
 		
 	}
 
@@ -57,7 +57,7 @@ public class RSButton2D : MonoBehaviour
 				
 				
 				
-				yesAudioSource.Play ();
+				soundSource.Play ();
 				
 				if (isChangeColor) {
 					gameObject.GetComponent<SpriteRenderer> ().color = new Color (0.5f, 0.5f, 0.5f);
