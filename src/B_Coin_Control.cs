@@ -22,7 +22,7 @@ public class B_Coin_Control : MonoBehaviour {
 	}
 
 	void Start () {
-		CheckSolider();
+		CheckCurrency();
 	}
 
 	/// <summary>
@@ -30,23 +30,23 @@ public class B_Coin_Control : MonoBehaviour {
 	/// </summary>
 	public void setMoney(int v) {
 		GameLoader.instance.saveData.Coin += v;
-		CheckSolider();
+		CheckCurrency();
 	}
 
 	public void setT_Coin(int v) {
 		GameLoader.instance.saveData.TCoin += v;
-		CheckSolider();
+		CheckCurrency();
 	}
 
 	public void setOnigiri(int v) {
 		GameLoader.instance.saveData.Onigiri += v;
-		CheckSolider();
+		CheckCurrency();
 	}
 
 	/// <summary>
 	/// Redraws the three counts from the save.
 	/// </summary>
-	public void CheckSolider() {
+	public void CheckCurrency() {
 		PlayerData data = GameLoader.instance.saveData;
 		coin.value = data.Coin;
 		tcoin.value = data.TCoin;

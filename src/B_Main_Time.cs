@@ -129,7 +129,7 @@ public class B_Main_Time : MonoBehaviour {
         GameLoader.instance.checkNewYearBonus();
         GameLoader.instance.CheckFBFansBonus();
         // The bar may have started first: it shows the counts after the bonuses.
-        B_Coin_Control.instance.CheckSolider();
+        B_Coin_Control.instance.CheckCurrency();
     }
 
 

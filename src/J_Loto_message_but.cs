@@ -28,7 +28,7 @@ public class J_Loto_message_but : RSButton2D {
         j_loto = GameObject.Find("j_loto(Clone)");
 
         //金幣數量重新設定
-        B_Coin_Control.instance.CheckSolider();
+        B_Coin_Control.instance.CheckCurrency();
         // j_loto擲骰子UI 刪除
         Destroy(j_loto);
         //刪除自己
