@@ -8,19 +8,19 @@ public class B_Shop : RSButton2D {
     {
         // The shop is parented under the Currency clone, so that object must already exist or this
         // throws.
-        GameObject _ItemObl = (GameObject)Instantiate(shop, new Vector3(0f , 0f , 20f), Quaternion.identity);
+        GameObject shopObj = (GameObject)Instantiate(shop, new Vector3(0f , 0f , 20f), Quaternion.identity);
         
         GameObject currency = GameObject.Find("Currency(Clone)");
-        _ItemObl.transform.parent = currency.transform;
+        shopObj.transform.parent = currency.transform;
         // Sets up the shop's item selection; the numbers are passed through as they stand.
-        _ItemObl.GetComponent<C_Select>().SwitchItem(25,25,20,25);
+        shopObj.GetComponent<C_Select>().SwitchItem(25,25,20,25);
 
-        Transform[] i = _ItemObl.GetComponentsInChildren<Transform>();
-        foreach (Transform y in i)
+        Transform[] transforms = shopObj.GetComponentsInChildren<Transform>();
+        foreach (Transform t in transforms)
         {
-            if (y.name.Equals("bgm_store"))
+            if (t.name.Equals("bgm_store"))
             {
-                y.GetComponent<AudioSource>().Play();
+                t.GetComponent<AudioSource>().Play();
                 try
                 {
                     // Stopping background music may fail when its singleton is absent, which is

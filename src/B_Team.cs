@@ -44,8 +44,7 @@ public class B_Team : MonoBehaviour {
                         // of spawning members[0].
                         if (type > 0)
                         {
-                            GameObject _Obj2 = members[type];
-                            Instantiate(_Obj2, position[i], transform.rotation);
+                            Instantiate(members[type], position[i], transform.rotation);
 					lvTexts[i].GetComponent<IntForImage>().value = soldier.Level;
                             Debug.Log("soldier.Level = " + soldier.Level);
                         }
