@@ -91,9 +91,9 @@ public class K_ScrollItemScript : MonoBehaviour {
 			RaycastHit2D hitInfo = Physics2D.Raycast (pos, Vector2.zero);
 			// A drag starts only when the pressed point hits one of the generated items; presses
 			// elsewhere leave moving false.
-			foreach(GameObject i in currentObjects)
+			foreach(GameObject item in currentObjects)
 			{
-				if (hitInfo.transform == i.transform){
+				if (hitInfo.transform == item.transform){
 			
 					moving = true;
 					isCanTiuch = true;

@@ -82,14 +82,12 @@ public class K_Team : MonoBehaviour {
 						if (K_Data.canJoinTeam) {
 							//設定,加入全域的soldierPartyList
 							List<Soldier> soldierList = GameLoader.instance.saveData.GetSolderList();
-							Soldier x = null;
 							for (int i=0; i < soldierList.Count ; i++) {
 								if (soldierList[i].SN == K_Data.sellSn) {
 									Debug.Log ("soldierList[i].SoldierType = " + soldierList[i].SoldierType);
-									x = soldierList[i];
 									// Party is saved before the slot's display object is destroyed
 									// and rebuilt for the new soldier.
-									soldierPartyList[K_Data.clickNumber] = x;
+									soldierPartyList[K_Data.clickNumber] = soldierList[i];
 									GameLoader.instance.saveData.SaveParty(soldierPartyList);
 									GameLoader.instance.SaveData();
 									K_PartyData.instance.DestroyParty( K_Data.clickNumber);
@@ -121,8 +119,8 @@ public class K_Team : MonoBehaviour {
 						K_Data.canJoinTeam = false;
 						}else if(soldierPartyList[clickNum] != null){
 							k_message.transform.position = new Vector3(0,0,20);
-							Animator[] maigc = k_message.transform.GetComponents<Animator>();
-							maigc[0].Play("k_message_open");
+							Animator[] anim = k_message.transform.GetComponents<Animator>();
+							anim[0].Play("k_message_open");
 							Debug.Log (k_message + " , ");
 							// The true argument is passed alongside the soldier's stats, unlike
 							// other callers may pass.

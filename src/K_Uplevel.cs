@@ -23,21 +23,21 @@ public class K_Uplevel : RSButton2D {
 
 	public override void touchUpButton() {
 		List<Soldier> soldierList = GameLoader.instance.saveData.GetSolderList();	//原數值
-		Soldier x = null;
+		Soldier soldier = null;
 		for (int i=0; i < soldierList.Count ; i++) {
 			// The last soldier matching sellSn is used; with no match the button does nothing.
 			if (soldierList[i].SN == K_Data.sellSn) {
-				x = soldierList[i];
+				soldier = soldierList[i];
 			}
 		}
-		if (x == null) return;
-		int k_Lv = x.Level;
+		if (soldier == null) return;
+		int k_Lv = soldier.Level;
 		
 		// Level cap is ten; at level ten the upgrade dialog does not open.
 		if (k_Lv<10) {
 			message.transform.position = new Vector3(0,0,10);
-			Animator[] maigc = message.transform.GetComponents<Animator>();
-			maigc[0].Play("k_message_open");
+			Animator[] anim = message.transform.GetComponents<Animator>();
+			anim[0].Play("k_message_open");
 			
 			message.GetComponent<k_Updrade>().setData();
 		}

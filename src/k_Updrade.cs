@@ -62,11 +62,11 @@ public class k_Updrade : MonoBehaviour {
 			}
 		}	
 		int sn_data = soldier.SN;
-		Soldier[] soldiers1 = GameLoader.instance.saveData.GetParty();
+		Soldier[] party = GameLoader.instance.saveData.GetParty();
 		bool isParty = false;
-		for(int i = 0;i < soldiers1.Length;i++){
-			if (soldiers1[i] != null){
-				int sn_party = soldiers1[i].SN;
+		for(int i = 0;i < party.Length;i++){
+			if (party[i] != null){
+				int sn_party = party[i].SN;
 				if(sn_party == sn_data){
 					isParty = true;
 				}
