@@ -459,8 +459,7 @@ public class B_Main_Time : MonoBehaviour {
 
             onigiricount_obj.transform.position = new Vector3(onigiricount_obj.transform.position.x, onigiricount_obj.transform.position.y, 25f);
 
-            int count = onigiriCount;
-            onigiricount_obj.GetComponent<IntForImage>().updataValueTexture(count.ToString());
+            onigiricount_obj.GetComponent<IntForImage>().updataValueTexture(onigiriCount.ToString());
         }
     }
 

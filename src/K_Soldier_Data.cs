@@ -65,18 +65,17 @@ public class K_Soldier_Data : MonoBehaviour {
 			K_Data.sellSn = sn;
 		}
 		//IMAGE
-		int i = image;
 		// image indexes images, names and names_en alike, so the three arrays must share one
 		// order.
-		listImage.GetComponent<SpriteRenderer>().sprite = images[i];
+		listImage.GetComponent<SpriteRenderer>().sprite = images[image];
 		
 		//NAME
 		string sysLanguage = Application.systemLanguage.ToString();	
 		if(sysLanguage.StartsWith("Chinese")){
-			listName.GetComponent<SpriteRenderer>().sprite = names[i];
+			listName.GetComponent<SpriteRenderer>().sprite = names[image];
 			partyMark.GetComponent<SpriteRenderer>().sprite = image_team[0];		
 		}else{
-			listName.GetComponent<SpriteRenderer>().sprite = names_en[i];
+			listName.GetComponent<SpriteRenderer>().sprite = names_en[image];
 			partyMark.GetComponent<SpriteRenderer>().sprite = image_team[1];
 		}		
 		//NAME

@@ -138,16 +138,15 @@ public class K_TeamData : MonoBehaviour {
 			K_Data.sellLv = lv;
 			K_Data.sellSn = sn;
 		}
-		int index = image;
-		listImage.GetComponent<SpriteRenderer>().sprite = images [index];
+		listImage.GetComponent<SpriteRenderer>().sprite = images [image];
 		string sysLanguage = Application.systemLanguage.ToString();
 		// Any system language whose name begins with "Chinese" (simplified, traditional or plain)
 		// uses names and image_team[0]; every other language uses names_en and image_team[1].
 		if(sysLanguage.StartsWith("Chinese")){
-			listName.GetComponent<SpriteRenderer> ().sprite = names [index];
+			listName.GetComponent<SpriteRenderer> ().sprite = names [image];
 			partyMark.GetComponent<SpriteRenderer>().sprite = image_team[0];
 		}else{
-			listName.GetComponent<SpriteRenderer> ().sprite = names_en [index];
+			listName.GetComponent<SpriteRenderer> ().sprite = names_en [image];
 			partyMark.GetComponent<SpriteRenderer>().sprite = image_team[1];
 		}
 

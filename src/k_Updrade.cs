@@ -89,16 +89,15 @@ public class k_Updrade : MonoBehaviour {
 		int totalSpeed = Generator.GenerateSoldierValue(soldierType).Speed;
 		float totalAttCd = (float)Generator.GenerateSoldierValue(soldierType).CD;
 		int totalHealth = Mathf.RoundToInt ((float)((1  + level * 0.5)* Generator.GenerateSoldierValue(soldierType).HP));
-		int index = soldierType;
 		// Sprites are chosen exactly as in K_TeamData.setData, so both classes need their sprite
 		// arrays in the same order.
-		listImage.GetComponent<SpriteRenderer> ().sprite = images [index];
+		listImage.GetComponent<SpriteRenderer> ().sprite = images [soldierType];
 		string sysLanguage = Application.systemLanguage.ToString();
 		if(sysLanguage.StartsWith("Chinese")){
-			listName.GetComponent<SpriteRenderer> ().sprite = names [index];
+			listName.GetComponent<SpriteRenderer> ().sprite = names [soldierType];
 			partyMark.GetComponent<SpriteRenderer>().sprite = image_team[0];
 		}else{
-			listName.GetComponent<SpriteRenderer> ().sprite = names_en [index];
+			listName.GetComponent<SpriteRenderer> ().sprite = names_en [soldierType];
 			partyMark.GetComponent<SpriteRenderer>().sprite = image_team[1];
 		}
 		TextMesh levelText = (TextMesh)listLvText.transform.GetComponent (typeof(TextMesh));
