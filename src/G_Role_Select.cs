@@ -18,7 +18,7 @@ public class G_Role_Select : MonoBehaviour {
 	//角色
 	private int role_Select;
 
-	private int lin;
+	private int lang;
 
 	void Start () {
 		int role = 0;
@@ -28,9 +28,9 @@ public class G_Role_Select : MonoBehaviour {
 
 		string selectLang = Application.systemLanguage.ToString();
 		if(selectLang.StartsWith("Chinese")) {
-			lin = 1;
+			lang = 1;
 		} else {
-			lin = 2;
+			lang = 2;
 		}
 
 
@@ -65,7 +65,7 @@ public class G_Role_Select : MonoBehaviour {
 			backRay.transform.position = new Vector3(0.55f, -0.25f, backRay.transform.position.z);
 
 
-			if(lin == 1) {
+			if(lang == 1) {
 				bear_name.GetComponent<SpriteRenderer>().sprite = bear1_tw;
 			} else {
 				bear_name.GetComponent<SpriteRenderer>().sprite = bear1_en;
@@ -83,7 +83,7 @@ public class G_Role_Select : MonoBehaviour {
 			bear3.transform.localScale = new Vector3(0.4f, 0.4f, 1);
 			backRay.transform.position = new Vector3(-3.6f, -0.25f, backRay.transform.position.z);
 
-			if(lin == 1) {
+			if(lang == 1) {
 				bear_name.GetComponent<SpriteRenderer>().sprite = bear2_tw;
 			} else {
 				bear_name.GetComponent<SpriteRenderer>().sprite = bear2_en;
@@ -101,7 +101,7 @@ public class G_Role_Select : MonoBehaviour {
 			bear1.transform.localScale = new Vector3(0.4f, 0.4f, 1);
 			backRay.transform.position = new Vector3(3.8f, -0.25f, backRay.transform.position.z);
 
-			if(lin == 1) {
+			if(lang == 1) {
 				bear_name.GetComponent<SpriteRenderer>().sprite = bear3_tw;
 			} else {
 				bear_name.GetComponent<SpriteRenderer>().sprite = bear3_en;

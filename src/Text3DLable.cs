@@ -7,7 +7,7 @@ public class Text3DLable : MonoBehaviour
 
 
 	private TextMesh textM;
-	private bool myBool = true;
+	private bool isPortrait = true;
 		
 	
 	
@@ -133,9 +133,9 @@ public class Text3DLable : MonoBehaviour
 		if (GUI.Button (new Rect (0, 0, 100, 100), "轉向")) {
 			
 			
-			if (myBool) {
+			if (isPortrait) {
 				
-				myBool = false;
+				isPortrait = false;
 				
 				Screen.orientation = ScreenOrientation.Landscape;
 				
@@ -143,7 +143,7 @@ public class Text3DLable : MonoBehaviour
 				
 				
 			} else {
-				myBool = true;
+				isPortrait = true;
 
 				Screen.orientation = ScreenOrientation.Portrait;
 				
