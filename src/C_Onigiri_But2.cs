@@ -43,7 +43,7 @@ public class C_Onigiri_But2 : RSButton2D {
 				temp.GetComponent<B_Coin_Control> ().lessvalue = cost*-1;
 			}
 			if(t.name.Equals("Item_Add")) {
-				((SpriteRenderer) t.GetComponent<SpriteRenderer>()).sprite = x_coin;
+				t.GetComponent<SpriteRenderer>().sprite = x_coin;
 			}
 		}
 	}

@@ -39,7 +39,7 @@ public class C_Onigiri_But3 : RSButton2D {
 				temp.GetComponent<B_Coin_Control> ().lessvalue = cost*-1;
 			}
 			if(t.name.Equals("Item_Add")) {
-				((SpriteRenderer) t.GetComponent<SpriteRenderer>()).sprite = x_coin;
+				t.GetComponent<SpriteRenderer>().sprite = x_coin;
 			}
 		}
 	}

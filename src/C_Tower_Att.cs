@@ -46,9 +46,9 @@ public class C_Tower_Att : RSButton2D {
 				     if (t.name.Equals("image"))
 				     {
 				          if(this.type == 0){
-				               ((SpriteRenderer) t.GetComponent<SpriteRenderer>()).sprite = coin;
+				               t.GetComponent<SpriteRenderer>().sprite = coin;
 				          }else if(this.type == 1){
-				               ((SpriteRenderer) t.GetComponent<SpriteRenderer>()).sprite = t_coin;
+				               t.GetComponent<SpriteRenderer>().sprite = t_coin;
 				          }  
 				     }
 				}
