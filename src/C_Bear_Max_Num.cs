@@ -123,11 +123,11 @@ public class C_Bear_Max_Num : MonoBehaviour {
     {
         // Digit at position index counted from the ones place. Example: 47 with index 1 gives 47 /
         // 10 % 10 = 4.
-        float i = Mathf.Pow(10, index);
-        if (_valus / System.Convert.ToInt32(i) % 10 < 0)
+        float divisor = Mathf.Pow(10, index);
+        if (_valus / System.Convert.ToInt32(divisor) % 10 < 0)
         {
             return 0;
         }
-        return _valus / System.Convert.ToInt32(i) % 10;
+        return _valus / System.Convert.ToInt32(divisor) % 10;
     }
 }

@@ -118,11 +118,11 @@ public class C_Bear_Speed_Num : MonoBehaviour {
     {
         // Digit at position index counted from the ones place. Example: 105 with index 2 gives 105
         // / 100 % 10 = 1.
-        float i = Mathf.Pow(10, index);
-        if (_valus / System.Convert.ToInt32(i) % 10 < 0)
+        float divisor = Mathf.Pow(10, index);
+        if (_valus / System.Convert.ToInt32(divisor) % 10 < 0)
         {
             return 0;
         }
-        return _valus / System.Convert.ToInt32(i) % 10;
+        return _valus / System.Convert.ToInt32(divisor) % 10;
     }
 }

@@ -39,7 +39,7 @@ public class IntForImage : MonoBehaviour {
 		
 		
 		
-		Vector3 loz ;
+		Vector3 startPos ;
 		
 		int _valueint ;
 		try{
@@ -50,11 +50,11 @@ public class IntForImage : MonoBehaviour {
 		}
 		
 		if(mode == loca.conter){
-			loz = new Vector3(transform.position.x + ( valueCount(_valueint) -1 ) *( spacing/2)  ,transform.position.y  ,transform.position.z  );
+			startPos = new Vector3(transform.position.x + ( valueCount(_valueint) -1 ) *( spacing/2)  ,transform.position.y  ,transform.position.z  );
 		}else if(mode == loca.left){
-			loz = new Vector3(transform.position.x + ( valueCount(_valueint) -1 ) * spacing  ,transform.position.y  ,transform.position.z  );
+			startPos = new Vector3(transform.position.x + ( valueCount(_valueint) -1 ) * spacing  ,transform.position.y  ,transform.position.z  );
 		}else{
-			loz = transform.position;
+			startPos = transform.position;
 		}
 		
 		
@@ -65,7 +65,7 @@ public class IntForImage : MonoBehaviour {
 		GameObject copyNum = new GameObject ();
 		copyNum.AddComponent<SpriteRenderer>();
 		for (int num = 0; num < valueCount(_valueint); num++) {
-			GameObject board = (GameObject)Instantiate (copyNum, new Vector3 (loz.x- spacing*num, loz.y, loz.z), transform.rotation);
+			GameObject board = (GameObject)Instantiate (copyNum, new Vector3 (startPos.x- spacing*num, startPos.y, startPos.z), transform.rotation);
 			SpriteRenderer boardSt = board.GetComponent <SpriteRenderer>();
 			boardSt.sprite = numTexture[valusNumFromIndex(_valueint,num)];
 			valueNumSRs.Insert(num,boardSt);
@@ -95,7 +95,7 @@ public class IntForImage : MonoBehaviour {
 	
 	int valusNumFromIndex (int _valus,int index){
 		
-		float valuesNum = Mathf.Pow(10.0f,(float)index);
+		float valuesNum = Mathf.Pow(10.0f,index);
 		
 		if(((_valus /(System.Convert.ToInt32(valuesNum)))%10)<0){
 			return 0;

@@ -126,11 +126,11 @@ public class IntForImage_Time : MonoBehaviour
 			if (index == 1) {
 				return 0;
 			}
-			float _dex = Mathf.Pow (10, index);
-			return ((_valus / System.Convert.ToInt32 (_dex)) % 10);
+			float divisor = Mathf.Pow (10, index);
+			return ((_valus / System.Convert.ToInt32 (divisor)) % 10);
 		} else {
-			float _dex = Mathf.Pow (10, index);
-			int _index_Valus = _valus / System.Convert.ToInt32 (_dex);
+			float divisor = Mathf.Pow (10, index);
+			int _index_Valus = _valus / System.Convert.ToInt32 (divisor);
 			return (_index_Valus % 10);
 		}
 	}
