@@ -30,14 +30,14 @@ public class C_Coin_But2 : RSButton2D
         {
             if (trans.name.Equals("Add_Text"))
             {
-                TextMesh addText1 = (TextMesh)trans.GetComponent(typeof(TextMesh));
-                addText1.text = "12000";
+                TextMesh addText = (TextMesh)trans.GetComponent(typeof(TextMesh));
+                addText.text = "12000";
                 (curObj.GetComponent<B_Coin_Control>()).addvalue = 12000;
             }
             if (trans.name.Equals("Less_Text"))
             {
-                TextMesh addText1 = (TextMesh)trans.GetComponent(typeof(TextMesh));
-                addText1.text = "" + cost;
+                TextMesh lessText = (TextMesh)trans.GetComponent(typeof(TextMesh));
+                lessText.text = "" + cost;
                 (curObj.GetComponent<B_Coin_Control>()).lessvalue = cost * -1;
             }
             if (trans.name.Equals("Item_Add"))

@@ -28,14 +28,14 @@ public class C_Coin_But3 : RSButton2D {
         {
             if (trans.name.Equals("Add_Text"))
             {
-                TextMesh addText1 = (TextMesh)trans.GetComponent(typeof(TextMesh));
-                addText1.text = "35000";
+                TextMesh addText = (TextMesh)trans.GetComponent(typeof(TextMesh));
+                addText.text = "35000";
                 (curObj.GetComponent<B_Coin_Control>()).addvalue = 35000;
             }
             if (trans.name.Equals("Less_Text"))
             {
-                TextMesh addText1 = (TextMesh)trans.GetComponent(typeof(TextMesh));
-                addText1.text = "" + cost;
+                TextMesh lessText = (TextMesh)trans.GetComponent(typeof(TextMesh));
+                lessText.text = "" + cost;
                 (curObj.GetComponent<B_Coin_Control>()).lessvalue = cost * -1;
             }
             if (trans.name.Equals("Item_Add"))
