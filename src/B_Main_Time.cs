@@ -137,9 +137,9 @@ public class B_Main_Time : MonoBehaviour {
     /// Runs on pause as well as on start, so time spent in the background is credited and the
     /// timestamp refreshed before the app sleeps.
     /// </summary>
-    void OnApplicationPause(bool focusStatus)
+    void OnApplicationPause(bool pauseStatus)
     {
-        if (focusStatus == false)
+        if (pauseStatus == false)
         {
             CheckOnigiri();
         }
